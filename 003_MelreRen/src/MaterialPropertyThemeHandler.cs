@@ -1,0 +1,201 @@
+using System;
+using UnityEngine;
+
+namespace MelreRen
+{
+	[AddComponentMenu("MelreRen/Themes/Material Property Theme Handler")]
+	public class MaterialPropertyThemeHandler : ThemeHandler
+	{
+		/// <summary>
+		/// Falls back to a Renderer on the same object and caches the property id once, so updates
+		/// can skip the string lookup.
+		/// </summary>
+		private void Awake()
+		{
+			bool flag = this.m_renderer == null;
+			if (flag)
+			{
+				this.m_renderer = base.GetComponent<Renderer>();
+			}
+			bool flag2 = this.m_propertyName != null;
+			if (flag2)
+			{
+				this.m_propertyId = Shader.PropertyToID(this.m_propertyName);
+			}
+		}
+
+		internal override void OnThemeUpdate(Theme theme)
+		{
+			Material material = this.GetMaterial();
+			bool flag = material == null || this.m_propertyValue.FieldName == null || this.m_propertyValue.FieldName.Length == 0;
+			if (!flag)
+			{
+				bool flag2 = theme != null;
+				if (flag2)
+				{
+					// This call only fills CachedProperty. If the theme type has no such public
+					// field, nothing is written.
+					this.m_propertyValue.GetValue<object>(theme);
+					if (this.m_propertyValue.CachedProperty == null)
+					{
+						return;
+					}
+					Type fieldType = this.m_propertyValue.CachedProperty.FieldType;
+					bool invalidType = false;
+					switch (Type.GetTypeCode(fieldType))
+					{
+					case TypeCode.Boolean:
+					{
+						// An id of 0 means Awake cached none, so the overload taking the name is
+						// used instead.
+						bool flag3 = this.m_propertyId == 0;
+						if (flag3)
+						{
+							// Shader properties have no bool type, so true and false are stored as
+							// 1 and 0.
+							material.SetFloat(this.m_propertyName, this.m_propertyValue.GetValue<bool>(theme) ? 1f : 0f);
+						}
+						else
+						{
+							material.SetFloat(this.m_propertyId, this.m_propertyValue.GetValue<bool>(theme) ? 1f : 0f);
+						}
+						break;
+					}
+					case TypeCode.Int32:
+					{
+						bool flag4 = this.m_propertyId == 0;
+						if (flag4)
+						{
+							material.SetInt(this.m_propertyName, this.m_propertyValue.GetValue<int>(theme));
+						}
+						else
+						{
+							material.SetInt(this.m_propertyId, this.m_propertyValue.GetValue<int>(theme));
+						}
+						break;
+					}
+					case TypeCode.Single:
+					{
+						bool flag5 = this.m_propertyId == 0;
+						if (flag5)
+						{
+							material.SetFloat(this.m_propertyName, this.m_propertyValue.GetValue<float>(theme));
+						}
+						else
+						{
+							material.SetFloat(this.m_propertyId, this.m_propertyValue.GetValue<float>(theme));
+						}
+						break;
+					}
+					case TypeCode.Object:
+					{
+						if (fieldType == typeof(Color))
+						{
+							bool flag6 = this.m_propertyId == 0;
+							if (flag6)
+							{
+								material.SetColor(this.m_propertyName, this.m_propertyValue.GetValue<Color>(theme));
+							}
+							else
+							{
+								material.SetColor(this.m_propertyId, this.m_propertyValue.GetValue<Color>(theme));
+							}
+						}
+						else if (typeof(Texture).IsAssignableFrom(fieldType))
+						{
+							Texture value = this.m_propertyValue.GetValue<Texture>(theme);
+							bool flag7 = this.m_propertyId == 0;
+							if (flag7)
+							{
+								material.SetTexture(this.m_propertyName, value);
+							}
+							else
+							{
+								material.SetTexture(this.m_propertyId, value);
+							}
+						}
+						else
+						{
+							invalidType = true;
+						}
+						break;
+					}
+					default:
+						invalidType = true;
+						break;
+					}
+					if (invalidType)
+					{
+						// In play mode this logs an error. In the editor it logs an assertion
+						// instead.
+						bool flag9 = Application.isPlaying;
+						if (flag9)
+						{
+							Debug.LogError("Invalid Material Property Field Type: " + fieldType.FullName);
+						}
+						else
+						{
+							Debug.LogAssertion("Invalid Material Property Field Type: " + fieldType.FullName);
+						}
+					}
+				}
+				else
+				{
+					// With no theme, the property is cleared as a texture whatever the field type
+					// is.
+					bool flag8 = this.m_propertyId == 0;
+					if (flag8)
+					{
+						material.SetTexture(this.m_propertyName, null);
+					}
+					else
+					{
+						material.SetTexture(this.m_propertyId, null);
+					}
+				}
+			}
+		}
+
+		private Material GetMaterial()
+		{
+			// Index 0 goes through Renderer.material, which gives this renderer its own instance
+			// instead of editing the shared asset.
+			bool flag = this.m_materialIndex == 0;
+			Material material;
+			if (flag)
+			{
+				material = this.m_renderer.material;
+			}
+			else
+			{
+				bool flag2 = !Application.isPlaying;
+				if (flag2)
+				{
+					material = this.m_renderer.sharedMaterial;
+				}
+				else
+				{
+					material = this.m_renderer.materials[this.m_materialIndex];
+				}
+			}
+			return material;
+		}
+
+		[SerializeField]
+		private Renderer m_renderer;
+
+		[SerializeField]
+		private string m_propertyName;
+
+		[SerializeField]
+		private bool m_copyMaterial;
+
+		[SerializeField]
+		private int m_materialIndex;
+
+		[SerializeField]
+		private ThemeProperty m_propertyValue;
+
+		private int m_propertyId;
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace MelreRen
+{
+	[AddComponentMenu("MelreRen/Themes/UI Graphic Color Theme Handler")]
+	public class UIGraphicColorThemeHandler : ThemeHandler
+	{
+		internal override void OnThemeUpdate(Theme theme)
+		{
+			bool flag = theme != null;
+			if (flag)
+			{
+				this.m_graphic.color = this.m_color.GetValue<Color>(theme);
+			}
+			else
+			{
+				this.m_graphic.color = Color.white;
+			}
+		}
+
+		[SerializeField]
+		private Graphic m_graphic;
+
+		[SerializeField]
+		private ThemeProperty m_color;
+	}
+}

@@ -1,0 +1,66 @@
+using UnityEngine;
+
+namespace MelreRen
+{
+    /// <summary>
+    /// Points at a parameter by field name, stored as a serialized string, and resolves its value
+    /// on each read.
+    /// </summary>
+    [System.Serializable]
+    public class GameParameterReference<T>
+    {
+        [SerializeField]
+        private string m_variableName;
+
+        private GameParameter<T> m_parameter;
+
+        public GameParameter<T> Parameter
+        {
+            get => m_parameter;
+        }
+
+        /// <summary>
+        /// An overridden parameter returns its stored value; otherwise the name is looked up via
+        /// reflection and in the manager cache, so an unknown name fails there.
+        /// </summary>
+        public T GetValue()
+        {
+            if (m_parameter.Overriden)
+            {
+                return (T)m_parameter.Value;
+            }
+            else
+            {
+                var propertyInfo = GetType().GetProperty(m_variableName);
+                return (T)propertyInfo.GetValue(GameParametersManager.m_cachedParameters[m_variableName], null);
+            }
+        }
+
+        internal void ResetParameter()
+        {
+            m_parameter.Reset();
+        }
+
+        /// <summary>
+        /// Lets the reference be used wherever a T is expected, using the same override-then-cache
+        /// lookup as GetValue.
+        /// </summary>
+        public static implicit operator T(GameParameterReference<T> value)
+        {
+            if (value.m_parameter.Overriden)
+            {
+                return (T)value.m_parameter.Value;
+            }
+            else
+            {
+                var propertyInfo = value.GetType().GetProperty(value.m_variableName);
+                return (T)propertyInfo.GetValue(GameParametersManager.m_cachedParameters[value.m_variableName], null);
+            }
+        }
+
+        public override string ToString()
+        {
+            return GetValue().ToString();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace MelreRen
+{
+	/// <summary>
+	/// Untyped access to a parameter, so the UI can handle any value type.
+	/// </summary>
+	public interface IGameParameter
+	{
+		object GetDefaultValue();
+		string GetDescription();
+		void SetDescription(string description);
+		void ResetOnChangedEvent();
+	}
+}

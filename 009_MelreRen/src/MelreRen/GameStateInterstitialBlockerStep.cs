@@ -1,0 +1,36 @@
+namespace MelreRen
+{
+    /// <summary>
+    /// Blocker step tied to one transition definition; it holds the current blocker while the
+    /// interstitial ad result is awaited.
+    /// </summary>
+    [Il2CppDummyDll.TokenAttribute(Token = "0x2000005")]
+    public class GameStateInterstitialBlockerStep : IBlockerActionStep<EGameState, EGameState>
+    {
+        [Il2CppDummyDll.TokenAttribute(Token = "0x4000008")]
+        [Il2CppDummyDll.FieldOffsetAttribute(Offset = "0x8")]
+        private GameStateTransitionDefinition m_stateTransitionDefinition;
+        [Il2CppDummyDll.TokenAttribute(Token = "0x4000009")]
+        [Il2CppDummyDll.FieldOffsetAttribute(Offset = "0xC")]
+        private BlockerAction<EGameState, EGameState> m_currentBlocker;
+        
+        /// <summary>
+        /// Returns a step result for the given blocker; the new state comes before the old state in
+        /// the argument order.
+        /// </summary>
+        [Il2CppDummyDll.TokenAttribute(Token = "0x6000004")]
+        [Il2CppDummyDll.AddressAttribute(RVA = "0x17C3714", Offset = "0x17C3714", VA = "0x17C3714", Slot = "4")]
+            public EBlockerActionStepResult OnBlockerState(BlockerAction<EGameState, EGameState> blockerAction, EGameState newState, EGameState oldState) { 
+        return default(EBlockerActionStepResult);
+        }
+        
+        /// <summary>
+        /// Receives the ad result; it takes no blocker argument, so it relies on the stored current
+        /// blocker.
+        /// </summary>
+        [Il2CppDummyDll.TokenAttribute(Token = "0x6000005")]
+        [Il2CppDummyDll.AddressAttribute(RVA = "0x17C3940", Offset = "0x17C3940", VA = "0x17C3940")]
+            private void OnInterstitialResult(AdManager.EInterstitialAdResult result) { 
+        }
+    }
+}

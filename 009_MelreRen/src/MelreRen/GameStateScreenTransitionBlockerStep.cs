@@ -1,0 +1,26 @@
+namespace MelreRen
+{
+    /// <summary>
+    /// Blocker step that holds a transition while the screen transition of its definition plays.
+    /// </summary>
+    [Il2CppDummyDll.TokenAttribute(Token = "0x2000009")]
+    public class GameStateScreenTransitionBlockerStep : IBlockerActionStep<EGameState, EGameState>
+    {
+        [Il2CppDummyDll.TokenAttribute(Token = "0x4000015")]
+        [Il2CppDummyDll.FieldOffsetAttribute(Offset = "0x8")]
+        private GameStateTransitionDefinition m_stateTransitionDefinition;
+        [Il2CppDummyDll.TokenAttribute(Token = "0x4000016")]
+        [Il2CppDummyDll.FieldOffsetAttribute(Offset = "0xC")]
+        private BlockerAction<EGameState, EGameState> m_currentBlocker;
+        
+        /// <summary>
+        /// Decides whether this transition waits on a screen transition; the argument order is new
+        /// state, then old state.
+        /// </summary>
+        [Il2CppDummyDll.TokenAttribute(Token = "0x6000022")]
+        [Il2CppDummyDll.AddressAttribute(RVA = "0x17C5380", Offset = "0x17C5380", VA = "0x17C5380", Slot = "4")]
+            public EBlockerActionStepResult OnBlockerState(BlockerAction<EGameState, EGameState> blockerAction, EGameState newState, EGameState oldState) { 
+        return default(EBlockerActionStepResult);
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using UnityEngine;
+
+namespace MelreRen;
+
+/// <summary>
+/// Level asset with a theme and tag. Its place in a LevelList sets when it is played.
+/// </summary>
+[Serializable]
+public class GameLevel : ScriptableObject
+{
+    [SerializeField]
+    private Theme m_theme;
+
+    [SerializeField]
+    private string m_levelTag;
+
+    public Theme LevelTheme { get; }
+    public string LevelTag { get; }
+
+    public virtual float GetCompletionPercent()
+    {
+        return default(float);
+    }
+
+    private void OnValidate()
+    {
+    }
+}

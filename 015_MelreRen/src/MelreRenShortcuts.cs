@@ -1,0 +1,9 @@
+using MelreRen;
+
+public static class MelreRenShortcuts
+{
+    /// <summary>
+    /// Static access to the single level manager.
+    /// </summary>
+    public static YLevelManager LevelManager { get; }
+}

@@ -1,0 +1,33 @@
+using TMPro;
+using UnityEngine;
+
+namespace MelreRen
+{
+	[RequireComponent(typeof(TranslateTMP))]
+	public class LevelText : UIBehaviour
+	{
+		protected void Awake()
+		{
+		}
+
+		public override void OnShow()
+		{
+		}
+
+		private void UpdateText()
+		{
+		}
+
+		private TranslateTMP m_translateTMP;
+
+		/// <summary>
+		/// Added to the stored index, so a value of 1 shows a zero-based level 0 as 1.
+		/// </summary>
+		[SerializeField]
+		[Tooltip("Offset to the true level index")]
+		private int m_offset;
+
+		[SerializeField]
+		private bool m_displayPrefix;
+	}
+}

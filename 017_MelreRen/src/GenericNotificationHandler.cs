@@ -1,0 +1,33 @@
+using System;
+using UnityEngine;
+
+namespace MelreRen
+{
+    /// <summary>
+    /// Fallback for platforms without a notification service: every call does nothing, and
+    /// scheduling returns null.
+    /// </summary>
+    internal class GenericNotificationHandler : INotificationHandler
+    {
+        public void Init()
+        {
+        }
+
+        public string ScheduleNotification(DateTime sendTime, NotificationSendData data)
+        {
+            return null;
+        }
+
+        public void RequestAuthorization(Action<bool> callback)
+        {
+        }
+
+        public void CancelSingleNotification(string id)
+        {
+        }
+
+        public void CancelAllNotification()
+        {
+        }
+    }
+}

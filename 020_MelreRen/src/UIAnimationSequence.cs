@@ -1,0 +1,252 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace MelreRen
+{
+	/// <summary>
+	/// Sequence of animations which can be played with easing and delay
+	/// </summary>
+	[Serializable]
+	public class UIAnimationSequence
+	{
+		public List<UIAnimation> Animations;
+		/// <summary>
+		/// Must stay positive because durations and loop delays divide by it.
+		/// </summary>
+		[Min(0.001f)]
+		public float SpeedScale;
+
+		public float PlayTime { get; private set; }
+		public bool IsPlaying { get; private set; }
+		public bool IsLooping { get; private set; }
+
+		private float m_lastPlayTime;
+		private bool m_stateSaved;
+
+		/// <summary>
+		/// Get the duration of the sequence with or without taking speed scale into account
+		/// </summary>
+		/// <param name="withSpeedScale"></param>
+		/// <returns></returns>
+		public float GetSequenceDuration(bool withSpeedScale)
+		{
+			// An empty list gives 0, so Update finishes the sequence on its first call.
+			float duration = 0.0f;
+			foreach (UIAnimation animation in Animations)
+			{
+				// The longest Wait + Duration wins, e.g. waits 0 and 0.5 with durations 1 and 1
+				// give 1.5; divided by SpeedScale 2 it gives 0.75.
+				duration = Mathf.Max(duration, animation.Wait + animation.Duration);
+			}
+
+			return duration / (withSpeedScale ? SpeedScale : 1.0f);
+		}
+
+		/// <summary>
+		/// Start playing the sequence (for internal use only)
+		/// </summary>
+		/// <param name="delay"></param>
+		internal void Play(float delay = 0.0f)
+		{
+			foreach (UIAnimation animation in Animations)
+			{
+				// State is saved only on the first start; later restarts reuse it, so loops and
+				// replays restore the pre-animation values.
+				if (!m_stateSaved)
+				{
+					animation.SaveState();
+				}
+				// End times use PlayTime, which is 0 after Stop but carries over when a loop
+				// restarts.
+				animation.Prepare(PlayTime, PlayTime + delay + animation.Wait + animation.Duration);
+			}
+
+			m_lastPlayTime = Time.time;
+			IsLooping = false;
+			IsPlaying = true;
+			m_stateSaved = true;
+		}
+
+		/// <summary>
+		/// Start playing the sequence in a looping fashion(for internal use only)
+		/// </summary>
+		/// <param name="delay"></param>
+		internal void Loop(float delay = 0.0f)
+		{
+			foreach (UIAnimation animation in Animations)
+			{
+				if (!m_stateSaved)
+				{
+					animation.SaveState();
+				}
+				animation.Prepare(PlayTime, PlayTime + delay + animation.Wait + animation.Duration);
+			}
+
+			m_lastPlayTime = Time.time;
+			IsLooping = true;
+			IsPlaying = true;
+			m_stateSaved = true;
+		}
+
+		/// <summary>
+		/// Stop playing the sequence (for internal use only)
+		/// </summary>
+		/// <param name="restoreState"></param>
+		internal void Stop(bool restoreState = true)
+		{
+			// Clearing PlayTime here means the next Play starts animations from zero.
+			IsLooping = false;
+			IsPlaying = false;
+			PlayTime = 0.0f;
+			m_lastPlayTime = 0.0f;
+
+			// Without a saved state there is nothing meaningful to restore.
+			if (m_stateSaved)
+			{
+				if (restoreState)
+				{
+					RestoreState();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Restore the original state of all UI elements in the sequence
+		/// </summary>
+		public void RestoreState()
+		{
+			foreach (UIAnimation animation in Animations)
+			{
+				animation.RestoreState();
+			}
+		}
+
+		/// <summary>
+		/// If sequence if currently playing, makes it stop after it finish its current or next cycle
+		/// </summary>
+		public void SetNotLooping()
+		{
+			IsLooping = false;
+		}
+
+		/// <summary>
+		/// Update the sequence state (for internal use only)
+		/// </summary>
+		/// <returns></returns>
+		internal bool Update()
+		{
+			if (IsPlaying)
+			{
+				float sequenceDuration = GetSequenceDuration(true);
+				float timePassed = Time.time - m_lastPlayTime;
+
+				m_lastPlayTime = Time.time;
+				// Time.time is scaled game time, so the sequence follows Time.timeScale as well as
+				// SpeedScale.
+				PlayTime += timePassed * SpeedScale;
+
+				// if any animation is not finished
+				if (PlayTime < sequenceDuration)
+				{
+					foreach (UIAnimation animation in Animations)
+					{
+						if (!animation.Update(PlayTime))
+						{
+							// Finish is called again on every frame after an animation ends, while
+							// the rest of the sequence runs.
+							animation.Finish();
+						}
+					}
+					return true;
+				}
+				else
+				{
+					// all animations are finished
+					foreach (UIAnimation animation in Animations)
+					{
+						animation.Finish();
+					}
+
+					// if looping, start animations again
+					if (IsLooping)
+					{
+						// The overshoot carries into the next cycle as delay, e.g. PlayTime 1.6
+						// over duration 1.5 at SpeedScale 2 gives 0.05.
+						Loop((PlayTime - sequenceDuration) / SpeedScale);
+						return true;
+					}
+				}
+			}
+
+			// all animations are done playing right now
+			Stop(false);
+			return false;
+		}
+
+		/// <summary>
+		/// Check whether the given animation has the same property type and sub property type and overlap after the given delay
+		/// </summary>
+		/// <param name="targetAnimation"></param>
+		/// <param name="time"></param>
+		/// <param name="property"></param>
+		/// <param name="subProperty"></param>
+		/// <returns></returns>
+		internal bool IsSimilarPropertyTargetBefore(UIAnimation targetAnimation, float time, AnimationTargetProperty property, int subProperty)
+		{
+			foreach (UIAnimation animation in Animations)
+			{
+				if (animation.IsSimilarPropertyTargetBefore(targetAnimation, time, property, subProperty))
+				{
+					return true;
+				}
+			}
+
+			return false;
+		}
+
+		/// <summary>
+		/// Check whether the given animation has the same property type and sub property type and overlap after the given delay
+		/// </summary>
+		/// <param name="targetAnimation"></param>
+		/// <param name="time"></param>
+		/// <param name="property"></param>
+		/// <param name="subProperty"></param>
+		/// <returns></returns>
+		internal bool IsSimilarPropertyTargetAfter(UIAnimation targetAnimation, float time, AnimationTargetProperty property, int subProperty)
+		{
+			foreach (UIAnimation animation in Animations)
+			{
+				if (animation.IsSimilarPropertyTargetAfter(targetAnimation, time, property, subProperty))
+				{
+					return true;
+				}
+			}
+
+			return false;
+		}
+
+		/// <summary>
+		/// Check whether the given animation has the same property type and sub property type and overlap with a currently playing animation
+		/// </summary>
+		/// <param name="targetAnimation"></param>
+		/// <param name="time"></param>
+		/// <param name="property"></param>
+		/// <param name="subProperty"></param>
+		/// <returns></returns>
+		internal bool IsSimilarPropertyTargetPlaying(UIAnimation targetAnimation, float time, AnimationTargetProperty property, int subProperty)
+		{
+			foreach (UIAnimation animation in Animations)
+			{
+				if (animation.IsSimilarPropertyTargetPlaying(targetAnimation, time, property, subProperty))
+				{
+					return true;
+				}
+			}
+
+			return false;
+		}
+
+	}
+}
