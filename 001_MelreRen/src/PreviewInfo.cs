@@ -53,6 +53,11 @@ namespace MelreRen
             this.m_animationName = string.Empty;
 		}
 
+		/// <summary>
+		/// Every field is a value, a string or a shared asset, so a memberwise copy is a full copy.
+		/// </summary>
+		public PreviewInfo DeepCopy() => (PreviewInfo)MemberwiseClone();
+
 		public void OnBeforeSerialize()
 		{
 			m_serialized = true;

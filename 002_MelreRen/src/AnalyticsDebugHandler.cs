@@ -11,22 +11,23 @@ namespace MelreRen
         /// </summary>
         private void OnEnable()
         {
-
+            AnalyticManager.Instance.RegisterAnalyticsHandler(this);
         }
 
         private void OnDisable()
         {
-
+            if (AnalyticManager.Instance != null)
+                AnalyticManager.Instance.UnregisterAnalyticsHandler(this);
         }
 
         public void TrackDesignEvent(string eventName)
         {
-
+            Debug.Log("[Analytics] " + eventName);
         }
 
         public void TrackDesignEvent(string eventName, float data)
         {
-
+            Debug.Log("[Analytics] " + eventName + ": " + data);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace MelreRen
 
         internal static AnalyticsSaveData Load()
         {
-            return null;
+            return YSRVSaveSystem.LoadOrCreate("YSRV_Analytics.sav", new AnalyticsSaveData());
         }
     }
 }

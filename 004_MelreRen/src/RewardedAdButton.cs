@@ -35,13 +35,13 @@ namespace MelreRen {
 		private string m_adName;
 
 		[SerializeField] private bool m_autoBindToButton = true;
-		[SerializeField] private UnityEvent m_onAdReady;
-		[SerializeField] private UnityEvent m_onAdNotReady;
+		[SerializeField] private UnityEvent m_onAdReady = new UnityEvent();
+		[SerializeField] private UnityEvent m_onAdNotReady = new UnityEvent();
 
 		[Header( "Events" )] [SerializeField]
-		private UnityEvent m_onRewarded;
+		private UnityEvent m_onRewarded = new UnityEvent();
 
-		[SerializeField] private UnityEvent m_onRewardFail;
+		[SerializeField] private UnityEvent m_onRewardFail = new UnityEvent();
 		private UIButton m_uiButton;
 		private bool m_bypassRV;
 
@@ -82,7 +82,6 @@ namespace MelreRen {
 			else {
 				UpdateState();
 			}
-
 			AdManager.OnRewardedResult.AddListener( OnRewardEvent );
 		}
 
@@ -122,7 +121,10 @@ namespace MelreRen {
 					}
 				}
 				else {
+					// Listens only for the ad this button shows, so one result rewards once and only here.
+					AdManager.OnRewardedResult.AddListener( OnRewardEvent );
 					if ( !AdManager.ShowRewarded() ) {
+						AdManager.OnRewardedResult.RemoveListener( OnRewardEvent );
 						OnFail();
 					}
 				}

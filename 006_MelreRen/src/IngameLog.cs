@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Nettle;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 using Object = UnityEngine.Object;
@@ -41,14 +40,14 @@ namespace MelreRen
         }
         
         /// <summary>
-        /// Runs after the first scene load and applies the saved flags; with KeepLogs false this
-        /// unsubscribes the handler Init added, so capture stops from here on.
+        /// Runs after the first scene load and applies the saved flags, kept as debug tags; with
+        /// KeepLogs false this unsubscribes the handler Init added, so capture stops from here on.
         /// </summary>
         [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.AfterSceneLoad)]
         private static void LateInit()
         {
-            UpdateKeepLog(KeepLogs);
-            UpdateShowLogOverlay(ShowOverlay);
+            UpdateKeepLog((bool)DebugManager.Instance.GetTagOrDefault(nameof(KeepLogs), false));
+            UpdateShowLogOverlay((bool)DebugManager.Instance.GetTagOrDefault(nameof(ShowOverlay), false));
         }
 
         private static void ApplicationOnLogMessageReceived(string logString, string stacktrace, LogType type)
@@ -99,6 +98,7 @@ namespace MelreRen
         internal static void UpdateKeepLog(bool newValue)
         {
             KeepLogs = newValue;
+            DebugManager.Instance.DebugManagerTag[nameof(KeepLogs)] = newValue;
             // Unsubscribing first means calling this repeatedly with true never attaches the
             // handler twice.
             Application.logMessageReceived -= ApplicationOnLogMessageReceived;
@@ -114,6 +114,7 @@ namespace MelreRen
             // costs nothing.
             if (ShowOverlay == newValue) return;
             ShowOverlay = newValue;
+            DebugManager.Instance.DebugManagerTag[nameof(ShowOverlay)] = newValue;
             OnGUIManager.NotifyChange();
         }
     }

@@ -103,6 +103,7 @@ namespace MelreRen
             var logEntries = IngameLog.s_collectedLogs.ToList();
 
             m_scrollPosition = GUILayout.BeginScrollView(m_scrollPosition, false, true, GUILayout.Width(Screen.width));
+            var previousBackgroundColor = GUI.backgroundColor;
             for (var index = 0; index < logEntries.Count; index++)
             {
                 var logEntry = logEntries[index];
@@ -149,6 +150,7 @@ namespace MelreRen
                 GUILayout.EndVertical();
             }
 
+            GUI.backgroundColor = previousBackgroundColor;
             GUILayout.EndScrollView();
         }
 

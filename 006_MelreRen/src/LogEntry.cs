@@ -1,4 +1,3 @@
-using Nettle;
 using UnityEngine;
 
 namespace MelreRen

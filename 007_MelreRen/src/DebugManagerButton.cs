@@ -10,13 +10,18 @@ public class DebugManagerButton : MonoBehaviour
 
 	protected void Start()
 	{
+		m_button = GetComponent<Button>();
+		m_button.onClick.AddListener(OnClick);
+		SetButtonVisibility(MelreRen.DebugManager.Instance != null);
 	}
 
 	private void SetButtonVisibility(bool active)
 	{
+		gameObject.SetActive(active);
 	}
 
 	private void OnClick()
 	{
+		MelreRen.DebugManager.Instance.OpenDebugManager();
 	}
 }

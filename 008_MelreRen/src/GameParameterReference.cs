@@ -16,29 +16,28 @@ namespace MelreRen
 
         public GameParameter<T> Parameter
         {
-            get => m_parameter;
+            get => m_parameter ??= (GameParameter<T>)GameParametersManager.m_cachedParameters[m_variableName];
         }
 
         /// <summary>
-        /// An overridden parameter returns its stored value; otherwise the name is looked up via
-        /// reflection and in the manager cache, so an unknown name fails there.
+        /// An overridden parameter returns its stored value; otherwise the name is looked up in the
+        /// manager cache, so an unknown name fails there.
         /// </summary>
         public T GetValue()
         {
-            if (m_parameter.Overriden)
+            if (Parameter.Overriden)
             {
                 return (T)m_parameter.Value;
             }
             else
             {
-                var propertyInfo = GetType().GetProperty(m_variableName);
-                return (T)propertyInfo.GetValue(GameParametersManager.m_cachedParameters[m_variableName], null);
+                return ((GameParameter<T>)GameParametersManager.m_cachedParameters[m_variableName]).Value;
             }
         }
 
         internal void ResetParameter()
         {
-            m_parameter.Reset();
+            Parameter.Reset();
         }
 
         /// <summary>
@@ -47,14 +46,13 @@ namespace MelreRen
         /// </summary>
         public static implicit operator T(GameParameterReference<T> value)
         {
-            if (value.m_parameter.Overriden)
+            if (value.Parameter.Overriden)
             {
                 return (T)value.m_parameter.Value;
             }
             else
             {
-                var propertyInfo = value.GetType().GetProperty(value.m_variableName);
-                return (T)propertyInfo.GetValue(GameParametersManager.m_cachedParameters[value.m_variableName], null);
+                return ((GameParameter<T>)GameParametersManager.m_cachedParameters[value.m_variableName]).Value;
             }
         }
 

@@ -12,10 +12,10 @@ namespace MelreRen
 	/// </summary>
 	public static class GameParametersListUI
 	{
-		private static GameParameter<object>[] s_allParameters;
+		private static IGameParameter[] s_allParameters;
 		private static bool s_isEditorUI;
 		private static Vector2 s_scrollPosition;
-		private static string s_searchString;
+		private static string s_searchString = string.Empty;
 		private static IGameParameter s_openParameters;
 		private static Rect s_lastRect;
 		private static bool s_changed;
@@ -41,6 +41,7 @@ namespace MelreRen
 			{
 				{ typeof(bool), DrawBool },
 				{ typeof(int), DrawInt },
+				{ typeof(float), DrawFloat },
 				{ typeof(string), DrawString },
 				{ typeof(Color), DrawColor },
 				{ typeof(Vector3), DrawVector3 },
@@ -54,6 +55,8 @@ namespace MelreRen
 		public static void DrawUI(bool isEditorUI, Action exportCSVAction)
 		{
 			s_isEditorUI = isEditorUI;
+			s_allParameters = GameParametersManager.m_cachedParameters.Values.ToArray();
+			s_currentHasOverride = GameParametersManager.GetOverrideCount() > 0;
 
 			DebugManager.AddWatchBool("Data Overridden", s_currentHasOverride);
 			if (GUI.skin.customStyles[0] != null)
@@ -67,7 +70,7 @@ namespace MelreRen
 
 			GUILayout.Space(5);
 
-			s_scrollPosition = GUILayout.BeginScrollView(s_scrollPosition, GUI.skin.verticalScrollbar, GUIStyle.none,
+			s_scrollPosition = GUILayout.BeginScrollView(s_scrollPosition, GUIStyle.none, GUI.skin.verticalScrollbar,
 				GUILayout.ExpandHeight(true));
 
 			// In play mode the debug panel's "Settings" sub-values pick which single parameter is
@@ -182,8 +185,7 @@ namespace MelreRen
 				return s_drawMethods[parameterType](name, parameter, options);
 			}
 
-			// Any type missing from s_drawMethods, such as float, throws here and breaks the whole
-			// layout pass.
+			// Any type missing from s_drawMethods throws here and breaks the whole layout pass.
 			throw new ArgumentException("No Draw Method for Parameter Type!");
 		}
 
@@ -196,6 +198,10 @@ namespace MelreRen
 			// Text that fails to parse, such as an empty field while typing, keeps the previous
 			// value instead of resetting to zero.
 			return int.TryParse(GUILayout.TextField(((int)parameter).ToString(), options), out var result) ? result : parameter;
+		}
+		private static object DrawFloat(GUIContent name, object parameter, GUILayoutOption[] options) //DrawSingle Helper
+		{
+			return float.TryParse(GUILayout.TextField(((float)parameter).ToString(), options), out var result) ? result : parameter;
 		}
 		private static object DrawString(GUIContent name, object parameter, GUILayoutOption[] options) //DrawSingle Helper
 		{

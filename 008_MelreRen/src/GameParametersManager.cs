@@ -1,4 +1,3 @@
-using DebugManager;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,8 +19,7 @@ namespace MelreRen
 
         /// <summary>
         /// Runs before the first scene. Overrides are loaded first, then each parameter field is
-        /// cached by field name; Add throws on a repeated name, so a second call in one session
-        /// would fail.
+        /// cached by field name; a second start in one session replaces the cached parameters.
         /// </summary>
         [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
         private static void Init()
@@ -32,7 +30,7 @@ namespace MelreRen
             {
                 if (typeof(IGameParameter).IsAssignableFrom(field.FieldType))
                 {
-                    m_cachedParameters.Add(field.Name, field.GetValue(GameParameterList.Get()) as IGameParameter);
+                    m_cachedParameters[field.Name] = field.GetValue(GameParameterList.Get()) as IGameParameter;
                 }
             }
         }

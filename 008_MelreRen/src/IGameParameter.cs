@@ -5,6 +5,8 @@ namespace MelreRen
 	/// </summary>
 	public interface IGameParameter
 	{
+		string Name { get; set; }
+		bool Hidden { get; }
 		object GetDefaultValue();
 		string GetDescription();
 		void SetDescription(string description);

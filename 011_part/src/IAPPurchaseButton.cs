@@ -14,11 +14,11 @@ public class IAPPurchaseButton : UIBehaviour
     private string[] m_identicalProductIds;
 
     [SerializeField]
-    private UnityEvent m_onBuySuccess;
+    private UnityEvent m_onBuySuccess = new UnityEvent();
     [SerializeField]
-    private UnityEvent m_onBuyError;
+    private UnityEvent m_onBuyError = new UnityEvent();
     [SerializeField]
-    private UnityEvent m_onOwned;
+    private UnityEvent m_onOwned = new UnityEvent();
     [SerializeField]
     private bool m_canBuyMultiple = false;
     [SerializeField]
@@ -56,6 +56,20 @@ public class IAPPurchaseButton : UIBehaviour
         // clicks before the store is ready never reach Buy.
         m_button.enabled = false;
         m_button.interactable = false;
+
+        IAP.OnPurchasingInitialized.AddListener(OnStoreInitialized);
+        IAP.OnProductPurchased.AddListener(OnProductPurchased);
+        if (IAP.IsInitialized)
+        {
+            OnStoreInitialized(true);
+        }
+        else
+        {
+            if (m_loadingIndicator != null)
+                m_loadingIndicator.SetActive(true);
+            if (m_hideUntilInitialized && m_priceDisplay != null)
+                m_priceDisplay.text = string.Empty;
+        }
     }
 
     private void OnStoreInitialized(bool success)
@@ -103,7 +117,8 @@ public class IAPPurchaseButton : UIBehaviour
     {
         // The result is routed through OnBuyCallback so exactly one of the success or error events
         // fires per callback.
-        IAP.BuyProduct(m_productID, (success) => OnBuyCallback(success));
+        if (CanBuy())
+            IAP.BuyProduct(m_productID, (success) => OnBuyCallback(success));
     }
 
     private void OnBuyCallback(bool success)
@@ -140,16 +155,41 @@ public class IAPPurchaseButton : UIBehaviour
             m_onOwned.Invoke();
     }
 
+    private void OnProductPurchased(string productId)
+    {
+        if (productId == m_productID)
+            OnProductAcquired();
+        else if (m_identicalProductIds != null && System.Array.IndexOf(m_identicalProductIds, productId) >= 0)
+            OnSimilarProductAcquired();
+    }
+
     private void OnDestroy()
     {
+        IAP.OnPurchasingInitialized.RemoveListener(OnStoreInitialized);
+        IAP.OnProductPurchased.RemoveListener(OnProductPurchased);
     }
 
     private void Reset()
     {
+#if UNITY_EDITOR
+        if (GetComponent<MelreRen.GraphicAssistant>() == null)
+            gameObject.AddComponent<MelreRen.GraphicAssistant>();
+#endif
     }
 
     private UIButton.FeedbackDefinition CreateFeedback(bool isSuccessFeedback)
     {
-        return null;
+        // Built as RewardedAdButton does; the haptic tells a success from an error.
+        return new UIButton.FeedbackDefinition
+        {
+            ClickAnimationSequence = new UIAnimationSequence(),
+            HapticType = isSuccessFeedback ? MoreMountains.NiceVibrations.HapticTypes.Success : MoreMountains.NiceVibrations.HapticTypes.Failure,
+            HighlightGraphicColor = new PropertyFeedbackColor(PropertyFeedback.Mode.Instant, new Color(0.3960785f, 0.6274511f, 0.5529412f)),
+            PressedGraphicColor = new PropertyFeedbackColor(PropertyFeedback.Mode.Instant, new Color(0.3308823f, 0.5246792f, 0.4621786f)),
+            PressedTextColor = new PropertyFeedbackColor(PropertyFeedback.Mode.Instant, new Color(0.6980392f, 0.7058824f, 0.7215686f)),
+            DisabledGraphicColor = new PropertyFeedbackColor(PropertyFeedback.Mode.Instant, new Color(0.2195402f, 0.2096387f, 0.2310344f)),
+            DisabledTextColor = new PropertyFeedbackColor(PropertyFeedback.Mode.Instant, new Color(0.3764706f, 0.3764706f, 0.3764706f)),
+            SelectedGraphicColor = new PropertyFeedbackColor(PropertyFeedback.Mode.Instant, new Color(0.3960785f, 0.6274511f, 0.5529412f))
+        };
     }
 }

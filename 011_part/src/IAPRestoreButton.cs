@@ -14,9 +14,11 @@ public class IAPRestoreButton : UIBehaviour
 
     protected override void OnEnable()
     {
-        // Subscribed only while enabled, so a disabled button misses initialization and keeps its
-        // previous interactable state.
+        base.OnEnable();
+        // Subscribed only while enabled; an initialization that happened before is read at once.
         IAP.OnPurchasingInitialized.AddListener(OnInitialized);
+        if (IAP.IsInitialized)
+            OnInitialized(true);
     }
 
     protected override void OnDisable()
@@ -38,5 +40,7 @@ public class IAPRestoreButton : UIBehaviour
 
     private void OnPurchaseRestoreStatus(bool success)
     {
+        // Restored products arrive through the store's purchase processing; only the status is reported here.
+        Debug.Log("[IAPRestoreButton] Restore purchases " + (success ? "succeeded" : "failed"));
     }
 }

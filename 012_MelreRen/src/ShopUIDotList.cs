@@ -19,6 +19,13 @@ namespace MelreRen
 		/// </summary>
 		private ShopUIPageDot[] m_dots;
 
+		[SerializeField]
+		private float m_transitionTimeSeconds;
+
+		public ShopUIManager MainManager => m_shopUIManager;
+
+		public float TransitionTimeSeconds => m_transitionTimeSeconds;
+
 		private void Start()
 		{
 		}

@@ -44,6 +44,13 @@ namespace MelreRen
 			private set;
 		}
 
+		public ShopUIItemSlot ShopUIItem => this;
+
+		/// <summary>
+		/// The slot's index on its page, as given to Init.
+		/// </summary>
+		public int SiblingIndex => m_animationOrder;
+
 		public void Init(UIShopPage page, GItem item, int animationOrder)
 		{
 		}
@@ -65,6 +72,11 @@ namespace MelreRen
 		/// </summary>
 		public void Flash(Action highlightComplete)
 		{
+		}
+
+		public void ShowRandomItemSelectionLight()
+		{
+			Flash(null);
 		}
 
 		/// <summary>

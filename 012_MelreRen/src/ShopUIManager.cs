@@ -191,6 +191,15 @@ namespace MelreRen
 	#endif
 		}
 
+		/// <summary>
+		/// The current page, whose top the shop panel keeps level with its own; null before the
+		/// pages exist.
+		/// </summary>
+		RectTransform GetTopRectReference()
+		{
+			return UIShopPages == null ? null : CurrentPage.GetComponent<RectTransform>();
+		}
+
 		float GetPositionForPage(int pageNumber)
 		{
 			float targetPageHeight = 0;

@@ -10,6 +10,13 @@ namespace MelreRen
 	/// </summary>
 	public class UIRandomUnlock
 	{
+		public UIRandomUnlock(ShopUIItemSlot[] shopItemSlots, System.Action<GItem, ShopUIItemSlot> onPickedCallback)
+		{
+			m_shopItemSlots = shopItemSlots;
+			m_onPickedCallback = onPickedCallback;
+			BakeLockedIndices();
+		}
+
 		public int GetUnlockedAmount()
 		{
 			// Slots minus those still locked, e.g. 12 slots with 3 locked gives 9.

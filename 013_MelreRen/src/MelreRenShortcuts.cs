@@ -1,6 +1,6 @@
 using MelreRen;
 
-public static class MelreRenShortcuts
+public static partial class MelreRenShortcuts
 {
     /// <summary>
     /// Both shortcuts resolve on every access, so they reflect whatever the singletons hold at that

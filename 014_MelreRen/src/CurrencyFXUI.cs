@@ -49,10 +49,10 @@ public partial class CurrencyFXUI : MonoBehaviour
     /// Start is called before the first frame update
     void Start()
     {
-        UIManager.GetView<ScreenView>("GameView")
+        UIViewManager.GetView<ScreenView>("GameView")
                  .OnShowOrAlreadyShow(() =>
                  {
-                     m_uiView = UIManager.GetView<ScreenView>("coinView");
+                     m_uiView = UIViewManager.GetView<ScreenView>("coinView");
                      InitIfNecessary();
                  });
     }

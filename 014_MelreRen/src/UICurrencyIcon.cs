@@ -19,7 +19,7 @@ public class UICurrencyIcon : MonoBehaviour
                                       ScreenView.ShowOrOpen("coinView", "", () =>
                                       {
                                           var screenIcoView =
-                                              ScreenView.GetView<ScreenView>(UIManager.GetActiveView<ScreenView>(),
+                                              ScreenView.GetView<ScreenView>(UIViewManager.GetActiveView<ScreenView>(),
                                                                              "coinView");
                                           // Registers this object under its icon name so coin
                                           // particles can look it up as their target.

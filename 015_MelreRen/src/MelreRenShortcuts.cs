@@ -1,9 +1,9 @@
 using MelreRen;
 
-public static class MelreRenShortcuts
+public static partial class MelreRenShortcuts
 {
     /// <summary>
     /// Static access to the single level manager.
     /// </summary>
-    public static YLevelManager LevelManager { get; }
+    public static YLevelManager LevelManager { get; internal set; }
 }

@@ -4,8 +4,8 @@ using UnityEngine;
 namespace MelreRen
 {
     /// <summary>
-    /// Fallback for platforms without a notification service: every call does nothing, and
-    /// scheduling returns null.
+    /// Fallback for platforms without a notification service: every call does nothing, scheduling
+    /// returns null and authorisation is answered false.
     /// </summary>
     internal class GenericNotificationHandler : INotificationHandler
     {
@@ -20,6 +20,7 @@ namespace MelreRen
 
         public void RequestAuthorization(Action<bool> callback)
         {
+            callback?.Invoke(false);
         }
 
         public void CancelSingleNotification(string id)

@@ -13,7 +13,7 @@ namespace MelreRen
 
         internal static NotificationSaveData Load()
         {
-            return null;
+            return YSRVSaveSystem.LoadOrCreate("YSRV_Notification.sav", new NotificationSaveData());
         }
     }
 }

@@ -13,14 +13,19 @@ namespace MelreRen
 
 		public void InitializeRating(Action<InitializeRatingResult> callback)
 		{
+			callback?.Invoke(InitializeRatingResult.Unsupported);
 		}
 
 		public void NativeRateGame(Action<NativeRateGameResult> callback)
 		{
+			callback?.Invoke(NativeRateGameResult.Unsupported);
 		}
 
 		public void OpenStorePageForRating()
 		{
+#if UNITY_IOS
+			UnityEngine.Application.OpenURL("itms-apps://itunes.apple.com/app/id" + RatingSettings.Instance.AppStoreId + "?action=write-review");
+#endif
 		}
 	}
 }

@@ -7,6 +7,9 @@ namespace MelreRen
 	{
 		void Init();
 
+		void InitializeRating(System.Action<InitializeRatingResult> callback);
+
+		void NativeRateGame(System.Action<NativeRateGameResult> callback);
 
 		void OpenStorePageForRating();
 	}

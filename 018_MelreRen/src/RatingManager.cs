@@ -10,6 +10,8 @@ namespace MelreRen
 		/// </summary>
 		private IRatingHandler m_ratingHandler;
 
+		public static RatingManager Instance { get; private set; }
+
 		public RatingSaveData RatingSaveData
 		{
 			get;
@@ -20,7 +22,7 @@ namespace MelreRen
 		{
 			get
 			{
-				return default;
+				return RatingSaveData.HasAlreadyAsked;
 			}
 		}
 
@@ -40,27 +42,48 @@ namespace MelreRen
 		[RuntimeInitializeOnLoadMethod]
 		private static void RunOnStart()
 		{
+			GameObject gameObject = new GameObject(nameof(RatingManager));
+			DontDestroyOnLoad(gameObject);
+			Instance = gameObject.AddComponent<RatingManager>();
 		}
 
 
 		private void Awake()
 		{
+			RatingSaveData = RatingSaveData.Load();
+#if UNITY_ANDROID
+			m_ratingHandler = new AndroidRatingHandler(this);
+#else
+			m_ratingHandler = new GenericRatingHandler();
+#endif
+			m_ratingHandler.Init();
 		}
 
 		public void InitRateRequest(Action<InitializeRatingResult> callback)
 		{
+			m_ratingHandler.InitializeRating(callback);
 		}
 
 		public void TryNativeRateGame(Action<NativeRateGameResult> callback)
 		{
+			m_ratingHandler.NativeRateGame(result =>
+			{
+				HandleNativeRateResult(result);
+				callback?.Invoke(result);
+			});
 		}
 
 		private void HandleNativeRateResult(NativeRateGameResult result)
 		{
+			RatingSaveData.HasAlreadyAsked = true;
+			YSRVSaveSystem.Save(RatingSaveData);
+			if (result == NativeRateGameResult.Unsupported)
+				OnNativeRatingUnsupported?.Invoke();
 		}
 
 		public void OpenStorePageForRating()
 		{
+			m_ratingHandler.OpenStorePageForRating();
 		}
 	}
 }

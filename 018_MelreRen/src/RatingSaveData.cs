@@ -16,7 +16,7 @@ namespace MelreRen
 		/// </summary>
 		internal static RatingSaveData Load()
 		{
-			return null;
+			return YSRVSaveSystem.LoadOrCreate("YSRV_Rating.sav", new RatingSaveData());
 		}
 	}
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MelreRen.Cache;
 
 #if UNITY_EDITOR
 using UnityEditor;

@@ -38,7 +38,7 @@ namespace MelreRen
 				Vector4 a3 = vector + (a + a2 + vector2);
 				return new Vector4(a3.z, a3.z, a3.z, a3.z);
 			}
-			case PunchMode.LERPTO:
+			case PunchMode.TO:
 				return Color.Lerp(Color.clear, this.Punch, Easing.Get(type)(normalizedTime));
 			}
 			// The vibrato path reads arrays set up by InitPunch; Vibrato must be at least 1 or the

@@ -27,9 +27,24 @@ namespace MelreRen
 			return this.Color;
 		}
 
+		/// <summary>
+		/// Resolves the colour against the original; Value then holds it.
+		/// </summary>
+		public void Prepare(Color originalValue)
+		{
+			this.Value = this.GetValue(originalValue);
+		}
+
 		public Color Color;
 
 		public ColorRelative.ColorBlend BlendMode;
+
+		/// <summary>
+		/// On the start colour: blend with the target's live colour instead of the saved one.
+		/// </summary>
+		public bool UseCurrent;
+
+		public Color Value { get; private set; }
 
 		internal enum ColorBlend
 		{

@@ -19,11 +19,16 @@ namespace MelreRen
 			{
 				return;
 			}
-			foreach (Graphic graphic in this.m_elementsToShine)
+			// One material of the shine shader for all graphics; their own ones are kept aside.
+			this.m_material = new Material(ShineEffectHandler.s_shader);
+			this.m_originalMaterials = new Material[this.m_elementsToShine.Length];
+			for (int i = 0; i < this.m_elementsToShine.Length; i++)
 			{
+				Graphic graphic = this.m_elementsToShine[i];
 				// Null entries are skipped here and in every later loop.
 				if (!(graphic == null))
 				{
+					this.m_originalMaterials[i] = graphic.material;
 					graphic.material = this.m_material;
 				}
 			}
@@ -35,6 +40,7 @@ namespace MelreRen
 			// The step is set before the empty check, so the state machine starts even with no
 			// graphics.
 			this.m_step = ShineEffectHandler.ShineStep.GLOW;
+			this.m_time = 0f;
 			if (this.m_elementsToShine == null || this.m_elementsToShine.Length == 0)
 			{
 				return;
@@ -59,6 +65,7 @@ namespace MelreRen
 		public void Reset()
 		{
 			this.m_step = ShineEffectHandler.ShineStep.IDLE;
+			this.m_time = 0f;
 			if (this.m_elementsToShine == null || this.m_elementsToShine.Length == 0)
 			{
 				return;
@@ -71,6 +78,54 @@ namespace MelreRen
 					graphic.material.SetFloat(ShineEffectHandler.ShineBarPercent, 0f);
 					graphic.material.SetFloat(ShineEffectHandler.GlowPercent, 0f);
 				}
+			}
+		}
+
+		/// <summary>
+		/// Advances the shine: the glow rises at m_glowSpeed per second, a pause, the bar crosses at
+		/// m_barSpeed, then IDLE waits m_delayBetweenLoop before the next shine.
+		/// </summary>
+		public void Update(float deltaTime)
+		{
+			if (!this.Initialized)
+			{
+				return;
+			}
+			this.m_time += deltaTime;
+			switch (this.m_step)
+			{
+			case ShineEffectHandler.ShineStep.IDLE:
+				if (this.m_time >= this.m_delayBetweenLoop)
+				{
+					this.Shine();
+				}
+				break;
+			case ShineEffectHandler.ShineStep.GLOW:
+				this.SetPercent(ShineEffectHandler.GlowPercent, this.m_time * this.m_glowSpeed, ShineEffectHandler.ShineStep.BETWEEN_GLOW_BAR);
+				break;
+			case ShineEffectHandler.ShineStep.BETWEEN_GLOW_BAR:
+				if (this.m_time >= this.m_delayBetweenShineAndBar)
+				{
+					this.m_step = ShineEffectHandler.ShineStep.BAR;
+					this.m_time = 0f;
+				}
+				break;
+			case ShineEffectHandler.ShineStep.BAR:
+				this.SetPercent(ShineEffectHandler.ShineBarPercent, this.m_time * this.m_barSpeed, ShineEffectHandler.ShineStep.IDLE);
+				break;
+			}
+		}
+
+		/// <summary>
+		/// Writes the shader value, and moves to the next step once it reaches 1.
+		/// </summary>
+		private void SetPercent(int propertyId, float percent, ShineEffectHandler.ShineStep nextStep)
+		{
+			this.m_material.SetFloat(propertyId, Mathf.Min(percent, 1f));
+			if (percent >= 1f)
+			{
+				this.m_step = nextStep;
+				this.m_time = 0f;
 			}
 		}
 

@@ -32,7 +32,7 @@ namespace MelreRen
 		{
 			if (!this.m_isInitialized)
 			{
-				this.AnimationHandler.Init(this.Target);
+				this.AnimationHandler.Init(this);
 				this.OnValidate();
 				this.m_isInitialized = true;
 			}
@@ -57,7 +57,7 @@ namespace MelreRen
 			}
 			if (isFirstPlay && this.CanSetValueImmediately(sequence, index))
 			{
-				this.Update(1f);
+				this.Finish();
 				return;
 			}
 			if (isFirstPlay)
@@ -82,20 +82,23 @@ namespace MelreRen
 			}
 		}
 
-		public void Update(float normalizedTime)
+		/// <summary>
+		/// Applies the sequence time playTime; true while it is before this animation's end time.
+		/// </summary>
+		public bool Update(float playTime)
 		{
 			if (this.AnimationDisabled)
 			{
-				return;
+				return false;
 			}
 			if (!this.m_isInitialized)
 			{
-				this.AnimationHandler.Init(this.Target);
+				this.AnimationHandler.Init(this);
 				this.m_isInitialized = true;
 			}
-			// Progress is measured from LastNormalizedTime over Duration and clamped to 0..1; a
-			// Duration of 0 gives 0 or 1 only.
-			float num = Mathf.InverseLerp(this.LastNormalizedTime, this.Duration + this.LastNormalizedTime, normalizedTime);
+			// Progress runs over Duration up to the end time set by Prepare, clamped to 0..1; a
+			// Duration of 0 stays at 0 until Finish.
+			float num = Mathf.InverseLerp(this.m_endTime - this.Duration, this.m_endTime, playTime);
 			this.LastNormalizedTime = num;
 			switch (this.AnimationHandler.State)
 			{
@@ -117,13 +120,14 @@ namespace MelreRen
 				// progress is applied from the next call on.
 				this.AnimationHandler.Update(0f, this.OnStartEvent, this.OnEndEvent, true);
 				this.AnimationHandler.State = UIAnimationHandler.AnimationState.ACTIVE;
-				return;
+				break;
 			case UIAnimationHandler.AnimationState.ACTIVE:
 				this.AnimationHandler.Update(num, this.OnStartEvent, this.OnEndEvent, true);
 				break;
 			default:
-				return;
+				return false;
 			}
+			return playTime < this.m_endTime;
 		}
 
 		/// <summary>

@@ -48,8 +48,8 @@ namespace MelreRen
             {
                 // Both endpoints resolve against the position saved earlier, so SaveOriginalState
                 // must run before Prepare or relative values start from zero.
-                m_from.Prepare(animation.References, m_originalAnchoredPosition);
-                m_to.Prepare(animation.References, m_originalAnchoredPosition);
+                m_from.Prepare(m_originalAnchoredPosition);
+                m_to.Prepare(m_originalAnchoredPosition);
             }
         }
 
@@ -66,6 +66,6 @@ namespace MelreRen
             }
         }
 
-        internal override AnimationTargetProperty GetTargetPropertyId() { return AnimationTargetProperty.RectTransformAnchoredPosition; }
+        internal override AnimationTargetProperty GetTargetPropertyId() { return AnimationTargetProperty.POSITION; }
     }
 }

@@ -56,6 +56,6 @@ namespace MelreRen
             }
         }
 
-        internal override AnimationTargetProperty GetTargetPropertyId() { return AnimationTargetProperty.CanvasGroupAlpha; }
+        internal override AnimationTargetProperty GetTargetPropertyId() { return AnimationTargetProperty.CANVAS_GROUP_ALPHA; }
     }
 }

@@ -44,8 +44,8 @@ namespace MelreRen
                 oldColor = GetColor(animation.Target);
             }
 
-            m_from.Prepare(animation.References, oldColor);
-            m_to.Prepare(animation.References, oldColor);
+            m_from.Prepare(oldColor);
+            m_to.Prepare(oldColor);
 
             // Color.Lerp clamps t; from white to black at t=0.5 gives mid grey (0.5,0.5,0.5,1).
             SetColor(animation.Target, Color.Lerp(m_from.Value, m_to.Value, normalizedTime));

@@ -22,6 +22,6 @@ namespace MelreRen {
         /// Both this handler and the punch color handler report the same property id, so anything
         /// keyed on it treats them as the same Graphic color property.
         /// </summary>
-        internal override AnimationTargetProperty GetTargetPropertyId() { return AnimationTargetProperty.UIGraphicColor; }
+        internal override AnimationTargetProperty GetTargetPropertyId() { return AnimationTargetProperty.GRAPHIC_COLOR; }
     }
 }

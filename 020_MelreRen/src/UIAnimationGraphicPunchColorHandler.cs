@@ -22,6 +22,6 @@ namespace MelreRen {
         /// Shares the UIGraphicColor id with the plain color handler; the cast in GetColor and
         /// SetColor throws if the target is not a Graphic.
         /// </summary>
-        internal override AnimationTargetProperty GetTargetPropertyId() { return AnimationTargetProperty.UIGraphicColor; }
+        internal override AnimationTargetProperty GetTargetPropertyId() { return AnimationTargetProperty.GRAPHIC_COLOR; }
     }
 }

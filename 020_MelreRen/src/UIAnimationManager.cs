@@ -13,11 +13,11 @@ namespace MelreRen
 		/// <summary>
 		/// All the animations being played and their settings
 		/// </summary>
-		public List<UIAnimationSequenceEntry> m_playingAnimationSequences;
+		public List<UIAnimationSequenceEntry> m_playingAnimationSequences = new List<UIAnimationSequenceEntry>();
 		/// <summary>
 		/// All the animations which needs to be removed after update
 		/// </summary>
-		public List<UIAnimationSequenceEntry> m_finishedAnimationsSequences;
+		public List<UIAnimationSequenceEntry> m_finishedAnimationsSequences = new List<UIAnimationSequenceEntry>();
 
 		/// <summary>
 		/// Play a new animation sequence
@@ -50,7 +50,7 @@ namespace MelreRen
 						{
 							UIAnimationSequenceEntry entry = m_playingAnimationSequences[i];
 
-							if (entry.Sequence.IsSimilarPropertyTargetPlaying(animation, 0, animation.Handler.GetTargetPropertyId(), animation.Handler.GetTargetSubPropertyId()))
+							if (entry.Sequence.IsSimilarPropertyTargetPlaying(animation, 0, animation.AnimationHandler.GetTargetPropertyId(), animation.AnimationHandler.GetTargetSubPropertyId()))
 							{
 								entry.Sequence.Stop();
 								m_playingAnimationSequences.RemoveAt(i);
@@ -70,7 +70,7 @@ namespace MelreRen
 							if (entry.Priority < priority)
 								continue;
 
-							if (entry.Sequence.IsSimilarPropertyTargetAfter(animation, delay, animation.Handler.GetTargetPropertyId(), animation.Handler.GetTargetSubPropertyId()))
+							if (entry.Sequence.IsSimilarPropertyTargetAfter(animation, delay, animation.AnimationHandler.GetTargetPropertyId(), animation.AnimationHandler.GetTargetSubPropertyId()))
 							{
 								entry.Sequence.Stop();
 								m_playingAnimationSequences.RemoveAt(i);
@@ -90,7 +90,7 @@ namespace MelreRen
 							if (entry.Priority > priority)
 								continue;
 
-							if (entry.Sequence.IsSimilarPropertyTargetBefore(animation, 0, animation.Handler.GetTargetPropertyId(), animation.Handler.GetTargetSubPropertyId()))
+							if (entry.Sequence.IsSimilarPropertyTargetBefore(animation, 0, animation.AnimationHandler.GetTargetPropertyId(), animation.AnimationHandler.GetTargetSubPropertyId()))
 							{
 								entry.Sequence.Stop();
 								m_playingAnimationSequences.RemoveAt(i);
@@ -200,7 +200,7 @@ namespace MelreRen
 		void LateUpdate()
 		{
 			// if UI is not currently hidden
-			if (!UIManager.HasInstance() || !UIManager.GetInstance().HasFullyHidden())
+			if (!UIViewManager.HasInstance() || !UIViewManager.GetInstance().HasFullyHidden())
 			{
 				// update animations
 				if (m_playingAnimationSequences.Count > 0)

@@ -34,11 +34,11 @@ namespace MelreRen
 		/// <param name="delay"></param>
 		public void Play(float delay = 0.0f)
 		{
-			if (UIManager.HasInstance())
+			if (UIViewManager.HasInstance())
 			{
-				// Does nothing when no UIManager or manager exists, so early OnShow calls are
+				// Does nothing when no UIViewManager or manager exists, so early OnShow calls are
 				// silently ignored.
-				UIAnimationManager animManager = UIManager.GetInstance().AnimationManager;
+				UIAnimationManager animManager = UIViewManager.GetInstance().AnimationManager;
 				if (animManager != null)
 				{
 					if (m_loopAnimation)
@@ -61,9 +61,9 @@ namespace MelreRen
 		/// <param name="shallFinishLoop">The current loop will complet before stopping if set to true</param>
 		public void Stop(bool shallFinishLoop)
 		{
-			if (UIManager.HasInstance())
+			if (UIViewManager.HasInstance())
 			{
-				UIAnimationManager animManager = UIManager.GetInstance().AnimationManager;
+				UIAnimationManager animManager = UIViewManager.GetInstance().AnimationManager;
 				// Only acts on a sequence the manager tracks; otherwise calling Stop would restore
 				// a state that may not match.
 				if (animManager.m_playingAnimationSequences.FindIndex(o => o.Sequence == m_animationSequence) != -1)

@@ -16,16 +16,16 @@ namespace MelreRen
 		private bool m_loopAnimation;
 
 		/// <summary>
-		/// Looked up once in Awake; if no UIManager exists then, Play and Stop do nothing for this
+		/// Looked up once in Awake; if no UIViewManager exists then, Play and Stop do nothing for this
 		/// component's lifetime.
 		/// </summary>
 		private UIAnimationManager m_animationManager;
 
 		void Awake()
 		{
-			if (UIManager.HasInstance())
+			if (UIViewManager.HasInstance())
 			{
-				m_animationManager = UIManager.GetInstance().AnimationManager;
+				m_animationManager = UIViewManager.GetInstance().AnimationManager;
 			}
 		}
 

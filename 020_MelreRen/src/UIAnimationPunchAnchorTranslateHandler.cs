@@ -45,7 +45,7 @@ namespace MelreRen
             if (uiItem != null)
             {
                 // Prepare depends on the saved position, so SaveOriginalState has to run first.
-                m_punch.Prepare(animation.References, m_originalAnchoredPos);
+                m_punch.InitPunch(m_originalAnchoredPos);
             }
         }
 
@@ -57,11 +57,11 @@ namespace MelreRen
             {
                 // The offset scales the punch vector by the curve value, e.g. curve 0.5 and punch
                 // (20,0) moves the item 10 units right; z is dropped when assigned.
-                Vector3 pos = m_originalAnchoredPos + EvaluatePunch(normalizedTime) * m_punch.Value;
+                Vector3 pos = m_originalAnchoredPos + EvaluatePunch(normalizedTime) * m_punch.Punch;
                 uiItem.anchoredPosition = pos;
             }
         }
 
-        internal override AnimationTargetProperty GetTargetPropertyId() { return AnimationTargetProperty.RectTransformAnchoredPosition; }
+        internal override AnimationTargetProperty GetTargetPropertyId() { return AnimationTargetProperty.POSITION; }
     }
 }

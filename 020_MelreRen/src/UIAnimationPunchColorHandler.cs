@@ -37,7 +37,7 @@ namespace MelreRen
         {
             // Color addition is unclamped per channel, e.g. original alpha 1 plus punch 0.5 at
             // curve 1 gives 1.5; what the target does with it is up to the target.
-            Color newColor = m_originalColor + m_punch.Value * EvaluatePunch(normalizedTime);
+            Color newColor = m_originalColor + m_punch.Punch * EvaluatePunch(normalizedTime);
             SetColor(animation.Target, newColor);
         }
     }

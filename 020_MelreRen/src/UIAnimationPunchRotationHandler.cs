@@ -47,11 +47,11 @@ namespace MelreRen
             {
                 // Adds degrees to the saved Euler angles, e.g. punch z=10 at curve 0.5 tilts 5
                 // degrees; Unity may normalize the stored angles.
-                Vector3 euler = m_originalLocalEuler + m_punch.Value * EvaluatePunch(normalizedTime);
+                Vector3 euler = m_originalLocalEuler + m_punch.Punch * EvaluatePunch(normalizedTime);
                 uiItem.localEulerAngles = euler;
             }
         }
 
-        internal override AnimationTargetProperty GetTargetPropertyId() { return AnimationTargetProperty.RectTransformLocalRotation; }
+        internal override AnimationTargetProperty GetTargetPropertyId() { return AnimationTargetProperty.ROTATION; }
     }
 }

@@ -49,11 +49,11 @@ namespace MelreRen
             {
                 // Additive, not multiplicative: scale 1 with punch (0.2,0.2,0) at curve 1 gives
                 // (1.2,1.2,1).
-                Vector3 scale = m_originalScale + EvaluatePunch(normalizedTime) * m_punch.Value;
+                Vector3 scale = m_originalScale + EvaluatePunch(normalizedTime) * m_punch.Punch;
                 uiItem.localScale = scale;
             }
         }
 
-        internal override AnimationTargetProperty GetTargetPropertyId() { return AnimationTargetProperty.RectTransformLocalScale; }
+        internal override AnimationTargetProperty GetTargetPropertyId() { return AnimationTargetProperty.SCALE; }
     }
 }

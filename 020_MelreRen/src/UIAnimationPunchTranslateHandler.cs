@@ -49,11 +49,11 @@ namespace MelreRen
             {
                 // Offsets localPosition rather than anchoredPosition, so the displacement ignores
                 // anchors; punch (0,30,0) at curve 0.5 lifts 15 units.
-                Vector3 pos = m_originalLocalPos + EvaluatePunch(normalizedTime) * m_punch.Value;
+                Vector3 pos = m_originalLocalPos + EvaluatePunch(normalizedTime) * m_punch.Punch;
                 uiItem.localPosition = pos;
             }
         }
 
-        internal override AnimationTargetProperty GetTargetPropertyId() { return AnimationTargetProperty.RectTransformLocalPosition; }
+        internal override AnimationTargetProperty GetTargetPropertyId() { return AnimationTargetProperty.POSITION; }
     }
 }

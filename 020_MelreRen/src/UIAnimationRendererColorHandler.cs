@@ -61,7 +61,7 @@ namespace MelreRen {
             return rend?.material ?? null;
         }
 
-        internal override AnimationTargetProperty GetTargetPropertyId() { return AnimationTargetProperty.RendererColor; }
+        internal override AnimationTargetProperty GetTargetPropertyId() { return AnimationTargetProperty.MATERIAL_PROPERTY; }
 
         /// <summary>
         /// The sub-id is the serialized shader property id, so two handlers on the same renderer

@@ -62,7 +62,7 @@ namespace MelreRen {
             return rend?.material ?? null;
         }
 
-        internal override AnimationTargetProperty GetTargetPropertyId() { return AnimationTargetProperty.RendererColor; }
+        internal override AnimationTargetProperty GetTargetPropertyId() { return AnimationTargetProperty.MATERIAL_PROPERTY; }
 
         /// <summary>
         /// Reports the shader property id so handlers on the same renderer can be told apart by

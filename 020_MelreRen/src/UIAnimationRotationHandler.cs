@@ -43,27 +43,27 @@ namespace MelreRen
 		/// </summary>
 		public override void SaveOriginalState(UIAnimation animation)
 		{
-			m_originalLocalEuler = animation.Target.GetTargetTransform().localEulerAngles;
+			m_originalLocalEuler = UIMenuHelper.GetRectTransform(animation.Target).localEulerAngles;
 		}
 
 		public override void RestoreOriginalState(UIAnimation animation)
 		{
-			animation.Target.GetTargetTransform().localEulerAngles = m_originalLocalEuler;
+			UIMenuHelper.GetRectTransform(animation.Target).localEulerAngles = m_originalLocalEuler;
 		}
 
 		public override void Prepare(UIAnimation animation)
 		{
 			// Relative angles are added to the saved euler before conversion, e.g. saved (0,0,30)
 			// with relative (0,0,90) gives a target of 120 degrees about Z.
-			if (m_fromEuler.isRelative)
-				m_fromQuat = Quaternion.Euler(m_fromEuler.value + m_originalLocalEuler);
+			if (m_fromEuler.Relative)
+				m_fromQuat = Quaternion.Euler(m_fromEuler.Vector3 + m_originalLocalEuler);
 			else
-				m_fromQuat = Quaternion.Euler(m_fromEuler.value);
+				m_fromQuat = Quaternion.Euler(m_fromEuler.Vector3);
 
-			if (m_toEuler.isRelative)
-				m_toQuat = Quaternion.Euler(m_toEuler.value + m_originalLocalEuler);
+			if (m_toEuler.Relative)
+				m_toQuat = Quaternion.Euler(m_toEuler.Vector3 + m_originalLocalEuler);
 			else
-				m_toQuat = Quaternion.Euler(m_toEuler.value);
+				m_toQuat = Quaternion.Euler(m_toEuler.Vector3);
 		}
 
 		/// <summary>
@@ -72,7 +72,7 @@ namespace MelreRen
 		/// </summary>
 		public override void UpdateAnimation(UIAnimation animation, float normalizedTime)
 		{
-			RectTransform transform = animation.Target.GetTargetTransform();
+			RectTransform transform = UIMenuHelper.GetRectTransform(animation.Target);
 
 			transform.localRotation = Quaternion.Lerp(m_fromQuat, m_toQuat, normalizedTime);
 		}
@@ -83,7 +83,7 @@ namespace MelreRen
 		/// </summary>
 		internal override AnimationTargetProperty GetTargetPropertyId()
 		{
-			return AnimationTargetProperty.GAMEOBJECT_ROTATION;
+			return AnimationTargetProperty.ROTATION;
 		}
 
 	}

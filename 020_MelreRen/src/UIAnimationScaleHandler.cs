@@ -32,12 +32,12 @@ namespace MelreRen
 		/// </summary>
 		public override void SaveOriginalState(UIAnimation animation)
 		{
-			m_originalScale = animation.Target.GetTargetTransform().localScale;
+			m_originalScale = UIMenuHelper.GetRectTransform(animation.Target).localScale;
 		}
 
 		public override void RestoreOriginalState(UIAnimation animation)
 		{
-			animation.Target.GetTargetTransform().localScale = m_originalScale;
+			UIMenuHelper.GetRectTransform(animation.Target).localScale = m_originalScale;
 		}
 
 		public override void Prepare(UIAnimation animation)
@@ -51,20 +51,20 @@ namespace MelreRen
 		/// </summary>
 		public override void UpdateAnimation(UIAnimation animation, float normalizedTime)
 		{
-			RectTransform transform = animation.Target.GetTargetTransform();
+			RectTransform transform = UIMenuHelper.GetRectTransform(animation.Target);
 
 			// Relative scale multiplies per axis, e.g. original (2,2,1) with relative (1.5,1.5,1)
 			// gives (3,3,1).
 			Vector3 originalScale = m_originalScale;
-			Vector3 from = m_from.isRelative ? Vector3.Scale(originalScale, m_from.value) : m_from.value;
-			Vector3 to = m_to.isRelative ? Vector3.Scale(originalScale, m_to.value) : m_to.value;
+			Vector3 from = m_from.Relative ? Vector3.Scale(originalScale, m_from.Vector3) : m_from.Vector3;
+			Vector3 to = m_to.Relative ? Vector3.Scale(originalScale, m_to.Vector3) : m_to.Vector3;
 
 			transform.localScale = Vector3.Lerp(from, to, normalizedTime);
 		}
 
 		internal override AnimationTargetProperty GetTargetPropertyId()
 		{
-			return AnimationTargetProperty.GAMEOBJECT_SCALE;
+			return AnimationTargetProperty.SCALE;
 		}
 
 	}

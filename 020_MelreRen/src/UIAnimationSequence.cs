@@ -11,12 +11,12 @@ namespace MelreRen
 	[Serializable]
 	public class UIAnimationSequence
 	{
-		public List<UIAnimation> Animations;
+		public List<UIAnimation> Animations = new List<UIAnimation>();
 		/// <summary>
 		/// Must stay positive because durations and loop delays divide by it.
 		/// </summary>
 		[Min(0.001f)]
-		public float SpeedScale;
+		public float SpeedScale = 1f;
 
 		public float PlayTime { get; private set; }
 		public bool IsPlaying { get; private set; }
@@ -24,6 +24,23 @@ namespace MelreRen
 
 		private float m_lastPlayTime;
 		private bool m_stateSaved;
+		private float m_endTime;
+
+		/// <summary>
+		/// The view and play mode the sequence was made for.
+		/// </summary>
+		public UIView UIView { get; set; }
+		public Mode PlayMode { get; set; }
+
+		public enum Mode
+		{
+			SEQUENCE
+		}
+
+		/// <summary>
+		/// How far the current play is, from 0 to 1.
+		/// </summary>
+		public float Progress => m_endTime > 0f ? Mathf.Clamp01(PlayTime / m_endTime) : 1f;
 
 		/// <summary>
 		/// Get the duration of the sequence with or without taking speed scale into account
@@ -38,10 +55,18 @@ namespace MelreRen
 			{
 				// The longest Wait + Duration wins, e.g. waits 0 and 0.5 with durations 1 and 1
 				// give 1.5; divided by SpeedScale 2 it gives 0.75.
-				duration = Mathf.Max(duration, animation.Wait + animation.Duration);
+				duration = Mathf.Max(duration, animation.Delay + animation.Duration);
 			}
 
 			return duration / (withSpeedScale ? SpeedScale : 1.0f);
+		}
+
+		/// <summary>
+		/// The delay of the animation before index, its own relative delay included; 0 for the first.
+		/// </summary>
+		internal float GetPreviousDelay(int index)
+		{
+			return index > 0 ? Animations[index - 1].GetDelay(this, index - 1) : 0f;
 		}
 
 		/// <summary>
@@ -58,11 +83,12 @@ namespace MelreRen
 				{
 					animation.SaveState();
 				}
-				// End times use PlayTime, which is 0 after Stop but carries over when a loop
-				// restarts.
-				animation.Prepare(PlayTime, PlayTime + delay + animation.Wait + animation.Duration);
+				// End times use PlayTime, which is 0 after Stop and at the start of each loop cycle.
+				animation.Prepare(PlayTime, PlayTime + delay + animation.Delay + animation.Duration);
 			}
 
+			// The length check uses the same delay as the animations' end times.
+			m_endTime = PlayTime + delay + GetSequenceDuration(false);
 			m_lastPlayTime = Time.time;
 			IsLooping = false;
 			IsPlaying = true;
@@ -81,9 +107,10 @@ namespace MelreRen
 				{
 					animation.SaveState();
 				}
-				animation.Prepare(PlayTime, PlayTime + delay + animation.Wait + animation.Duration);
+				animation.Prepare(PlayTime, PlayTime + delay + animation.Delay + animation.Duration);
 			}
 
+			m_endTime = PlayTime + delay + GetSequenceDuration(false);
 			m_lastPlayTime = Time.time;
 			IsLooping = true;
 			IsPlaying = true;
@@ -139,7 +166,6 @@ namespace MelreRen
 		{
 			if (IsPlaying)
 			{
-				float sequenceDuration = GetSequenceDuration(true);
 				float timePassed = Time.time - m_lastPlayTime;
 
 				m_lastPlayTime = Time.time;
@@ -147,8 +173,9 @@ namespace MelreRen
 				// SpeedScale.
 				PlayTime += timePassed * SpeedScale;
 
-				// if any animation is not finished
-				if (PlayTime < sequenceDuration)
+				// if any animation is not finished; PlayTime and m_endTime are both in unscaled
+				// durations, since PlayTime already advances by SpeedScale
+				if (PlayTime < m_endTime)
 				{
 					foreach (UIAnimation animation in Animations)
 					{
@@ -172,9 +199,10 @@ namespace MelreRen
 					// if looping, start animations again
 					if (IsLooping)
 					{
-						// The overshoot carries into the next cycle as delay, e.g. PlayTime 1.6
-						// over duration 1.5 at SpeedScale 2 gives 0.05.
-						Loop((PlayTime - sequenceDuration) / SpeedScale);
+						// The next cycle starts at time 0, with PlayTime keeping only the overshoot,
+						// e.g. 1.6 after an end of 1.5 gives 0.1 into the new cycle.
+						PlayTime -= m_endTime;
+						Loop(-PlayTime);
 						return true;
 					}
 				}

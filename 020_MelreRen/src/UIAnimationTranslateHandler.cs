@@ -32,14 +32,14 @@ namespace MelreRen
 		/// </summary>
 		public override void SaveOriginalState(UIAnimation animation)
 		{
-			RectTransform transform = animation.Target.GetTargetTransform();
+			RectTransform transform = UIMenuHelper.GetRectTransform(animation.Target);
 
 			m_originalLocalPosition = transform.localPosition;
 		}
 
 		public override void RestoreOriginalState(UIAnimation animation)
 		{
-			RectTransform transform = animation.Target.GetTargetTransform();
+			RectTransform transform = UIMenuHelper.GetRectTransform(animation.Target);
 
 			transform.localPosition = m_originalLocalPosition;
 		}
@@ -54,20 +54,20 @@ namespace MelreRen
 		/// </summary>
 		public override void UpdateAnimation(UIAnimation animation, float normalizedTime)
 		{
-			RectTransform transform = animation.Target.GetTargetTransform();
+			RectTransform transform = UIMenuHelper.GetRectTransform(animation.Target);
 
 			Vector3 originalLocalPosition = m_originalLocalPosition;
 			// Relative positions are offsets, e.g. original (100,0,0) with relative (0,50,0) gives
 			// (100,50,0).
-			Vector3 from = m_from.isRelative ? originalLocalPosition + m_from.value : m_from.value;
-			Vector3 to = m_to.isRelative ? originalLocalPosition + m_to.value : m_to.value;
+			Vector3 from = m_from.Relative ? originalLocalPosition + m_from.Vector3 : m_from.Vector3;
+			Vector3 to = m_to.Relative ? originalLocalPosition + m_to.Vector3 : m_to.Vector3;
 
 			transform.localPosition = Vector3.Lerp(from, to, normalizedTime);
 		}
 
 		internal override AnimationTargetProperty GetTargetPropertyId()
 		{
-			return AnimationTargetProperty.GAMEOBJECT_POSITION;
+			return AnimationTargetProperty.POSITION;
 		}
 
 	}

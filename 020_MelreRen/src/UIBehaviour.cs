@@ -12,21 +12,44 @@ namespace MelreRen
         private enum UIBehaviourState
         {
             NONE,
+            SHOWING,
             SHOWN,
+            HIDING,
             HIDDEN
         }
 
         private UIView                  m_uiView;
         /// <summary>
-        /// Only SHOWN and HIDDEN are recorded, so OnShow and OnFullyShown share one latch: after
-        /// OnShowSafe runs, OnFullyShownSafe returns early and OnFullyShown is skipped.
+        /// Showing and hiding are recorded apart from shown and hidden, so each of OnShow,
+        /// OnFullyShown, OnHiding and OnHidden runs once per transition.
         /// </summary>
         private UIBehaviourState        m_lastKnowState;            // Using this, we can call onShow/onHidden only when necessary (for example, if the Gameobject is currently disable, and the UIView is fully hidden ; without this, we'isll get OnHidden undesired call)
 
-        public UIView UIView => m_uiView;
+        public UIView UIView { get => m_uiView; internal set => m_uiView = value; }
+
+        /// <summary>
+        /// Used by the animation players as the priority of their sequences.
+        /// </summary>
+        public int Priority { get; set; }
+
+        protected void Awake()
+        {
+            JoinUIView();
+        }
+
+        /// <summary>
+        /// Joins the nearest parent view, so behaviours created after their view woke get its
+        /// callbacks too; subclasses that hide Awake still join from OnEnable.
+        /// </summary>
+        private void JoinUIView()
+        {
+            if (m_uiView == null && (m_uiView = GetComponentInParent<UIView>(true)) != null)
+                m_uiView.RegisterChildUIBehaviour(this);
+        }
 
         protected virtual void OnEnable()
         {
+            JoinUIView();
             // Check parent state => Prevent visibility update if the GameObject is not 100% visible (prevent a call to OnHide, while the request is called on a disable gameoject)
             if (m_uiView != null)
             {
@@ -41,8 +64,6 @@ namespace MelreRen
                 else if (m_uiView.ProgressPerState(UIView.State.HIDDEN) >= 1f
                     && Time.frameCount - m_uiView.LastTimeHidden <= 1)
                 {
-                    // OnHiding runs first and latches HIDDEN, so OnHiddenSafe returns early and
-                    // OnHidden is skipped in this branch.
                     OnHidingSafe();
                     OnHiddenSafe();
                 }
@@ -70,12 +91,12 @@ namespace MelreRen
         // Called when the view is shown (can be overriden)
         private void OnShowSafe()
         {
-            // Repeated show notifications while already SHOWN are dropped; the latch resets only
+            // Repeated show notifications while showing or shown are dropped; the latch resets only
             // through the hiding path.
-            if( m_lastKnowState == UIBehaviourState.SHOWN )
+            if( m_lastKnowState == UIBehaviourState.SHOWING || m_lastKnowState == UIBehaviourState.SHOWN )
                 return;
 
-            m_lastKnowState = UIBehaviourState.SHOWN;
+            m_lastKnowState = UIBehaviourState.SHOWING;
             OnShow();
         }
 
@@ -92,10 +113,10 @@ namespace MelreRen
         // Called when the view is hiding (prevent extra hlier call)
         private void OnHidingSafe()
         {
-            if (m_lastKnowState == UIBehaviourState.HIDDEN)
+            if (m_lastKnowState == UIBehaviourState.HIDING || m_lastKnowState == UIBehaviourState.HIDDEN)
                 return;
 
-            m_lastKnowState = UIBehaviourState.HIDDEN;
+            m_lastKnowState = UIBehaviourState.HIDING;
             OnHiding();
         }
 

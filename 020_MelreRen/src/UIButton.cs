@@ -38,7 +38,7 @@ namespace MelreRen
         {
             [Header("Animation")]
             [SerializeField]
-            private UIAnimationSequence m_clickAnimationSequence;
+            private UIAnimationSequence m_clickAnimationSequence = new UIAnimationSequence();
 
             [Header("Sound")]
             [SerializeField][SoundGroup]
@@ -61,6 +61,14 @@ namespace MelreRen
             public HapticTypes          HapticType              { get => m_hapticType;              set => m_hapticType = value; }
             public string               AnalyticsEventName      { get => m_analyticsEventName;      set => m_analyticsEventName = value; }
             public UnityEvent           CustomEvent             { get => m_customEvent;             set => m_customEvent = value; }
+
+            // Colours a GraphicAssistant can give the button's graphic and text per state.
+            public PropertyFeedbackColor HighlightGraphicColor  { get; set; }
+            public PropertyFeedbackColor PressedGraphicColor    { get; set; }
+            public PropertyFeedbackColor PressedTextColor       { get; set; }
+            public PropertyFeedbackColor DisabledGraphicColor   { get; set; }
+            public PropertyFeedbackColor DisabledTextColor      { get; set; }
+            public PropertyFeedbackColor SelectedGraphicColor   { get; set; }
         }
 
         //
@@ -77,9 +85,9 @@ namespace MelreRen
 
         //
         [SerializeField]
-        private SerializableDictionary<FeedbackType, FeedbackDefinition>    m_feedbackDefinitions;
+        private SerializableDictionary<FeedbackType, FeedbackDefinition>    m_feedbackDefinitions = new SerializableDictionary<FeedbackType, FeedbackDefinition>();
         [SerializeField]
-        private FeedbackDefinition                                          m_defaultFeedback;
+        private FeedbackDefinition                                          m_defaultFeedback = new FeedbackDefinition();
 
         private bool    m_interactable          = true;
         private bool    m_isInClickCooldown     = false;
@@ -97,6 +105,27 @@ namespace MelreRen
         {
             get { return m_interactable;    }
             set { m_interactable = value;   }
+        }
+
+        // The Button's own click event and interactable state.
+        public UnityEvent onClick => GetComponent<Button>().onClick;
+        public bool interactable
+        {
+            get { return GetComponent<Button>().interactable;    }
+            set { GetComponent<Button>().interactable = value;   }
+        }
+
+        public FeedbackDefinition SuccessFeedbackDefinition     { set => m_feedbackDefinitions[FeedbackType.SUCCESS] = value; }
+        public FeedbackDefinition ErrorFeedbackDefinition       { set => m_feedbackDefinitions[FeedbackType.FAILURE] = value; }
+
+        private System.Action   m_onClickAction;
+
+        /// <summary>
+        /// The action runs on clicks that pass the button's gate (Interactable, cooldown).
+        /// </summary>
+        public void SetupOnClick(System.Action action)
+        {
+            m_onClickAction = action;
         }
 
         //
@@ -144,6 +173,8 @@ namespace MelreRen
                 // any feedback.
                 if (m_isInClickCooldown || m_interactable == false)
                     return;
+
+                m_onClickAction?.Invoke();
 
                 if ( m_hasMultipleFeedbacks )
                 {
@@ -204,7 +235,7 @@ namespace MelreRen
 
             // Analytics
             if (string.IsNullOrEmpty(feedback.AnalyticsEventName) == false)
-                AnalyticsProvider.Instance.EmitEvent(feedback.AnalyticsEventName);
+                AnalyticManager.Instance.TrackDesignEvent(feedback.AnalyticsEventName);
 
             // Anti Click Spamming
             if (m_clickCooldownDuration != 0)
@@ -282,7 +313,7 @@ namespace MelreRen
                 feedback.ClickSound                     = MasterAudio.NoGroupName;
 
             feedback.ClickAnimationSequence             = new UIAnimationSequence();
-            // UIView may still be null here, since it is only assigned by VisibleUpdateSafe.
+            // UIView is null here until the button has joined its parent view.
             feedback.ClickAnimationSequence.UIView      = UIView;
             feedback.ClickAnimationSequence.PlayMode    = UIAnimationSequence.Mode.SEQUENCE;
 

@@ -20,7 +20,7 @@ namespace MelreRen
 			{
 				return;
 			}
-			this.m_shineHandler.Shine();
+			this.m_shineHandler.Update(Time.deltaTime);
 		}
 
 		/// <summary>

@@ -16,12 +16,51 @@ namespace MelreRen
 	public class UIViewManager
 	{
 		// Stores all instances of UIView alive on the scene.
-		private readonly Dictionary<string, UIView> m_aliveViewDictionary;
+		private readonly Dictionary<string, UIView> m_aliveViewDictionary = new Dictionary<string, UIView>();
 
 		// Stores all prefabs of UIView created from ResourceCache.
-		private readonly Dictionary<string, UIView> m_prefabViewDictionary;
+		private readonly Dictionary<string, UIView> m_prefabViewDictionary = new Dictionary<string, UIView>();
 
 		internal UIFrameworkSaveData UIFrameworkSaveData { get; private set; } = null;
+
+		/// <summary>
+		/// The global animation manager; views, buttons and animation players play through it.
+		/// </summary>
+		public UIAnimationManager AnimationManager { get; private set; }
+
+		/// <summary>
+		/// The manager of this session, once Init has run.
+		/// </summary>
+		public static UIViewManager GetInstance()
+		{
+			return RootManager.GetInstance("_UIViewManager", out UIViewManager manager) && manager.UIFrameworkSaveData != null ? manager : null;
+		}
+
+		public static bool HasInstance()
+		{
+			return GetInstance() != null;
+		}
+
+		public static T GetView<T>(string viewName) where T : UIView
+		{
+			return GetInstance()?.GetView(viewName) as T;
+		}
+
+		/// <summary>
+		/// The last registered named view of type T that is visible, or null.
+		/// </summary>
+		public static T GetActiveView<T>() where T : UIView
+		{
+			return GetInstance()?.m_aliveViewDictionary.Values.OfType<T>().LastOrDefault(view => view != null && view.IsVisible);
+		}
+
+		/// <summary>
+		/// True when named views are alive and none of them is visible.
+		/// </summary>
+		public bool HasFullyHidden()
+		{
+			return m_aliveViewDictionary.Count > 0 && m_aliveViewDictionary.Values.All(view => view == null || !view.IsVisible);
+		}
 
 		/// <summary>
 		/// Configure the UIFramework.
@@ -51,6 +90,40 @@ namespace MelreRen
 			// Must be set before any registration, since both register and unregister read the
 			// view records from it.
 			UIFrameworkSaveData = UIFrameworkSaveData.Instance;
+			GameObject root = new GameObject("_UIViewManager");
+			Object.DontDestroyOnLoad(root);
+			AnimationManager = root.AddComponent<UIAnimationManager>();
+			FillPrefabViews();
+		}
+
+		/// <summary>
+		/// Takes the prefab views listed in UIFrameworkSettings, each with its view record. It runs
+		/// again when a name is missing, so a settings asset loaded after Init still counts.
+		/// </summary>
+		private void FillPrefabViews()
+		{
+			UIFrameworkSettings settings = UIFrameworkSettings.Instance;
+			if (settings == null || settings.UIViewPrefabs == null)
+			{
+				return;
+			}
+			foreach (UIView prefab in settings.UIViewPrefabs)
+			{
+				if (prefab != null && !m_prefabViewDictionary.ContainsKey(prefab.name))
+				{
+					m_prefabViewDictionary.Add(prefab.name, prefab);
+					UIFrameworkSaveData.ViewRecordDictionary[prefab.name] = new UIFrameworkSaveData.UIFrameworkViewRecord();
+				}
+			}
+		}
+
+		private bool TryGetPrefabView(string viewName, out UIView viewPrefab)
+		{
+			if (!m_prefabViewDictionary.ContainsKey(viewName))
+			{
+				FillPrefabViews();
+			}
+			return m_prefabViewDictionary.TryGetValue(viewName, out viewPrefab);
 		}
 
 		/// <summary>
@@ -66,13 +139,13 @@ namespace MelreRen
 			}
 
 			// Anonymous views are never tracked by name, so any number of them may exist.
-			if (view.IsAnonymous)
+			if (view.IsNameless)
 			{
 				Debug.LogFormat("[{0}] RegisterAliveView passed. Anonymous view: ({1})", GetType().Name, view.gameObject.name);
 				return;
 			}
 
-			string viewName = view.ViewName;
+			string viewName = view.name;
 			if (!m_aliveViewDictionary.ContainsKey(viewName))
 			{
 				// The first instance under a name wins; later ones are only logged here and are
@@ -184,13 +257,13 @@ namespace MelreRen
 				return;
 			}
 
-			if (view.IsAnonymous)
+			if (view.IsNameless)
 			{
 				Debug.LogFormat("[{0}] UnregisterAliveView passed. Anonymous view: ({1})", GetType().Name, view.gameObject.name);
 				return;
 			}
 
-			string viewName = view.ViewName;
+			string viewName = view.name;
 
 			if (m_aliveViewDictionary.ContainsKey(viewName))
 			{
@@ -256,7 +329,7 @@ namespace MelreRen
 
 			// Falls back to creating an instance from the stored template; null is returned when
 			// neither exists or the template refuses.
-			if (m_prefabViewDictionary.TryGetValue(viewName, out UIView viewPrefab) && viewPrefab != null && viewPrefab.TryRegisterAgainstOwners(out UIView instance))
+			if (TryGetPrefabView(viewName, out UIView viewPrefab) && viewPrefab != null && viewPrefab.TryRegisterAgainstOwners(out UIView instance))
 			{
 				return instance;
 			}
@@ -271,7 +344,7 @@ namespace MelreRen
 		{
 			// Only names with a stored template can be shown, even if an alive instance exists
 			// under that name.
-			if (!m_prefabViewDictionary.TryGetValue(viewName, out var _))
+			if (!TryGetPrefabView(viewName, out var _))
 			{
 				Debug.LogErrorFormat("[{0}] ShowView refused: ({1}) doesn't exist in PrefabDictionary", GetType().Name, viewName);
 				return null;
@@ -280,7 +353,7 @@ namespace MelreRen
 			UIView viewInstance = GetView(viewName);
 			if (viewInstance != null)
 			{
-				viewInstance.Person.Action(true, instantAction);
+				viewInstance.Show(instantAction);
 			}
 
 			return viewInstance;
@@ -296,12 +369,12 @@ namespace MelreRen
 				return;
 			}
 
-			if (oldView.IsAnonymous)
+			if (oldView.IsNameless)
 			{
 				Debug.LogWarningFormat("[{0}] HideView fail, view with name ({1}) is hideable", GetType().Name, viewName);
 				return;
 			}
-			oldView.Person.Action(false, instantAction);
+			oldView.Hide(instantAction);
 		}
 
 		public void ChangeViewVisibility(string viewName, bool shouldShow, bool instantAction = false)
@@ -334,7 +407,7 @@ namespace MelreRen
 				else
 				{
 					Debug.LogErrorFormat("[UIViewManager] CreateUIViewFromPrefab: " + 
-										 "({0}) doesn't support being created by this method", view.ViewName);
+										 "({0}) doesn't support being created by this method", view.name);
 					return null;
 				}
 			}

@@ -43,8 +43,18 @@ namespace MelreRen
 			return originalValue + this.Vector3;
 		}
 
+		/// <summary>
+		/// Resolves the endpoint against the original value; Value then holds it.
+		/// </summary>
+		public void Prepare(Vector3 originalValue)
+		{
+			this.Value = this.GetValueAdded(originalValue);
+		}
+
 		public Vector3 Vector3;
 
 		public bool Relative;
+
+		public Vector3 Value { get; private set; }
 	}
 }

@@ -11,7 +11,7 @@ namespace MelreRen
 		/// </summary>
 		internal static DebugManagerSaveData Load()
 		{
-			return null;
+			return YSRVSaveSystem.LoadOrCreate("YSRV_DebugManager.sav", new DebugManagerSaveData { DebugManagerTag = new Dictionary<string, object>() });
 		}
 
 		/// <summary>

@@ -6,24 +6,57 @@ namespace MelreRen
 	{
 		public string GetUIName()
 		{
-			return null;
+			return "Save Manager";
 		}
 
 		public string[] GetUICategories()
 		{
-			return null;
-		}
-
-		public void OnDebugGUI()
-		{
+			return new[] { "Debugging" };
 		}
 
 		/// <summary>
-		/// Draws one save slot row.
+		/// Lists the slots of the save system, then creates one from the typed name.
+		/// </summary>
+		public void OnDebugGUI()
+		{
+			m_scrollPosition = GUILayout.BeginScrollView(m_scrollPosition, false, true);
+			foreach (var saveSlot in YSRVSaveSystem.GetSaveSlots())
+			{
+				if (DrawSaveSlot(saveSlot, YSRVSaveSystem.CurrentSlot, YSRVSaveSystem.ActiveSlot))
+					break;
+			}
+			GUILayout.EndScrollView();
+
+			GUILayout.BeginHorizontal();
+			m_newSlotName = GUILayout.TextField(m_newSlotName ?? string.Empty);
+			if (GUILayout.Button("Create slot", MelreRenGlobals.DebugButtonStyle) && !string.IsNullOrWhiteSpace(m_newSlotName))
+			{
+				YSRVSaveSystem.CreateSaveSlot(m_newSlotName);
+				m_newSlotName = string.Empty;
+			}
+			GUILayout.EndHorizontal();
+		}
+
+		/// <summary>
+		/// Draws one save slot row; true when a slot was activated or deleted.
 		/// </summary>
 		private bool DrawSaveSlot(string saveSlot, string currentSlot, string activeSlot)
 		{
-			return default(bool);
+			var changed = false;
+			GUILayout.BeginHorizontal();
+			GUILayout.Label(saveSlot + (saveSlot == currentSlot ? " (current)" : string.Empty) + (saveSlot == activeSlot ? " (active)" : string.Empty));
+			if (saveSlot != activeSlot && GUILayout.Button("Activate " + saveSlot, MelreRenGlobals.DebugButtonStyle))
+			{
+				YSRVSaveSystem.SetActiveSlot(saveSlot);
+				changed = true;
+			}
+			if (saveSlot != currentSlot && GUILayout.Button("Delete " + saveSlot, MelreRenGlobals.DebugButtonStyle))
+			{
+				YSRVSaveSystem.DeleteSaveSlot(saveSlot);
+				changed = true;
+			}
+			GUILayout.EndHorizontal();
+			return changed;
 		}
 
 		/// <summary>
@@ -31,7 +64,7 @@ namespace MelreRen
 		/// </summary>
 		public bool IsMenuUsable()
 		{
-			return default(bool);
+			return true;
 		}
 
 		private Vector2 m_scrollPosition;

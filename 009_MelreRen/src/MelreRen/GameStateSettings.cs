@@ -67,9 +67,7 @@ namespace MelreRen
         [Il2CppDummyDll.TokenAttribute(Token = "0x6000024")]
         [Il2CppDummyDll.AddressAttribute(RVA = "0x17C38AC", Offset = "0x17C38AC", VA = "0x17C38AC")]
         public bool IsCompatibleWithStates(EGameState toState, EGameState fromState) { 
-        bool g;
-        g = default(bool);
-        return g;
+        return FromStates != null && ToStates != null && System.Array.IndexOf(FromStates, fromState) >= 0 && System.Array.IndexOf(ToStates, toState) >= 0;
         }
     }
     /// <summary>
@@ -103,14 +101,15 @@ namespace MelreRen
         [Il2CppDummyDll.TokenAttribute(Token = "0x4000017")]
         [Il2CppDummyDll.FieldOffsetAttribute(Offset = "0xC")]
         [Il2CppDummyDll.AttributeAttribute(Name = "EnumNamedArrayAttribute", RVA = "0x2565D0", Offset = "0x2565D0")]
-        public GameStateDefinition[] StateDefinitions;
+        [EnumNamedArray(typeof(EGameState))]
+        public GameStateDefinition[] StateDefinitions = System.Array.ConvertAll((EGameState[])System.Enum.GetValues(typeof(EGameState)), state => new GameStateDefinition());
         /// <summary>
         /// Searched in array order, so an earlier entry wins when two definitions match the same
         /// pair.
         /// </summary>
         [Il2CppDummyDll.TokenAttribute(Token = "0x4000018")]
         [Il2CppDummyDll.FieldOffsetAttribute(Offset = "0x10")]
-        public GameStateTransitionDefinition[] StateTransition;
+        public GameStateTransitionDefinition[] StateTransition = new GameStateTransitionDefinition[0];
     }
     [Il2CppDummyDll.TokenAttribute(Token = "0x200000C")]
     [System.Serializable]

@@ -1,3 +1,4 @@
+using TMPro;
 using UnityEngine;
 
 namespace MelreRen
@@ -10,6 +11,8 @@ namespace MelreRen
 
         private            AutoTextAnimation m_textAnimator;
         private            bool              m_dirty;
+
+        private TMP_Text Text => GetComponentInChildren<TMP_Text>();
 
         protected void Awake()
         {
@@ -57,6 +60,10 @@ namespace MelreRen
             }
 
             this.FinalStringFormat();
+        }
+
+        private void FinalStringFormat()
+        {
         }
     }
 }

@@ -17,6 +17,6 @@ public class LevelSaveData
 
     internal static LevelSaveData Load()
     {
-        return null;
+        return YSRVSaveSystem.LoadOrCreate("YSRV_Level.sav", new LevelSaveData());
     }
 }

@@ -13,6 +13,8 @@ namespace MelreRen
         /// </summary>
         public SkinInventory EquippedSkin { get; set; }
 
+        public event System.Action<SkinCategory, SkinItem> OnSkinChanged;
+
         public void Awake()
         {
         }

@@ -12,7 +12,7 @@ namespace MelreRen
 
         internal static SkinSystemSaveData Load()
         {
-            return null;
+            return YSRVSaveSystem.LoadOrCreate("YSRV_SkinSystem.sav", new SkinSystemSaveData { PlayerSkins = new SkinInventory() });
         }
     }
 }

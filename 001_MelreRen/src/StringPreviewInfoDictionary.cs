@@ -1,0 +1,9 @@
+using System;
+
+namespace MelreRen
+{
+	[Serializable]
+	public class StringPreviewInfoDictionary : SerializableDictionary<string, PreviewInfo>
+	{
+	}
+}

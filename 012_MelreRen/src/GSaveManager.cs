@@ -1,0 +1,15 @@
+namespace MelreRen
+{
+	/// <summary>
+	/// The collected amount of an item is its quantity in the inventory.
+	/// </summary>
+	public class GSaveManager
+	{
+		public static GSaveManager Instance { get; } = new GSaveManager();
+
+		public int? GetItemCollectedAmount(GItem item)
+		{
+			return MelreRenShortcuts.Inventory.GetItemQuantity(item);
+		}
+	}
+}

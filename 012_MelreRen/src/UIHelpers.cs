@@ -1,0 +1,46 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+namespace MelreRen
+{
+	public static class UIHelpers
+	{
+		/// <summary>
+		/// How far the top of reference lies below the top of rect's parent, in the parent's units.
+		/// </summary>
+		public static float GetRectReferenceDistanceFromToParentRect(RectTransform reference, RectTransform rect)
+		{
+			RectTransform parent = (RectTransform)rect.parent;
+			return parent.rect.yMax - parent.InverseTransformPoint(GetWorldTop(reference)).y;
+		}
+
+		/// <summary>
+		/// Moves content vertically so the top of reference is level with the top of rect.
+		/// </summary>
+		public static void MoveToSideRectTop(this RectTransform rect, RectTransform content, RectTransform reference)
+		{
+			if (reference == null) return;
+			content.position += new Vector3(0, GetWorldTop(rect).y - GetWorldTop(reference).y, 0);
+		}
+
+		private static Vector3 GetWorldTop(RectTransform rect)
+		{
+			return rect.TransformPoint(new Vector3(0, rect.rect.yMax, 0));
+		}
+
+		/// <summary>
+		/// Runs the action after the given seconds, on CoroutineHelper's runner.
+		/// </summary>
+		public static void ScheduleCall(this object owner, float seconds, Action action)
+		{
+			CoroutineHelper.Start(DelayedCall(seconds, action));
+		}
+
+		private static IEnumerator DelayedCall(float seconds, Action action)
+		{
+			yield return new WaitForSeconds(seconds);
+			action();
+		}
+	}
+}

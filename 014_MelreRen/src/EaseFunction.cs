@@ -1,0 +1,15 @@
+using System;
+using MelreRen;
+
+/// <summary>
+/// MelreRen.Easing in the (time, duration) form. Global, so it wins over DOTween's EaseFunction
+/// in files that import both namespaces.
+/// </summary>
+public static class EaseFunction
+{
+	public static Func<float, float, float> GetEasingFunction(EasingType type)
+	{
+		Func<float, float> ease = Easing.Get(type);
+		return (time, duration) => ease(time / duration);
+	}
+}

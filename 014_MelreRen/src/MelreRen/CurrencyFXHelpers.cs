@@ -1,0 +1,49 @@
+using System;
+using DG.Tweening;
+using MoreMountains.NiceVibrations;
+using UnityEngine;
+
+namespace MelreRen
+{
+    public static class CurveFunctions
+    {
+        public static float Evaluate(AnimationCurve curve, float time, float multiplier = 1f)
+        {
+            return curve.Evaluate(time) * multiplier;
+        }
+    }
+
+    public static class GameVibration
+    {
+        public static void HapticNotification(HapticTypes type)
+        {
+            MMVibrationManager.Haptic(type);
+        }
+    }
+
+    /// <summary>
+    /// A game's fights raise these.
+    /// </summary>
+    public static class CombatManager
+    {
+        public static event Action onFightStart;
+        public static event Action onFightEnd;
+    }
+
+    /// <summary>
+    /// Punches the text's scale when the value it shows changes.
+    /// </summary>
+    public class AutoTextAnimation : MonoBehaviour
+    {
+        [SerializeField] private float m_punchScale = 0.2f;
+        [SerializeField] private float m_duration = 0.3f;
+
+        private Tween m_tween;
+
+        public void PlayAnimation()
+        {
+            m_tween?.Kill(true);
+            m_tween = transform.DOPunchScale(Vector3.one * m_punchScale, m_duration);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace MelreRen
+{
+	[Serializable]
+	public class StringTagSettingsDictionnary : SerializableDictionary<string, LevelMapTagSettings>
+	{
+	}
+}

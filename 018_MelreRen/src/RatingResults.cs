@@ -1,0 +1,16 @@
+namespace MelreRen
+{
+	public enum InitializeRatingResult
+	{
+		Success,
+		Failed,
+		Unsupported
+	}
+
+	public enum NativeRateGameResult
+	{
+		Success,
+		Failed,
+		Unsupported
+	}
+}

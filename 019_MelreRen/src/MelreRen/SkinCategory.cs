@@ -1,0 +1,7 @@
+namespace MelreRen
+{
+    public enum SkinCategory
+    {
+        Outfit
+    }
+}

@@ -1,0 +1,7 @@
+namespace MelreRen.Analytics
+{
+	public enum AnalyticsEventType
+	{
+		UI_BUTTON_PRESSED
+	}
+}

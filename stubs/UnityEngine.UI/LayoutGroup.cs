@@ -1,0 +1,103 @@
+// Stand-in for Unity's UI layout: vertical and grid groups place their active RectTransform children when
+// LayoutRebuilder.ForceRebuildLayoutImmediate runs (children sized across the group, preferred heights stacked).
+using System.Collections.Generic;
+
+namespace UnityEngine.UI
+{
+    [RequireComponent(typeof(RectTransform))]
+    public abstract class LayoutGroup : MonoBehaviour
+    {
+        public RectOffset padding { get; set; } = new RectOffset();
+
+        protected float Width => ((RectTransform)transform).rect.width;
+
+        protected List<RectTransform> Children()
+        {
+            var list = new List<RectTransform>();
+            foreach (Transform child in transform)
+                if (child.gameObject.activeSelf && child is RectTransform rect) list.Add(rect);
+            return list;
+        }
+
+        protected static float PreferredHeight(RectTransform rect)
+        {
+            var group = rect.GetComponent<LayoutGroup>();
+            return group && group.enabled ? group.PreferredHeight() : rect.rect.height;
+        }
+
+        internal abstract float PreferredHeight();
+        internal abstract void Arrange();
+    }
+
+    public class VerticalLayoutGroup : LayoutGroup
+    {
+        public float spacing { get; set; }
+
+        internal override float PreferredHeight()
+        {
+            var children = Children();
+            float height = padding.vertical + spacing * Mathf.Max(0, children.Count - 1);
+            foreach (var child in children) height += PreferredHeight(child);
+            return height;
+        }
+
+        internal override void Arrange()
+        {
+            var children = Children();
+            float y = padding.top;
+            foreach (var child in children)
+                child.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, padding.left, Width - padding.horizontal);
+            foreach (var child in children)
+            {
+                float height = PreferredHeight(child);
+                child.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, y, height);
+                y += height + spacing;
+            }
+        }
+    }
+
+    public class GridLayoutGroup : LayoutGroup
+    {
+        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
+
+        public Vector2 cellSize { get; set; } = new Vector2(100f, 100f);
+        public Vector2 spacing { get; set; }
+        public Constraint constraint { get; set; }
+        public int constraintCount { get; set; } = 2;
+
+        private int Columns(int count) => Mathf.Max(1, constraint == Constraint.FixedColumnCount ? constraintCount
+            : constraint == Constraint.FixedRowCount ? Mathf.CeilToInt(count / (float)Mathf.Max(1, constraintCount))
+            : Mathf.FloorToInt((Width - padding.horizontal + spacing.x + 0.001f) / (cellSize.x + spacing.x)));
+
+        internal override float PreferredHeight()
+        {
+            int count = Children().Count, rows = Mathf.CeilToInt(count / (float)Columns(count));
+            return padding.vertical + rows * cellSize.y + Mathf.Max(0, rows - 1) * spacing.y;
+        }
+
+        internal override void Arrange()
+        {
+            var children = Children();
+            int columns = Columns(children.Count);
+            for (int i = 0; i < children.Count; i++)
+            {
+                children[i].SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, padding.left + i % columns * (cellSize.x + spacing.x), cellSize.x);
+                children[i].SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, padding.top + i / columns * (cellSize.y + spacing.y), cellSize.y);
+            }
+        }
+    }
+
+    public class LayoutElement : MonoBehaviour { }
+
+    public static class LayoutRebuilder
+    {
+        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) => Rebuild(layoutRoot);
+
+        private static void Rebuild(Transform transform)
+        {
+            foreach (var group in transform.GetComponents<LayoutGroup>())
+                if (group.isActiveAndEnabled) group.Arrange();
+            foreach (Transform child in transform) Rebuild(child);
+        }
+    }
+}

@@ -1,0 +1,48 @@
+// Stand-in for Unity's RenderTexture (+RenderTextureFormat): a target texture; temporaries are tracked while live.
+using System.Collections.Generic;
+using UnityEngine.Experimental.Rendering;
+
+namespace UnityEngine
+{
+    public enum RenderTextureFormat { ARGB32 = 0 }
+
+    public class RenderTexture : Texture
+    {
+        internal static readonly HashSet<RenderTexture> s_temporaries = new HashSet<RenderTexture>();
+        bool m_created;
+
+        static RenderTexture() => StandInEngine.Resetting += () => { s_temporaries.Clear(); active = null; };
+
+        public RenderTexture(int width, int height, int depth, RenderTextureFormat format = RenderTextureFormat.ARGB32)
+        {
+            this.width = width; this.height = height; this.depth = depth; this.format = format;
+        }
+
+        public static RenderTexture active { get; set; }
+        public int depth { get; set; }
+        public RenderTextureFormat format { get; set; }
+        public GraphicsFormat stencilFormat { get; set; }
+
+        public bool Create() => m_created = true;
+        public bool IsCreated() => m_created;
+        public void Release() => m_created = false;
+
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format)
+        {
+            var rt = new RenderTexture(width, height, depthBuffer, format);
+            rt.Create();
+            s_temporaries.Add(rt);
+            return rt;
+        }
+
+        public static void ReleaseTemporary(RenderTexture temp)
+        {
+            if (temp != null && s_temporaries.Remove(temp)) temp.Release();
+        }
+    }
+
+    public static partial class StandInEngine
+    {
+        public static IReadOnlyCollection<RenderTexture> LiveTemporaryRenderTextures => RenderTexture.s_temporaries;
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for Unity's Texture, Texture2D and Sprite: assets that hold their size and draw nothing.
+namespace UnityEngine
+{
+    public class Texture : Object
+    {
+        public int width { get; set; }
+        public int height { get; set; }
+    }
+
+    public class Texture2D : Texture
+    {
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+    }
+
+    public class Sprite : Object { }
+}

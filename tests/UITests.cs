@@ -1,0 +1,247 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using DarkTonic.MasterAudio;
+using MelreRen;
+using MoreMountains.NiceVibrations;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using Xunit;
+
+// UI views shown and hidden by name (issue 3), animations and button feedback (issue 4).
+public class UITests
+{
+    public class Probe : UIBehaviour
+    {
+        public List<string> Calls = new List<string>();
+        public override void OnShow() => Calls.Add("Show");
+        public override void OnFullyShown() => Calls.Add("FullyShown");
+        public override void OnHiding() => Calls.Add("Hiding");
+        public override void OnHidden() => Calls.Add("Hidden");
+    }
+
+    private class Analytics : IAnalyticsHandler
+    {
+        public readonly List<string> Events = new List<string>();
+        public void TrackDesignEvent(string eventName) => Events.Add(eventName);
+        public void TrackDesignEvent(string eventName, float data) => Events.Add(eventName + "=" + data);
+    }
+
+    // Sets a serialized field, as a scene or prefab saved in the editor would.
+    private static void Set(object target, string field, object value)
+    {
+        for (var type = target.GetType(); type != null; type = type.BaseType)
+        {
+            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (info != null) { info.SetValue(target, value); return; }
+        }
+        throw new MissingFieldException(field);
+    }
+
+    private static UIAnimationSequence Scale(UnityEngine.Object target, float from, float to, float duration = 1f)
+    {
+        var handler = new UIAnimationScaleHandler();
+        foreach (var (field, value) in new[] { ("m_from", from), ("m_to", to) })
+        {
+            var info = handler.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
+            object end = Activator.CreateInstance(info.FieldType);
+            info.FieldType.GetField("Vector3").SetValue(end, Vector3.one * value);
+            info.SetValue(handler, end);
+        }
+        return new UIAnimationSequence { Animations = { new UIAnimation { Target = target, Duration = duration, AnimationHandler = handler } } };
+    }
+
+    // A "Menu" view prefab whose panel has a nested canvas and a probe; it hides with a 0.2 s scale to 0.
+    private static void MenuScene()
+    {
+        var root = new GameObject("MenuPrefab");
+        root.SetActive(false);
+        var view = root.AddComponent<UIView>();
+        Set(view, "m_name", "Menu");
+        Set(view, "m_hideAnimationSequence", Scale(root.transform, 1f, 0f, 0.2f));
+        var panel = new GameObject("Panel", typeof(RectTransform));
+        panel.transform.SetParent(root.transform, false);
+        panel.AddComponent<UINestedCanvas>();
+        panel.AddComponent<Probe>();
+        var settings = ScriptableObject.CreateInstance<UIFrameworkSettings>();
+        Set(settings, "m_uiViewPrefabs", new List<UIView> { view });
+        StandInEngine.RegisterResource("UIFrameworkSettings", settings);
+    }
+
+    [Fact]
+    public void NamedViewIsCreatedFromItsPrefabShownAndHiddenWithItsChildren()
+    {
+        TestHost.Boot(MenuScene);
+        var manager = UIViewManager.GetInstance();
+        var view = manager.ShowView("Menu");
+        var probe = view.GetComponentInChildren<Probe>();
+        var nested = probe.GetComponent<Canvas>();
+        Assert.NotEqual("MenuPrefab", view.gameObject.name);
+        Assert.Equal(new[] { "Show", "FullyShown" }, probe.Calls);
+
+        manager.HideView("Menu");
+        StandInEngine.Step();
+        Assert.Equal(new[] { "Show", "FullyShown", "Hiding" }, probe.Calls);
+        Assert.True(nested.enabled);
+        StandInEngine.StepSeconds(0.25f);
+        Assert.Equal(new[] { "Show", "FullyShown", "Hiding", "Hidden" }, probe.Calls);
+        Assert.False(nested.enabled);
+        Assert.False(view.IsVisible);
+        Assert.Equal(0f, view.transform.localScale.x, 3);
+
+        Assert.Same(view, manager.ShowView("Menu"));
+        Assert.True(nested.enabled);
+        Assert.Equal("Show", probe.Calls[4]);
+    }
+
+    [Fact]
+    public void ShowCountsAreSavedAndReportedOnTheNextStart()
+    {
+        TestHost.Boot(MenuScene);
+        UIViewManager.GetInstance().ShowView("Menu", true);
+        TestHost.Reboot(MenuScene);
+        var analytics = new Analytics();
+        AnalyticManager.Instance.RegisterAnalyticsHandler(analytics);
+        UIViewManager.GetInstance().ShowView("Menu", true);
+        UIViewManager.GetInstance().HideView("Menu", true);
+        Assert.Contains("UIViewShow:Menu=2", analytics.Events);
+        Assert.Contains("UIViewHide:Menu=1", analytics.Events);
+    }
+
+    [Fact]
+    public void ScaleSequencePlaysToItsEndThroughTheGlobalManager()
+    {
+        TestHost.Boot();
+        var target = new GameObject("Target", typeof(RectTransform)).transform;
+        UIViewManager.GetInstance().AnimationManager.PlayAnimationSequence(Scale(target, 1f, 2f), 0);
+        StandInEngine.StepSeconds(0.5f);
+        Assert.Equal(1.5f, target.localScale.x, 2);
+        StandInEngine.StepSeconds(0.6f);
+        Assert.Equal(Vector3.one * 2f, target.localScale);
+    }
+
+    [Fact]
+    public void SpeedScaleAndPlayDelayKeepTheWholeAnimation()
+    {
+        TestHost.Boot();
+        var target = new GameObject("Target", typeof(RectTransform)).transform;
+        var sequence = Scale(target, 1f, 2f);
+        sequence.SpeedScale = 2f;
+        // The 0.5 delay and the 1 s animation run twice as fast: from 0.25 s to 0.75 s.
+        UIViewManager.GetInstance().AnimationManager.PlayAnimationSequence(sequence, 0, 0.5f);
+        StandInEngine.StepSeconds(0.5f);
+        Assert.Equal(1.5f, target.localScale.x, 2);
+        StandInEngine.StepSeconds(0.3f);
+        Assert.Equal(2f, target.localScale.x, 3);
+    }
+
+    [Fact]
+    public void LoopingPlayerKeepsMovingUntilStopRestoresTheTarget()
+    {
+        TestHost.Boot();
+        var pulse = new GameObject("Pulse", typeof(RectTransform));
+        var player = pulse.AddComponent<UIAnimationPlayer>();
+        Set(player, "m_animationSequence", Scale(pulse.transform, 1f, 2f));
+        Set(player, "m_loopAnimation", true);
+        player.Play();
+        StandInEngine.StepSeconds(2.25f);
+        Assert.InRange(pulse.transform.localScale.x, 1.2f, 1.3f);
+        StandInEngine.StepSeconds(0.25f);
+        Assert.InRange(pulse.transform.localScale.x, 1.45f, 1.55f);
+
+        player.Stop(false);
+        StandInEngine.Step();
+        Assert.Equal(Vector3.one, pulse.transform.localScale);
+    }
+
+    [Fact]
+    public void TapPlaysEachFeedbackOnceAndTheCooldownIgnoresASecondTap()
+    {
+        TestHost.Boot();
+        var analytics = new Analytics();
+        AnalyticManager.Instance.RegisterAnalyticsHandler(analytics);
+        var uiButton = new GameObject("Buy").AddComponent<UIButton>();
+        int customEvents = 0;
+        var customEvent = new UnityEvent();
+        customEvent.AddListener(() => customEvents++);
+        Set(uiButton, "m_defaultFeedback", new UIButton.FeedbackDefinition
+            { ClickSound = "Click", HapticType = HapticTypes.LightImpact, AnalyticsEventName = "buy_pressed", CustomEvent = customEvent });
+        uiButton.ClickCooldownDuration = 0.5f;
+        var button = uiButton.GetComponent<Button>();
+
+        StandInEngine.Tap(button);
+        StandInEngine.Tap(button);
+        Assert.Equal(new[] { "Click" }, MasterAudio.PlayedSounds);
+        Assert.Equal(new[] { HapticTypes.LightImpact }, MMVibrationManager.Haptics);
+        Assert.Equal(1, customEvents);
+        Assert.Equal(1, analytics.Events.Count(e => e == "buy_pressed"));
+        Assert.False(button.interactable);
+
+        StandInEngine.StepSeconds(0.6f);
+        StandInEngine.Tap(button);
+        Assert.Equal(2, customEvents);
+        Assert.Equal(2, MasterAudio.PlayedSounds.Count);
+    }
+
+    [Fact]
+    public void GraphicAssistantPlaysTheClickAnimationAndHidingResetsIt()
+    {
+        TestHost.Boot();
+        var root = new GameObject("Popup");
+        root.SetActive(false);
+        var view = root.AddComponent<UIView>();
+        Set(view, "m_isNameless", true);
+        var go = new GameObject("Ok", typeof(RectTransform));
+        go.transform.SetParent(root.transform, false);
+        go.AddComponent<GraphicAssistant>();
+        var feedback = new UIButton.FeedbackDefinition { ClickAnimationSequence = Scale(go.transform, 1f, 2f) };
+        Set(go.AddComponent<UIButton>(), "m_defaultFeedback", feedback);
+        root.SetActive(true);
+
+        StandInEngine.Tap(go.GetComponent<Button>());
+        StandInEngine.StepSeconds(0.5f);
+        Assert.Equal(1.5f, go.transform.localScale.x, 2);
+        view.Hide(true);
+        Assert.Equal(Vector3.one, go.transform.localScale);
+    }
+
+    [Fact]
+    public void SafeAreaFitsThePanelToTheScreensSafeArea()
+    {
+        TestHost.Boot();
+        Screen.safeArea = new Rect(0f, 100f, 1080f, 1700f);
+        var panel = new GameObject("Safe", typeof(RectTransform));
+        panel.AddComponent<SafeArea>();
+        StandInEngine.Step();
+        var rect = (RectTransform)panel.transform;
+        Assert.Equal(new Vector2(0f, 100f), rect.offsetMin);
+        Assert.Equal(new Vector2(0f, -120f), rect.offsetMax);
+    }
+
+    [Fact]
+    public void ShineGlowsThenRunsItsBarWhileTheViewIsVisible()
+    {
+        TestHost.Boot();
+        var root = new GameObject("Shop");
+        root.SetActive(false);
+        Set(root.AddComponent<UIView>(), "m_isNameless", true);
+        var image = new GameObject("Icon", typeof(RectTransform)).AddComponent<Image>();
+        image.transform.SetParent(root.transform, false);
+        var shine = new ShineEffectHandler();
+        Set(shine, "m_elementsToShine", new Graphic[] { image });
+        Set(shine, "m_glowSpeed", 2f);
+        Set(shine, "m_barSpeed", 4f);
+        Set(shine, "m_delayBetweenShineAndBar", 0.1f);
+        Set(image.gameObject.AddComponent<UIShineEffect>(), "m_shineHandler", shine);
+        root.SetActive(true);
+
+        StandInEngine.StepSeconds(0.25f);
+        Assert.Equal(0.5f, image.material.GetFloat("_GlowPercent"), 1);
+        Assert.Equal(0f, image.material.GetFloat("_ShineBarPercent"));
+        StandInEngine.StepSeconds(0.5f);
+        Assert.Equal(1f, image.material.GetFloat("_GlowPercent"));
+        Assert.InRange(image.material.GetFloat("_ShineBarPercent"), 0.1f, 1f);
+    }
+}
