@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using MelreRen;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 // Debug overlay, in-game log, save slots (issue 5), saving and game parameters (6), analytics (7).
@@ -179,6 +180,22 @@ public class DebugTests
         GameParameterList.Get().ShootRange.Reset();
         TestHost.Reboot();
         Assert.Equal(15f, GameParameterList.Get().ShootRange.Value);
+    }
+
+    [Fact]
+    public void SavedDataKeepsLoadedAssetsAsTheSameInstances()
+    {
+        GameParameterSettings asset = null;
+        void Scene()
+        {
+            asset = ScriptableObject.CreateInstance<GameParameterSettings>();
+            asset.name = "Sheet";
+            StandInEngine.RegisterResource("Sheet", asset);
+        }
+        TestHost.Boot(Scene);
+        YSRVSaveSystem.LoadOrCreate("YSRV_Assets.sav", new Dictionary<Object, Color>())[asset] = Color.red;
+        TestHost.Reboot(Scene);
+        Assert.Equal(Color.red, YSRVSaveSystem.LoadOrCreate("YSRV_Assets.sav", new Dictionary<Object, Color>())[asset]);
     }
 
     [Fact]

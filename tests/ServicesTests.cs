@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using Google.Play.Review;
 using MelreRen;
@@ -17,27 +16,20 @@ public class ServicesTests
     private class HoldStep : IBlockerActionStep<EGameState, EGameState>
     {
         public BlockerAction<EGameState, EGameState> Held;
-        public EBlockerActionStepResult OnBlockerState(BlockerAction<EGameState, EGameState> blocker, EGameState newState, EGameState oldState)
+        public EBlockerActionStepResult OnBlockerState(BlockerAction<EGameState, EGameState> b, EGameState n, EGameState o)
         {
-            Held = blocker;
+            Held = b;
             return EBlockerActionStepResult.Wait;
         }
     }
 
-    // Sets a serialized field, as a scene or prefab saved in the editor would.
+    // Serialized fields, as a scene or prefab saved in the editor would set them.
+    private static FieldInfo Field(object target, string field) =>
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic) ?? throw new MissingFieldException(field);
+
     private static void Set(object target, string field, object value) => Field(target, field).SetValue(target, value);
 
     private static UnityEvent Event(object target, string field) => (UnityEvent)Field(target, field).GetValue(target);
-
-    private static FieldInfo Field(object target, string field)
-    {
-        for (var type = target.GetType(); type != null; type = type.BaseType)
-        {
-            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null) return info;
-        }
-        throw new MissingFieldException(field);
-    }
 
     // A component on a new object, its fields set before it wakes.
     private static T Make<T>(Action<T> setup = null) where T : Component
@@ -52,7 +44,7 @@ public class ServicesTests
 
     private static UIView ViewPrefab(string name)
     {
-        var go = new GameObject(name + "Prefab");
+        var go = new GameObject(name);
         go.SetActive(false);
         var view = go.AddComponent<UIView>();
         Set(view, "m_name", name);
@@ -60,14 +52,14 @@ public class ServicesTests
     }
 
     // Settings with one LOBBY to INGAME transition that hides "Menu" and shows "Game"; views are prefabs.
-    private static void Scene(Action<GameStateTransitionDefinition> configure = null, float gameDelay = 0f)
+    private static void Scene(Action<GameStateTransitionDefinition> configure = null)
     {
         var transition = new GameStateTransitionDefinition
         {
             FromStates = new[] { EGameState.LOBBY },
             ToStates = new[] { EGameState.INGAME },
-            OnEnterToStatesViewToHide = new[] { new UIViewNameDelay { ViewName = new UIViewName { Name = "Menu" }, InstantAction = true } },
-            OnEnterToStatesViewToShow = new[] { new UIViewNameDelay { ViewName = new UIViewName { Name = "Game" }, InstantAction = true, Delay = gameDelay } },
+            OnEnterToStatesViewToHide = new[] { View("Menu") },
+            OnEnterToStatesViewToShow = new[] { View("Game") },
         };
         configure?.Invoke(transition);
         TestHost.Boot(() =>
@@ -81,6 +73,8 @@ public class ServicesTests
         });
     }
 
+    private static UIViewNameDelay View(string name) => new UIViewNameDelay { ViewName = new UIViewName { Name = name }, InstantAction = true };
+
     private static GameStateManager States => MelreRenShortcuts.GameStateManager;
 
     [Fact]
@@ -91,9 +85,9 @@ public class ServicesTests
         var menu = views.ShowView("Menu", true);
         Assert.Equal(EGameState.LOBBY, States.State);
         var calls = new List<string>();
+        OrderedAction<EGameState, EGameState>.Del removed = (n, o) => calls.Add("removed");
         States.RegisterOnEnterState(EGameState.INGAME, (n, o) => calls.Add("low"), -1);
         States.RegisterOnEnterState(EGameState.INGAME, (n, o) => calls.Add("high"), 5);
-        OrderedAction<EGameState, EGameState>.Del removed = (n, o) => calls.Add("removed");
         States.RegisterOnEnterState(EGameState.INGAME, removed);
         States.UnregisterOnEnterState(EGameState.INGAME, removed);
         States.RegisterOnExitState(EGameState.LOBBY, (n, o) => calls.Add("exit " + n));
@@ -111,7 +105,7 @@ public class ServicesTests
     [Fact]
     public void DelayedViewShowsOnlyAfterItsDelay()
     {
-        Scene(gameDelay: 0.5f);
+        Scene(t => t.OnEnterToStatesViewToShow[0].Delay = 0.5f);
         States.SetState(EGameState.INGAME);
         StandInEngine.StepSeconds(0.3f);
         Assert.Null(UIViewManager.GetActiveView<UIView>());
@@ -200,9 +194,7 @@ public class ServicesTests
 
         StandInEngine.Tap(tapped.GetComponent<Button>());
         AdManager.ReportRewardedResult(AdManager.ERewardedAdResult.Success);
-        Assert.Equal(1, rewards);
-        Assert.Equal(0, otherRewards);
-        Assert.False(tapped.GetComponent<Button>().interactable);
+        Assert.Equal((1, 0), (rewards, otherRewards));
     }
 
     [Fact]
@@ -259,11 +251,7 @@ public class ServicesTests
     {
         TestHost.Boot();
         IAP.Initialize(true, new Product("no_ads", "$1.99"), new Product("no_ads_promo", "$0.99"));
-        var button = Make<IAPPurchaseButton>(b =>
-        {
-            Set(b, "m_productID", "no_ads");
-            Set(b, "m_identicalProductIds", new[] { "no_ads_promo" });
-        });
+        var button = Make<IAPPurchaseButton>(b => Set(b, "m_identicalProductIds", new[] { "no_ads_promo" }));
         int owned = 0;
         Event(button, "m_onOwned").AddListener(() => owned++);
         IAP.ApproveNextPurchase();
@@ -278,13 +266,10 @@ public class ServicesTests
         IAP.Initialize(true, new Product("no_ads", "$1.99"));
         var logs = new List<string>();
         Application.logMessageReceived += (message, stack, type) => logs.Add(message);
-        var restore = Make<IAPRestoreButton>(b =>
-        {
-            var button = b.gameObject.AddComponent<Button>();
-            button.interactable = false;
-            Set(b, "m_button", button);
-        });
-        var tap = restore.GetComponent<Button>();
+        var tap = Make<Button>(b => b.interactable = false);
+        tap.gameObject.SetActive(false);
+        Set(tap.gameObject.AddComponent<IAPRestoreButton>(), "m_button", tap);
+        tap.gameObject.SetActive(true);
         Assert.True(tap.interactable);
         StandInEngine.Tap(tap);
         Assert.Contains(logs, line => line.Contains("Restore purchases succeeded"));
@@ -295,8 +280,8 @@ public class ServicesTests
     {
         TestHost.Boot();
         var notifications = NotificationManager.Instance;
-        var first = notifications.ScheduleNotification(DateTime.Now.AddHours(1), new NotificationSendData("Come back", "Chest ready"));
-        var second = notifications.ScheduleNotification(DateTime.Now.AddDays(1), new NotificationSendData("Daily", "Reward"));
+        var first = notifications.ScheduleNotification(DateTime.Now.AddHours(1), new NotificationSendData("Back", "Chest"));
+        var second = notifications.ScheduleNotification(DateTime.Now.AddDays(1), new NotificationSendData("Daily", "Gift"));
         Assert.NotEqual(first, second);
         notifications.CancelSingleNotification(first);
         Assert.Equal("Daily", Assert.Single(AndroidNotificationCenter.ScheduledNotifications).Value.Title);

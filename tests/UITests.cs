@@ -79,6 +79,8 @@ public class UITests
         var probe = view.GetComponentInChildren<Probe>();
         var nested = probe.GetComponent<Canvas>();
         Assert.NotEqual("MenuPrefab", view.gameObject.name);
+        Assert.Equal(new[] { "Show" }, probe.Calls);
+        StandInEngine.Step();
         Assert.Equal(new[] { "Show", "FullyShown" }, probe.Calls);
 
         manager.HideView("Menu");

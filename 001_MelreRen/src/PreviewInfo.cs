@@ -65,6 +65,8 @@ namespace MelreRen
 
 		public void OnAfterDeserialize()
 		{
+			// An entry never serialized before is a new one: it starts from the defaults.
+			if (!m_serialized) SetDefaults();
 		}
 	}
 }

@@ -82,7 +82,6 @@ namespace MelreRen {
 			else {
 				UpdateState();
 			}
-			AdManager.OnRewardedResult.AddListener( OnRewardEvent );
 		}
 
 		private void OnNetworkChanged( NetworkReachability reachability ) {
@@ -135,6 +134,7 @@ namespace MelreRen {
 		}
 
 		private void OnRewardEvent( AdManager.ERewardedAdResult result ) {
+			AdManager.OnRewardedResult.RemoveListener( OnRewardEvent );
 			switch ( result ) {
 				case AdManager.ERewardedAdResult.Success:
 					if ( m_onRewarded != null ) {

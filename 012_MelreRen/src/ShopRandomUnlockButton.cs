@@ -37,27 +37,66 @@ namespace MelreRen
 
 		private void Awake()
 		{
+			m_shopUIManager = FindObjectOfType<ShopUIManager>();
+			m_shopUIManager.OnPageChanged += OnPageChanged;
+
+			m_startPos = transform.localPosition;
+			m_textFormat = m_costText.text;
+
+			RefreshButton(m_shopUIManager.CurrentPageIndex);
 		}
 
 		private void OnPageChanged(int newPage, int oldPage)
 		{
+			RefreshButton(newPage);
 		}
 
 		private void RefreshButton(int newPage)
 		{
+			var shopPage = m_shopUIManager.ShopSettings.ShopPage[newPage];
+			m_randomUnlock = new UIRandomUnlock(m_shopUIManager.UIShopPages[newPage].GetItemSlots(), OnItemPicked);
+
+			m_cost = (int)shopPage.RandomItemCost.Amount + shopPage.RandomItemPriceIncrement * GetItemUnlockedAmount(newPage);
+			m_costText.text = string.Format(m_textFormat, m_cost);
+
+			gameObject.SetActive(m_randomUnlock.CanBeUsed());
 		}
 
 		public void OnClick()
 		{
+			if (m_shopUIManager.LockControls)
+			{
+				return;
+			}
+
+			var currency = m_shopUIManager.ShopSettings.ShopPage[m_shopUIManager.CurrentPageIndex].RandomItemCost.Currency;
+			if (MelreRenShortcuts.Inventory.CanAfford(new GCurrencyAmount { Currency = currency, Amount = m_cost }))
+			{
+				m_shopUIManager.LockControls = true;
+				m_randomUnlock.PickRandomItem();
+			}
+			else
+			{
+				m_tweener?.Kill();
+				transform.localPosition = m_startPos;
+				m_tweener = transform.DOShakePosition(0.3f, 10f);
+			}
 		}
 
 		private void OnItemPicked(GItem item, ShopUIItemSlot itemSlot)
 		{
+			var currency = m_shopUIManager.ShopSettings.ShopPage[m_shopUIManager.CurrentPageIndex].RandomItemCost.Currency;
+			MelreRenShortcuts.Inventory.RemoveMoney(currency, m_cost);
+			MelreRenShortcuts.Inventory.AddItem(item);
+
+			itemSlot.Flash(() =>
+			{
+				itemSlot.RefreshSlot();
+				m_shopUIManager.LockControls = false;
+				RefreshButton(m_shopUIManager.CurrentPageIndex);
+			});
 		}
 
-		/// <summary>
-		/// Always returns 0 as written, for any page.
-		/// </summary>
 		private int GetItemUnlockedAmount(int page)
 		{
 			return 0;

@@ -1,6 +1,7 @@
 using DG.Tweening;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 
 namespace MelreRen
 {
@@ -26,14 +27,41 @@ namespace MelreRen
 
 		private void Awake()
 		{
+			m_shopUIManager = FindObjectOfType<ShopUIManager>();
+			m_startPos = transform.localPosition;
+			m_textFormat = m_costText.text;
 		}
 
 		private void Start()
 		{
+			m_costText.text = string.Format(m_textFormat, m_shopUIManager.ShopSettings.AdReward.Amount);
 		}
 
 		public void OnClick()
 		{
+			// listens only for the ad this tap shows
+			UnityAction<AdManager.ERewardedAdResult> onResult = null;
+			onResult = result =>
+			{
+				AdManager.OnRewardedResult.RemoveListener(onResult);
+				if (result != AdManager.ERewardedAdResult.Success)
+				{
+					return;
+				}
+
+				var reward = m_shopUIManager.ShopSettings.AdReward;
+				MelreRenShortcuts.Inventory.AddMoney(reward.Currency, reward.Amount);
+
+				m_tweener?.Kill();
+				transform.localPosition = m_startPos;
+				m_tweener = transform.DOPunchPosition(Vector3.up * 10f, 0.3f);
+			};
+
+			AdManager.OnRewardedResult.AddListener(onResult);
+			if (!AdManager.ShowRewarded())
+			{
+				AdManager.OnRewardedResult.RemoveListener(onResult);
+			}
 		}
 	}
 }

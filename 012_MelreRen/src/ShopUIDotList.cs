@@ -28,18 +28,30 @@ namespace MelreRen
 
 		private void Start()
 		{
+			InstantiateDots();
+			m_shopUIManager.OnPageChanged += OnPageChanged;
+			m_dots[m_shopUIManager.CurrentPageIndex].SetActive();
 		}
 
 		private void InstantiateDots()
 		{
+			m_dots = new ShopUIPageDot[m_shopUIManager.PageAmount];
+			for (var i = 0; i < m_dots.Length; i++)
+			{
+				m_dots[i] = Instantiate(m_pageDotPrefab, transform);
+				m_dots[i].Init(this, i);
+			}
 		}
 
 		public void OnDotClicked(int pageNumber)
 		{
+			m_shopUIManager.GoToPage(pageNumber);
 		}
 
 		private void OnPageChanged(int newPage, int oldPage)
 		{
+			m_dots[oldPage].SetInactive();
+			m_dots[newPage].SetActive();
 		}
 	}
 }

@@ -53,14 +53,36 @@ namespace MelreRen
 
 		public void Init(UIShopPage page, GItem item, int animationOrder)
 		{
+			m_page = page;
+			Item = item;
+			m_animationOrder = animationOrder;
+
+			OnItemSet(item);
+			RefreshSlot();
 		}
 
 		public void OnShow()
 		{
+			RefreshSlot();
+
+			if (m_animate)
+			{
+				m_lastScaleTweener?.Kill();
+				transform.localScale = Vector3.zero;
+				m_lastScaleTweener = transform.DOScale(1f, 0.25f).SetDelay(m_animationOrder * 0.05f).SetEase(Ease.OutBack);
+			}
 		}
 
 		public void RefreshSlot()
 		{
+			UnlockedItem = MelreRenShortcuts.Inventory.HasItem(Item);
+
+			m_lockedIcon.gameObject.SetActive(!UnlockedItem);
+			m_itemIconObject.SetActive(UnlockedItem);
+
+			var highlight = m_highlightImage.color;
+			highlight.a = false ? 1f : 0f;
+			m_highlightImage.color = highlight;
 		}
 
 		public void OnClick()
@@ -72,6 +94,9 @@ namespace MelreRen
 		/// </summary>
 		public void Flash(Action highlightComplete)
 		{
+			// a flash still running ends first, so its fade is back to rest
+			DOTween.Kill(m_highlightImage, true);
+			m_highlightImage.DOFade(1f, 0.1f).SetLoops(2, LoopType.Yoyo).OnComplete(() => highlightComplete?.Invoke());
 		}
 
 		public void ShowRandomItemSelectionLight()

@@ -15,6 +15,7 @@ namespace MelreRen
 
 		protected override void OnItemSet(GItem item)
 		{
+			m_ui3DImage.ChangePreviewObject(item.PreviewObject, m_previewInfoKey);
 		}
 	}
 }

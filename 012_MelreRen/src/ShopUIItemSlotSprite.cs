@@ -13,6 +13,7 @@ namespace MelreRen
 
 		protected override void OnItemSet(GItem item)
 		{
+			m_iconImage.sprite = item.Icon;
 		}
 	}
 }

@@ -38,18 +38,31 @@ namespace MelreRen
 
 		public override void OnShow()
 		{
-			InstantiateBottomPanel();
+			// built once, on the first show (pages first: the bottom panels' controls read them when
+			// they wake); later shows only refresh the pages
+			if (UIShopPages == null)
+			{
+				InstantiateShopPage();
 
-			InstantiateShopPage();
-			
-			ComputeMaxPageHeight();
+				InstantiateBottomPanel();
+
+				ComputeMaxPageHeight();
+
+				GoToPage(m_shopSettings.StartPage);
+			}
+
+			foreach (var uiShopPage in UIShopPages)
+			{
+				uiShopPage.OnShow();
+			}
 		}
 		
 		void InstantiateBottomPanel()
 		{
 			foreach (var shopPage in m_shopSettings.ShopPage)
 			{
-				if (shopPage.BottomPrefab != null)
+				// pages sharing a bottom prefab share its instance
+				if (shopPage.BottomPrefab != null && !m_bottomPrefabInstances.ContainsKey(shopPage.BottomPrefab))
 				{
 					var bottom = Instantiate(shopPage.BottomPrefab,
 						m_bottomPanelContainer);
@@ -64,6 +77,7 @@ namespace MelreRen
 		void InstantiateShopPage()
 		{
 			UIShopPages = new UIShopPage[m_shopSettings.ShopPage.Length];
+			PageAmount = UIShopPages.Length;
 			for (var i = 0; i < UIShopPages.Length; i++)
 			{
 				var shopPage = m_shopSettings.ShopPage[i];
@@ -106,7 +120,7 @@ namespace MelreRen
 		{
 			if (pageNumber != CurrentPageIndex)
 			{
-				OnPageChanged?.Invoke(CurrentPageIndex, pageNumber);
+				OnPageChanged?.Invoke(pageNumber, CurrentPageIndex);
 
 				HideBottomPanel(CurrentPageIndex);
 				CurrentPageIndex = pageNumber;

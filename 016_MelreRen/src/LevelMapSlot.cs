@@ -11,11 +11,14 @@ namespace MelreRen
 	{
 		internal void RefreshSlot(int levelIndex)
 		{
+			m_levelIndex = levelIndex;
+			m_text.text = (levelIndex + 1).ToString();
+			m_text.enabled = !LevelMapSettings.Instance.HideLevelText;
 		}
 
 		public bool IsCurrentLevel()
 		{
-			return default(bool);
+			return m_levelIndex == MelreRenShortcuts.LevelManager.CurrentLevelIndex;
 		}
 
 		[SerializeField]

@@ -12,22 +12,40 @@ namespace MelreRen
 	{
 		protected void Awake()
 		{
+			m_levelSlots = new List<LevelMapSlot>();
 		}
 
 		private void Start()
 		{
+			RefreshSlots();
 		}
 
 		public override void OnShow()
 		{
+			RefreshSlots();
 		}
 
 		private void RefreshSlots()
 		{
+			foreach (Transform child in m_slotLayout)
+				Destroy(child.gameObject);
+			m_levelSlots.Clear();
+			CreateSlots();
+			UpdateProgressBar();
+			UpdateThemeWidgets();
 		}
 
 		private void CreateSlots()
 		{
+			int startLevel = GetStartLevel();
+			for (int i = 0; i < LevelMapSettings.Instance.LevelCount; i++)
+			{
+				if (i > 0)
+					Instantiate(m_spacerPrefab, m_slotLayout);
+				LevelMapSlot slot = InstantiateCorrectSlot(startLevel + i);
+				slot.RefreshSlot(startLevel + i);
+				m_levelSlots.Add(slot);
+			}
 		}
 
 		/// <summary>
@@ -36,15 +54,31 @@ namespace MelreRen
 		/// </summary>
 		private LevelMapSlot InstantiateCorrectSlot(int levelIndex)
 		{
-			return default(LevelMapSlot);
+			int currentLevel = GetCurrentLevel();
+			if (!LevelMapSettings.Instance.TagDictionnary.TryGetValue(MelreRenShortcuts.LevelManager.GetLevelForIndex(levelIndex).LevelTag, out LevelMapTagSettings slots))
+				slots = new LevelMapTagSettings { TodoSlotPrefab = m_todoSlotPrefab, CurrentSlotPrefab = m_currentSlotPrefab, DoneSlotPrefab = m_doneSlotPrefab };
+			return Instantiate(levelIndex < currentLevel ? slots.DoneSlotPrefab : levelIndex == currentLevel ? slots.CurrentSlotPrefab : slots.TodoSlotPrefab, m_slotLayout);
 		}
 
 		private void UpdateProgressBar()
 		{
+			m_progressBar.fillAmount = (GetCurrentLevel() - GetStartLevel()) / (LevelMapSettings.Instance.LevelCount - 1f);
 		}
 
+		// The next widget goes first: a manual theme also becomes the global one, which must end as
+		// the current level's.
 		private void UpdateThemeWidgets()
 		{
+			foreach (ThemeHandler handler in m_nextThemeWidget.GetComponentsInChildren<ThemeHandler>(true))
+				handler.SetManualTheme(MelreRenShortcuts.LevelManager.GetLevelForIndex(GetCurrentLevel() + 1).LevelTheme);
+			foreach (ThemeHandler handler in m_currentThemeWidget.GetComponentsInChildren<ThemeHandler>(true))
+				handler.SetManualTheme(MelreRenShortcuts.LevelManager.GetLevelForIndex(GetCurrentLevel()).LevelTheme);
+		}
+
+		// m_hasLevelPassed counts the level just played as done.
+		private int GetCurrentLevel()
+		{
+			return MelreRenShortcuts.LevelManager.CurrentLevelIndex + (m_hasLevelPassed ? 1 : 0);
 		}
 
 		/// <summary>
@@ -52,7 +86,8 @@ namespace MelreRen
 		/// </summary>
 		private int GetStartLevel()
 		{
-			return default(int);
+			int levelCount = LevelMapSettings.Instance.LevelCount;
+			return MelreRenShortcuts.LevelManager.CurrentLevelIndex / levelCount * levelCount;
 		}
 
 		[SerializeField]

@@ -8,14 +8,21 @@ namespace MelreRen
 	{
 		private void Start()
 		{
+			MelreRenShortcuts.LevelManager.OnLevelLoad.Add(OnLevelLoad);
 		}
 
 		private void OnLevelLoad(GameLevel args1)
 		{
+			m_progressMask.fillAmount = m_minBarProgress;
+			m_currentVelocity = 0f;
 		}
 
 		public override void VisibleUpdate()
 		{
+			float target = Mathf.Lerp(m_minBarProgress, m_maxBarProgress, MelreRenShortcuts.LevelManager.CurrentLevel.GetCompletionPercent());
+			float progress = m_progressMask.fillAmount = Mathf.SmoothDamp(m_progressMask.fillAmount, target, ref m_currentVelocity, m_smoothing);
+			m_marker.anchorMin = new Vector2(progress, m_marker.anchorMin.y);
+			m_marker.anchorMax = new Vector2(progress, m_marker.anchorMax.y);
 		}
 
 		[SerializeField]

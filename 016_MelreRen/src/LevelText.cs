@@ -8,14 +8,21 @@ namespace MelreRen
 	{
 		protected void Awake()
 		{
+			m_translateTMP = GetComponent<TranslateTMP>();
 		}
 
 		public override void OnShow()
 		{
+			UpdateText();
 		}
 
 		private void UpdateText()
 		{
+			int level = MelreRenShortcuts.LevelManager.CurrentLevelIndex + m_offset;
+			if (m_displayPrefix)
+				m_translateTMP.SetTextFast("Level", level);
+			else
+				m_translateTMP.SetTextComplex(level.ToString());
 		}
 
 		private TranslateTMP m_translateTMP;

@@ -8,14 +8,17 @@ namespace MelreRen
 	{
 		protected void Awake()
 		{
+			m_moneyAmount = GetComponent<TextMeshProUGUI>();
 		}
 
 		public override void OnShow()
 		{
+			RefreshMoneyCount();
 		}
 
 		private void RefreshMoneyCount()
 		{
+			StartCoroutine(CoinRoutine((int)MelreRenShortcuts.LevelManager.GetLevelCurrencyAmount(m_currency)));
 		}
 
 		/// <summary>
@@ -23,11 +26,19 @@ namespace MelreRen
 		/// </summary>
 		private IEnumerator CoinRoutine(int targetCoin)
 		{
-			return null;
+			RefreshText(0);
+			yield return new WaitForSeconds(m_delayBeforeCount);
+			for (float amount = 0f; amount < targetCoin; amount += m_countSpeed * Time.deltaTime)
+			{
+				RefreshText((int)amount);
+				yield return null;
+			}
+			RefreshText(targetCoin);
 		}
 
 		private void RefreshText(int amount)
 		{
+			m_moneyAmount.text = amount.ToString();
 		}
 
 		[SerializeField]

@@ -18,5 +18,8 @@ public class BotRandomSkin : MonoBehaviour
 
     private void Awake()
     {
+        SkinInventory skins = GetComponent<SkinProvider>().EquippedSkin;
+        for (int i = 0; i < m_skinToUnlock.Length; i++)
+            skins.EquipSkin((SkinCategory)i, m_skinToUnlock[i].Skins[Random.Range(0, m_skinToUnlock[i].Skins.Length)]);
     }
 }

@@ -53,7 +53,7 @@ namespace MelreRen
 			float duration = 0.0f;
 			foreach (UIAnimation animation in Animations)
 			{
-				// The longest Wait + Duration wins, e.g. waits 0 and 0.5 with durations 1 and 1
+				// The longest Delay + Duration wins, e.g. delays 0 and 0.5 with durations 1 and 1
 				// give 1.5; divided by SpeedScale 2 it gives 0.75.
 				duration = Mathf.Max(duration, animation.Delay + animation.Duration);
 			}
@@ -181,8 +181,8 @@ namespace MelreRen
 					{
 						if (!animation.Update(PlayTime))
 						{
-							// Finish is called again on every frame after an animation ends, while
-							// the rest of the sequence runs.
+							// Finish applies the end value once; the calls on later frames, while
+							// the rest of the sequence runs, do nothing.
 							animation.Finish();
 						}
 					}

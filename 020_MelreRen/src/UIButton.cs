@@ -85,9 +85,9 @@ namespace MelreRen
 
         //
         [SerializeField]
-        private SerializableDictionary<FeedbackType, FeedbackDefinition>    m_feedbackDefinitions = new SerializableDictionary<FeedbackType, FeedbackDefinition>();
+        private SerializableDictionary<FeedbackType, FeedbackDefinition>    m_feedbackDefinitions;
         [SerializeField]
-        private FeedbackDefinition                                          m_defaultFeedback = new FeedbackDefinition();
+        private FeedbackDefinition                                          m_defaultFeedback;
 
         private bool    m_interactable          = true;
         private bool    m_isInClickCooldown     = false;

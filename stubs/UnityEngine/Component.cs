@@ -83,6 +83,7 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type type)
         {
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            FillSerialized(so);
             StandInEngine.Refresh(so);
             return so;
         }

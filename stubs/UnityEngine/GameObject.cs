@@ -44,6 +44,7 @@ namespace UnityEngine
                 foreach (var needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                     if (needed != null && GetComponent(needed) == null) AddComponent(needed);
             var c = (Component)Activator.CreateInstance(type, true);
+            FillSerialized(c);
             Attach(c);
             if (c is MonoBehaviour mb) StandInEngine.Refresh(mb);
             return c;

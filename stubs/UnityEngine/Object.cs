@@ -147,6 +147,22 @@ namespace UnityEngine
             }
         }
 
+        // Unity's serializer never leaves a serialized field null: strings, arrays, lists and [Serializable] classes
+        // (UnityEvent among them) of a new component or asset exist before Awake.
+        internal static void FillSerialized(object o, int depth = 0)
+        {
+            for (var k = o.GetType(); depth < 7 && k != null && k.Assembly != typeof(Object).Assembly && k.Assembly != typeof(object).Assembly; k = k.BaseType)
+                foreach (var f in k.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    var t = f.FieldType;
+                    if (f.IsNotSerialized || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField))) || !Serializable(t)
+                        || typeof(Object).IsAssignableFrom(t) || t.IsValueType || t.IsAbstract || f.GetValue(o) != null) continue;
+                    object v = t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : New(t);
+                    f.SetValue(o, v);
+                    if (!(v is string) && !t.IsArray) FillSerialized(v, depth + 1);
+                }
+        }
+
         static bool Serializable(Type t)
         {
             if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());

@@ -142,7 +142,8 @@ namespace MelreRen
         [Il2CppDummyDll.TokenAttribute(Token = "0x6000010")]
         [Il2CppDummyDll.AddressAttribute(RVA = "0x17C4964", Offset = "0x17C4964", VA = "0x17C4964")]
             private void HandleViewList(UIViewNameDelay[] viewsToHandle, bool shouldShow) { 
-            if (viewsToHandle == null || !RootManager.GetInstance("_UIViewManager", out UIViewManager viewManager))
+            UIViewManager viewManager = UIViewManager.GetInstance();
+            if (viewsToHandle == null || viewManager == null)
                 return;
             foreach (UIViewNameDelay view in viewsToHandle)
             {

@@ -25,8 +25,8 @@ namespace MelreRen
         [Il2CppDummyDll.TokenAttribute(Token = "0x6000022")]
         [Il2CppDummyDll.AddressAttribute(RVA = "0x17C5380", Offset = "0x17C5380", VA = "0x17C5380", Slot = "4")]
             public EBlockerActionStepResult OnBlockerState(BlockerAction<EGameState, EGameState> blockerAction, EGameState newState, EGameState oldState) { 
-            if (!m_stateTransitionDefinition.UseScreenTransition || !m_stateTransitionDefinition.IsCompatibleWithStates(newState, oldState)
-                || !RootManager.GetInstance("_UIViewManager", out UIViewManager viewManager))
+            UIViewManager viewManager = UIViewManager.GetInstance();
+            if (!m_stateTransitionDefinition.UseScreenTransition || !m_stateTransitionDefinition.IsCompatibleWithStates(newState, oldState) || viewManager == null)
                 return EBlockerActionStepResult.Continue;
             m_currentBlocker = blockerAction;
             MelreRenShortcuts.GameStateManager.StartCoroutine(PlayTransition(viewManager, m_stateTransitionDefinition.ScreenTransitionDefinition));

@@ -15,8 +15,8 @@ public class GameLevel : ScriptableObject
     [SerializeField]
     private string m_levelTag;
 
-    public Theme LevelTheme { get; }
-    public string LevelTag { get; }
+    public Theme LevelTheme => m_theme;
+    public string LevelTag => m_levelTag;
 
     public virtual float GetCompletionPercent()
     {

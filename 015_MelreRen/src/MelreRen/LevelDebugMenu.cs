@@ -11,20 +11,41 @@ public class LevelDebugMenu : IDebugMenu
 
     public string GetUIName()
     {
-        return null;
+        return "Level";
     }
 
     public string[] GetUICategories()
     {
-        return null;
+        return new[] { "Game" };
     }
 
     public void OnDebugGUI()
     {
+        YLevelManager levelManager = MelreRenShortcuts.LevelManager;
+        GUILayout.Label("Level index: " + levelManager.CurrentLevelIndex);
+        GUILayout.Label("Tries: " + levelManager.LevelTryAmount);
+        GUILayout.Label("Time: " + levelManager.LevelTime.ToString("0.0") + "s, total " + levelManager.LevelTotalTime + "s");
+        GUILayout.BeginHorizontal();
+        m_levelToLoadText = GUILayout.TextField(m_levelToLoadText ?? string.Empty);
+        if (GUILayout.Button("Load", MelreRenGlobals.DebugButtonStyle) && int.TryParse(m_levelToLoadText, out int levelIndex) && levelIndex >= 0)
+            LoadLevel(levelManager, levelIndex);
+        GUILayout.EndHorizontal();
+        GUILayout.BeginHorizontal();
+        if (GUILayout.Button("Previous", MelreRenGlobals.DebugButtonStyle) && levelManager.CurrentLevelIndex > 0)
+            LoadLevel(levelManager, levelManager.CurrentLevelIndex - 1);
+        if (GUILayout.Button("Next", MelreRenGlobals.DebugButtonStyle))
+            LoadLevel(levelManager, levelManager.CurrentLevelIndex + 1);
+        GUILayout.EndHorizontal();
+    }
+
+    private static void LoadLevel(YLevelManager levelManager, int levelIndex)
+    {
+        levelManager.CurrentLevelIndex = levelIndex;
+        levelManager.LoadCurrentLevel();
     }
 
     public bool IsMenuUsable()
     {
-        return default(bool);
+        return LevelSettings.Instance.UseLevelSystem && MelreRenShortcuts.LevelManager != null;
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -19,16 +21,22 @@ public class YLevelManager
     /// </summary>
     private Dictionary<GCurrency, float> m_currencyInGameAmount;
 
+    private bool m_isLevelTimerRunning;
+
     internal LevelSaveData LevelSaveData { get; private set; }
 
     public int CurrentLevelIndex
     {
         get
         {
-            return default(int);
+            return LevelSaveData.Level;
         }
         set
         {
+            // Tries and time count per level, so a new index starts them again.
+            LevelSaveData.Level = value;
+            LevelTryAmount = 0;
+            LevelTotalTime = 0;
         }
     }
 
@@ -36,10 +44,11 @@ public class YLevelManager
     {
         get
         {
-            return default(int);
+            return LevelSaveData.LevelTryAmount;
         }
         private set
         {
+            LevelSaveData.LevelTryAmount = value;
         }
     }
 
@@ -47,10 +56,11 @@ public class YLevelManager
     {
         get
         {
-            return default(int);
+            return LevelSaveData.TotalLevelTime;
         }
         private set
         {
+            LevelSaveData.TotalLevelTime = value;
         }
     }
 
@@ -62,45 +72,92 @@ public class YLevelManager
 
     private static void CreateLevelManager()
     {
+        MelreRenShortcuts.LevelManager = LevelSettings.Instance.UseLevelSystem ? new YLevelManager() : null;
     }
 
     /// <summary>
-    /// Both startup hooks run through Unity's runtime initialization, and the attribute alone does
-    /// not fix their order.
+    /// One startup hook creates the manager, then initialises it, so the two keep this order.
     /// </summary>
     [RuntimeInitializeOnLoadMethod]
     private static void RunOnStart()
     {
+        CreateLevelManager();
+        InitLevelManager();
     }
 
-    [RuntimeInitializeOnLoadMethod]
     private static void InitLevelManager()
     {
+        MelreRenShortcuts.LevelManager?.Init();
     }
 
     private void Init()
     {
+        LevelSaveData = LevelSaveData.Load();
+        m_currencyInGameAmount = new Dictionary<GCurrency, float>();
+        OnLevelLoad = new OrderedAction<GameLevel>();
+        OnLevelUnload = new OrderedAction<GameLevel>();
+        MelreRenShortcuts.GameStateManager.OnStateChanged.Add(OnStateChanged);
+        CoroutineHelper.Start(LevelTimer());
+        if (LevelSettings.Instance.LoadLevelOnStart)
+            LoadCurrentLevel();
     }
 
+    private IEnumerator LevelTimer()
+    {
+        while (true)
+        {
+            if (m_isLevelTimerRunning)
+                LevelTime += Time.deltaTime;
+            yield return null;
+        }
+    }
+
+    // The level is recorded before the index moves on, and unloaded before the next one loads.
     private void OnStateChanged(EGameState newState, EGameState oldState)
     {
+        LevelSettings settings = LevelSettings.Instance;
+        if (Array.IndexOf(settings.LevelStartStates, newState) >= 0)
+            OnNewLevel();
+        if (Array.IndexOf(settings.LeveEndStates, newState) >= 0)
+            m_isLevelTimerRunning = false;
+        if (Array.IndexOf(settings.LevelVictoryStates, newState) >= 0)
+            OnVictory();
+        if (Array.IndexOf(settings.LevelDefeatStates, newState) >= 0)
+            OnGameOver();
+        if (Array.IndexOf(settings.IncrementLevelStates, newState) >= 0)
+            CurrentLevelIndex++;
+        if (Array.IndexOf(settings.UnloadLevelStates, newState) >= 0)
+            UnloadLevel();
+        if (Array.IndexOf(settings.LoadLevelStates, newState) >= 0)
+            LoadCurrentLevel();
     }
 
     private void UnloadLevel()
     {
+        if (!IsLevelLoaded)
+            return;
+        OnLevelUnload.Invoke(CurrentLevel);
+        CurrentLevel = null;
+        IsLevelLoaded = false;
     }
 
-    private void LoadCurrentLevel()
+    internal void LoadCurrentLevel()
     {
+        LoadLevel(GetLevelToLoad());
     }
 
     private void LoadLevel(GameLevel level)
     {
+        UnloadLevel();
+        CurrentLevel = level;
+        IsLevelLoaded = true;
+        ThemeManager.Instance.SetNewTheme(level.LevelTheme);
+        OnLevelLoad.Invoke(level);
     }
 
     public GameLevel GetLevelToLoad()
     {
-        return null;
+        return GetLevelForIndex(CurrentLevelIndex);
     }
 
     /// <summary>
@@ -108,12 +165,16 @@ public class YLevelManager
     /// </summary>
     public GameLevel GetLevelForIndex(int levelIndex)
     {
-        return null;
+        GameLevel[] levels = LevelSettings.Instance.LevelList.Levels;
+        int loop = LevelSettings.Instance.LoopLevelIndex;
+        if (levelIndex >= levels.Length)
+            levelIndex = loop < 0 ? levels.Length - 1 : loop + (levelIndex - loop) % (levels.Length - loop);
+        return levels[levelIndex];
     }
 
     public float GetLevelCurrencyAmount(GCurrency currency)
     {
-        return default(float);
+        return m_currencyInGameAmount.TryGetValue(currency, out float amount) ? amount : 0f;
     }
 
     /// <summary>
@@ -121,21 +182,35 @@ public class YLevelManager
     /// </summary>
     public void MultiplyLevelCurrency(GCurrency currency, float multiplier)
     {
+        if (m_currencyInGameAmount.ContainsKey(currency))
+            m_currencyInGameAmount[currency] *= multiplier;
     }
 
+    // The balance gets the money; tracked currencies also count it in the level total.
     public void AddMoney(GCurrency currency, float amount)
     {
+        MelreRenShortcuts.Inventory.AddMoney(currency, amount);
+        if (Array.IndexOf(LevelSettings.Instance.CurrenciesToTrack, currency) >= 0)
+            m_currencyInGameAmount[currency] = GetLevelCurrencyAmount(currency) + amount;
     }
 
     private void OnNewLevel()
     {
+        LevelTryAmount++;
+        LevelTime = 0f;
+        m_isLevelTimerRunning = true;
+        m_currencyInGameAmount.Clear();
     }
 
     private void OnVictory()
     {
+        LevelTotalTime += (int)LevelTime;
+        YSRVSaveSystem.Save(LevelSaveData);
     }
 
     private void OnGameOver()
     {
+        LevelTotalTime += (int)LevelTime;
+        YSRVSaveSystem.Save(LevelSaveData);
     }
 }

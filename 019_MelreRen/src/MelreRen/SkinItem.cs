@@ -20,7 +20,7 @@ namespace MelreRen
 
         public override UnityEngine.Object GetPreviewObject()
         {
-            return null;
+            return Prefab != null ? Prefab : Material;
         }
     }
 }

@@ -13,15 +13,20 @@ namespace MelreRen
         /// </summary>
         public SkinInventory EquippedSkin { get; set; }
 
-        public event System.Action<SkinCategory, SkinItem> OnSkinChanged;
+        public event System.Action<SkinCategory, SkinItem> OnSkinChanged
+        {
+            add => EquippedSkin.OnSkinEquipped += value;
+            remove => EquippedSkin.OnSkinEquipped -= value;
+        }
 
         public void Awake()
         {
+            EquippedSkin = m_isPlayerSkin ? SkinManager.Instance.SkinSystemSaveData.PlayerSkins : new SkinInventory();
         }
 
         public SkinItem GetCurrentSkin(SkinCategory category)
         {
-            return null;
+            return EquippedSkin.GetCurrentSkin(category);
         }
     }
 }

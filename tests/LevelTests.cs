@@ -1,0 +1,283 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using MelreRen;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Level progression, level debug page, level map and level widgets (issue 14).
+public class LevelTests
+{
+    public class TintTheme : Theme { public Color Tint; }
+
+    public class HalfDoneLevel : GameLevel { public override float GetCompletionPercent() => 0.5f; }
+
+    private static GameLevel[] Levels;
+    private static GCurrency Coin;
+
+    private static YLevelManager Manager => MelreRenShortcuts.LevelManager;
+
+    private static void Set(object target, string field, object value)
+    {
+        for (var type = target.GetType(); type != null; type = type.BaseType)
+        {
+            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (info != null) { info.SetValue(target, value); return; }
+        }
+        throw new MissingFieldException(field);
+    }
+
+    private static void State(params EGameState[] states)
+    {
+        foreach (var state in states)
+            MelreRenShortcuts.GameStateManager.SetState(state);
+    }
+
+    // Ten levels (a tinted theme each, the last HalfDone) looping back to the sixth: a level starts in game,
+    // VICTORY wins it and moves on, GAMEOVER loses it, the lobby loads the current one.
+    private static void Scene()
+    {
+        var settings = ScriptableObject.CreateInstance<LevelSettings>();
+        settings.UseLevelSystem = settings.LoadLevelOnStart = true;
+        settings.LevelList = ScriptableObject.CreateInstance<LevelList>();
+        settings.LevelList.Levels = Levels = Enumerable.Range(0, 10).Select(i =>
+        {
+            var theme = ScriptableObject.CreateInstance<TintTheme>();
+            theme.Tint = new Color(i / 10f, 0f, 0f);
+            var level = i == 9 ? ScriptableObject.CreateInstance<HalfDoneLevel>() : ScriptableObject.CreateInstance<GameLevel>();
+            Set(level, "m_theme", theme);
+            return level;
+        }).ToArray();
+        settings.LoopLevelIndex = 5;
+        settings.CurrenciesToTrack = new[] { Coin = ScriptableObject.CreateInstance<GSoftCurrency>() };
+        settings.LevelStartStates = new[] { EGameState.INGAME };
+        settings.LeveEndStates = new[] { EGameState.VICTORY, EGameState.GAMEOVER };
+        settings.LevelVictoryStates = settings.IncrementLevelStates = new[] { EGameState.VICTORY };
+        settings.LevelDefeatStates = new[] { EGameState.GAMEOVER };
+        settings.LoadLevelStates = new[] { EGameState.LOBBY };
+        StandInEngine.RegisterResource("LevelSettings", settings);
+    }
+
+    // A view, hidden at start, with one child per setup.
+    private static UIView View(params Action<GameObject>[] children)
+    {
+        var root = new GameObject("View", typeof(RectTransform));
+        root.SetActive(false);
+        var view = Add<UIView>(root, ("m_isNameless", true), ("m_hideOnStart", true));
+        foreach (var child in children)
+        {
+            var go = new GameObject("Child", typeof(RectTransform));
+            go.transform.SetParent(root.transform, false);
+            child(go);
+        }
+        root.SetActive(true);
+        return view;
+    }
+
+    private static T Add<T>(Component on, params (string field, object value)[] fields) where T : Component => Add<T>(on.gameObject, fields);
+
+    private static T Add<T>(GameObject go, params (string field, object value)[] fields) where T : Component
+    {
+        var component = go.AddComponent<T>();
+        foreach (var (field, value) in fields)
+            Set(component, field, value);
+        return component;
+    }
+
+    private static LevelMapSlot Slot(string name)
+    {
+        var go = new GameObject(name, typeof(RectTransform));
+        return Add<LevelMapSlot>(go, ("m_text", go.AddComponent<TextMeshProUGUI>()));
+    }
+
+    private static Image Widget(Transform parent)
+    {
+        var image = new GameObject("Widget", typeof(RectTransform)).AddComponent<Image>();
+        image.transform.SetParent(parent, false);
+        Add<UIGraphicColorThemeHandler>(image.gameObject, ("m_graphic", image), ("m_color", new ThemeProperty { FieldName = "Tint" }));
+        return image;
+    }
+
+    // Builds a map in a view, moves to levelIndex and shows it; returns the slots as "prefab:number".
+    private static string ShowMap(int levelIndex, Action<LevelMapUI> configure, out Image bar, out Image current, out Image next)
+    {
+        LevelMapUI map = null;
+        TestHost.Boot(() =>
+        {
+            Scene();
+            View(go => map = Add<LevelMapUI>(go, ("m_todoSlotPrefab", Slot("Todo")), ("m_currentSlotPrefab", Slot("Current")),
+                ("m_doneSlotPrefab", Slot("Done")), ("m_spacerPrefab", new GameObject("Spacer", typeof(RectTransform)).transform),
+                ("m_slotLayout", new GameObject("Layout", typeof(RectTransform)).transform), ("m_progressBar", go.AddComponent<Image>()),
+                ("m_currentThemeWidget", go.transform), ("m_nextThemeWidget", new GameObject("Next").transform)));
+            configure?.Invoke(map);
+        });
+        var fields = new[] { "m_progressBar", "m_currentThemeWidget", "m_nextThemeWidget", "m_slotLayout" }
+            .Select(f => typeof(LevelMapUI).GetField(f, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(map)).ToArray();
+        bar = (Image)fields[0];
+        current = Widget((Transform)fields[1]);
+        next = Widget((Transform)fields[2]);
+        Manager.CurrentLevelIndex = levelIndex;
+        map.UIView.Show(true);
+        StandInEngine.Step();
+        var layout = (Transform)fields[3];
+        Assert.Equal(9, layout.childCount);
+        return string.Join(" ", layout.GetComponentsInChildren<LevelMapSlot>().Select(s => s.name.Replace("(Clone)", "") + ":" + s.GetComponent<TextMeshProUGUI>().text));
+    }
+
+    [Fact]
+    public void StatesStartWinAndMoveOnALevelAndTheProgressIsReadBackAfterAReload()
+    {
+        TestHost.Boot(Scene);
+        Assert.Same(Levels[5], Manager.GetLevelForIndex(10));
+        Assert.Same(Levels[0], Manager.CurrentLevel);
+        State(EGameState.INGAME);
+        StandInEngine.StepSeconds(1.5f);
+        State(EGameState.GAMEOVER, EGameState.LOBBY, EGameState.INGAME);
+        Assert.Equal((2, 1, 0f), (Manager.LevelTryAmount, Manager.LevelTotalTime, Manager.LevelTime));
+        State(EGameState.VICTORY);
+        Assert.Equal((1, 0, 0), (Manager.CurrentLevelIndex, Manager.LevelTryAmount, Manager.LevelTotalTime));
+        State(EGameState.LOBBY, EGameState.INGAME);
+        Assert.Same(Levels[1], Manager.CurrentLevel);
+        Assert.Same(Levels[1].LevelTheme, ThemeManager.Instance.CurrentTheme);
+        StandInEngine.StepSeconds(2.5f);
+        State(EGameState.GAMEOVER);
+
+        TestHost.Reboot(Scene);
+        Assert.Equal((1, 1, 2), (Manager.CurrentLevelIndex, Manager.LevelTryAmount, Manager.LevelTotalTime));
+        Assert.Same(Levels[1], Manager.CurrentLevel);
+    }
+
+    [Fact]
+    public void DebugPageShowsTheLevelAndLoadsTypedPreviousAndNextLevels()
+    {
+        TestHost.Boot(Scene);
+        DebugManager.Instance.OpenDebugManager();
+        StandInEngine.ClickGUI("Game");
+        StandInEngine.Step(2);
+        StandInEngine.ClickGUI("Level");
+        StandInEngine.Step(2);
+        Assert.Contains("Label: Level index: 0", StandInEngine.LastGUI);
+        Assert.Contains("Label: Tries: 0", StandInEngine.LastGUI);
+        StandInEngine.TypeGUI("7");
+        StandInEngine.ClickGUI("Load");
+        StandInEngine.Step();
+        Assert.Same(Levels[7], Manager.CurrentLevel);
+        foreach (var (button, level) in new[] { ("Next", 8), ("Previous", 7) })
+        {
+            StandInEngine.ClickGUI(button);
+            StandInEngine.Step();
+            Assert.Equal(level, Manager.CurrentLevelIndex);
+            Assert.Same(Levels[level], Manager.CurrentLevel);
+        }
+    }
+
+    [Fact]
+    public void MapAtLevelSevenShowsTheBlockOfSixToTenDoneCurrentAndToDo()
+    {
+        var slots = ShowMap(6, null, out var bar, out var current, out var next);
+        Assert.Equal("Done:6 Current:7 Todo:8 Todo:9 Todo:10", slots);
+        Assert.Equal(0.25f, bar.fillAmount, 3);
+        Assert.Equal(((TintTheme)Levels[6].LevelTheme).Tint, current.color);
+        Assert.Equal(((TintTheme)Levels[7].LevelTheme).Tint, next.color);
+        Assert.Same(Levels[6].LevelTheme, ThemeManager.Instance.CurrentTheme);
+    }
+
+    [Fact]
+    public void RewardCountsUpToTheLevelEarningsAfterItsDelay()
+    {
+        TextMeshProUGUI text = null;
+        UIView view = null;
+        TestHost.Boot(() =>
+        {
+            Scene();
+            view = View(go => Add<UILevelRewardMoney>(text = go.AddComponent<TextMeshProUGUI>(), ("m_currency", Coin), ("m_delayBeforeCount", 1f), ("m_countSpeed", 10f)));
+        });
+        var gem = ScriptableObject.CreateInstance<GSoftCurrency>();
+        State(EGameState.INGAME);
+        Manager.AddMoney(Coin, 10f);
+        Manager.AddMoney(Coin, 10f);
+        Manager.AddMoney(gem, 5f);
+        Manager.MultiplyLevelCurrency(Coin, 1.5f);
+        Manager.MultiplyLevelCurrency(gem, 2f);
+        Assert.Equal((30f, 0f), (Manager.GetLevelCurrencyAmount(Coin), Manager.GetLevelCurrencyAmount(gem)));
+        Assert.Equal((20f, 5f), (MelreRenShortcuts.Inventory.GetMoney(Coin), MelreRenShortcuts.Inventory.GetMoney(gem)));
+
+        view.Show(true);
+        StandInEngine.StepSeconds(0.9f);
+        Assert.Equal("0", text.text);
+        StandInEngine.StepSeconds(1.6f);
+        Assert.InRange(int.Parse(text.text), 10, 20);
+        StandInEngine.StepSeconds(2f);
+        Assert.Equal("30", text.text);
+        State(EGameState.VICTORY, EGameState.LOBBY, EGameState.INGAME);
+        Assert.Equal(0f, Manager.GetLevelCurrencyAmount(Coin));
+    }
+
+    [Fact]
+    public void LevelsPastTheListLoopEachRoundOrStayOnTheLastWithoutALoop()
+    {
+        TestHost.Boot(Scene);
+        Assert.Equal(new[] { 9, 9, 5, 6 }, new[] { 9, 14, 15, 21 }.Select(i => Array.IndexOf(Levels, Manager.GetLevelForIndex(i))));
+        LevelSettings.Instance.LoopLevelIndex = -1;
+        Assert.Same(Levels[9], Manager.GetLevelForIndex(12));
+    }
+
+    [Fact]
+    public void ALevelLoadedOnTheUnloadStateIsUnloadedFirstAndOnlyOnce()
+    {
+        TestHost.Boot(() => { Scene(); LevelSettings.Instance.UnloadLevelStates = new[] { EGameState.LOBBY, EGameState.VICTORY }; });
+        var events = new List<string>();
+        Manager.OnLevelLoad.Add(level => events.Add("load " + Array.IndexOf(Levels, level)));
+        Manager.OnLevelUnload.Add(level => events.Add("unload " + Array.IndexOf(Levels, level)));
+        State(EGameState.INGAME, EGameState.VICTORY, EGameState.LOBBY);
+        Assert.Equal(new[] { "unload 0", "load 1" }, events);
+    }
+
+    [Fact]
+    public void WithoutTheLevelSystemThereIsNoManagerNorDebugPage()
+    {
+        TestHost.Boot(Scene);
+        Assert.True(new LevelDebugMenu().IsMenuUsable());
+        TestHost.Boot();
+        Assert.Null(Manager);
+        Assert.False(new LevelDebugMenu().IsMenuUsable());
+    }
+
+    [Fact]
+    public void TaggedLevelsUseTheirTagSlotsAndAPassedLevelCountsAsDone()
+    {
+        var slots = ShowMap(9, map =>
+        {
+            Set(Levels[9], "m_levelTag", "boss");
+            Set(map, "m_hasLevelPassed", true);
+            LevelMapSettings.Instance.TagDictionnary["boss"] = new LevelMapTagSettings { DoneSlotPrefab = Slot("BossDone") };
+        }, out var bar, out var current, out var next);
+        Assert.Equal("Done:6 Done:7 Done:8 Done:9 BossDone:10", slots);
+        Assert.Equal(1f, bar.fillAmount);
+        Assert.Equal(((TintTheme)Levels[5].LevelTheme).Tint, current.color);
+    }
+
+    [Fact]
+    public void ProgressBarEasesToTheLevelCompletionAndRestartsOnLoad()
+    {
+        Image mask = null;
+        RectTransform marker = null;
+        TestHost.Boot(() =>
+        {
+            Scene();
+            View(go => Add<LevelProgressBar>(go, ("m_progressMask", mask = go.AddComponent<Image>()), ("m_smoothing", 0.1f),
+                ("m_minBarProgress", 0.2f), ("m_maxBarProgress", 0.6f), ("m_marker", marker = new GameObject("Marker", typeof(RectTransform)).GetComponent<RectTransform>()))).Show(true);
+        });
+        Manager.CurrentLevelIndex = 9;
+        State(EGameState.LOBBY);
+        Assert.Equal(0.2f, mask.fillAmount);
+        StandInEngine.StepSeconds(0.05f);
+        Assert.InRange(mask.fillAmount, 0.21f, 0.39f);
+        StandInEngine.StepSeconds(2f);
+        Assert.Equal(0.4f, mask.fillAmount, 3);
+        Assert.Equal(0.4f, marker.anchorMax.x, 3);
+    }
+}
