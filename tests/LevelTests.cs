@@ -97,34 +97,32 @@ public class LevelTests
     {
         var image = new GameObject("Widget", typeof(RectTransform)).AddComponent<Image>();
         image.transform.SetParent(parent, false);
-        Add<UIGraphicColorThemeHandler>(image.gameObject, ("m_graphic", image), ("m_color", new ThemeProperty { FieldName = "Tint" }));
+        Add<UIGraphicColorThemeHandler>(image, ("m_graphic", image), ("m_color", new ThemeProperty { FieldName = "Tint" }));
         return image;
     }
 
-    // Builds a map in a view, moves to levelIndex and shows it; returns the slots as "prefab:number".
-    private static string ShowMap(int levelIndex, Action<LevelMapUI> configure, out Image bar, out Image current, out Image next)
+    // A map and a level label (offset 1) in a view, shown at levelIndex: the slots as "prefab:number", bar, widgets, label.
+    private static (string slots, Image bar, Image current, Image next, TMP_Text label) ShowMap(int levelIndex, Action<LevelMapUI> configure = null)
     {
         LevelMapUI map = null;
+        Image bar = null, current = null, next = null;
+        TMP_Text label = null;
+        Transform layout = null;
         TestHost.Boot(() =>
         {
             Scene();
             View(go => map = Add<LevelMapUI>(go, ("m_todoSlotPrefab", Slot("Todo")), ("m_currentSlotPrefab", Slot("Current")),
                 ("m_doneSlotPrefab", Slot("Done")), ("m_spacerPrefab", new GameObject("Spacer", typeof(RectTransform)).transform),
-                ("m_slotLayout", new GameObject("Layout", typeof(RectTransform)).transform), ("m_progressBar", go.AddComponent<Image>()),
-                ("m_currentThemeWidget", go.transform), ("m_nextThemeWidget", new GameObject("Next").transform)));
+                ("m_slotLayout", layout = new GameObject("Layout", typeof(RectTransform)).transform), ("m_progressBar", bar = go.AddComponent<Image>()),
+                ("m_currentThemeWidget", (current = Widget(go.transform)).transform), ("m_nextThemeWidget", (next = Widget(null)).transform)),
+                go => Add<LevelText>(label = go.AddComponent<TextMeshProUGUI>(), ("m_offset", 1)));
             configure?.Invoke(map);
         });
-        var fields = new[] { "m_progressBar", "m_currentThemeWidget", "m_nextThemeWidget", "m_slotLayout" }
-            .Select(f => typeof(LevelMapUI).GetField(f, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(map)).ToArray();
-        bar = (Image)fields[0];
-        current = Widget((Transform)fields[1]);
-        next = Widget((Transform)fields[2]);
         Manager.CurrentLevelIndex = levelIndex;
         map.UIView.Show(true);
         StandInEngine.Step();
-        var layout = (Transform)fields[3];
         Assert.Equal(9, layout.childCount);
-        return string.Join(" ", layout.GetComponentsInChildren<LevelMapSlot>().Select(s => s.name.Replace("(Clone)", "") + ":" + s.GetComponent<TextMeshProUGUI>().text));
+        return (string.Join(" ", layout.GetComponentsInChildren<LevelMapSlot>().Select(s => s.name.Replace("(Clone)", "") + ":" + s.GetComponent<TextMeshProUGUI>().text)), bar, current, next, label);
     }
 
     [Fact]
@@ -175,10 +173,11 @@ public class LevelTests
     }
 
     [Fact]
-    public void MapAtLevelSevenShowsTheBlockOfSixToTenDoneCurrentAndToDo()
+    public void MapAtLevelSevenShowsTheBlockOfSixToTenDoneCurrentAndToDoWithItsThemesAndLabel()
     {
-        var slots = ShowMap(6, null, out var bar, out var current, out var next);
+        var (slots, bar, current, next, label) = ShowMap(6);
         Assert.Equal("Done:6 Current:7 Todo:8 Todo:9 Todo:10", slots);
+        Assert.Equal("7", label.text);
         Assert.Equal(0.25f, bar.fillAmount, 3);
         Assert.Equal(((TintTheme)Levels[6].LevelTheme).Tint, current.color);
         Assert.Equal(((TintTheme)Levels[7].LevelTheme).Tint, next.color);
@@ -249,12 +248,12 @@ public class LevelTests
     [Fact]
     public void TaggedLevelsUseTheirTagSlotsAndAPassedLevelCountsAsDone()
     {
-        var slots = ShowMap(9, map =>
+        var (slots, bar, current, _, _) = ShowMap(9, map =>
         {
             Set(Levels[9], "m_levelTag", "boss");
             Set(map, "m_hasLevelPassed", true);
             LevelMapSettings.Instance.TagDictionnary["boss"] = new LevelMapTagSettings { DoneSlotPrefab = Slot("BossDone") };
-        }, out var bar, out var current, out var next);
+        });
         Assert.Equal("Done:6 Done:7 Done:8 Done:9 BossDone:10", slots);
         Assert.Equal(1f, bar.fillAmount);
         Assert.Equal(((TintTheme)Levels[5].LevelTheme).Tint, current.color);

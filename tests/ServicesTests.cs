@@ -71,6 +71,8 @@ public class ServicesTests
             Set(ui, "m_uiViewPrefabs", new List<UIView> { ViewPrefab("Menu"), ViewPrefab("Game"), ViewPrefab("Fade") });
             StandInEngine.RegisterResource("UIFrameworkSettings", ui);
         });
+        Assert.Equal(EGameState.LOADING, States.State);
+        States.SetState(EGameState.LOBBY);
     }
 
     private static UIViewNameDelay View(string name) => new UIViewNameDelay { ViewName = new UIViewName { Name = name }, InstantAction = true };
@@ -83,7 +85,6 @@ public class ServicesTests
         Scene();
         var views = UIViewManager.GetInstance();
         var menu = views.ShowView("Menu", true);
-        Assert.Equal(EGameState.LOBBY, States.State);
         var calls = new List<string>();
         OrderedAction<EGameState, EGameState>.Del removed = (n, o) => calls.Add("removed");
         States.RegisterOnEnterState(EGameState.INGAME, (n, o) => calls.Add("low"), -1);

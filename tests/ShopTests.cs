@@ -56,6 +56,7 @@ public class ShopTests
         var pageGo = Ui("Page", prefabs.transform);
         var page = pageGo.AddComponent<ShopPageGridPanel>();
         Set(page, "m_gridLayout", pageGo.AddComponent<GridLayoutGroup>());
+        Label(pageGo, "");
         Set(page, "m_categoryTitle", pageGo.AddComponent<TranslateTMP>());
         Set(page, "m_maxCellSize", 100);
         var bottom = Ui("Bottom", prefabs.transform);
@@ -100,22 +101,24 @@ public class ShopTests
         Set(ad.AddComponent<ShopUIAdButton>(), "m_costText", Label(ad, "+{0}"));
 
         var ui = ScriptableObject.CreateInstance<UIFrameworkSettings>();
-        Set(ui, "m_uiViewPrefabs", new System.Collections.Generic.List<UIView> { view });
+        Set(ui, "m_uiViewPrefabs", new List<UIView> { view });
         StandInEngine.RegisterResource("UIFrameworkSettings", ui);
+        var skins = ScriptableObject.CreateInstance<SkinSettings>();
+        skins.DefaultSkins = new SkinItem[1];
+        StandInEngine.RegisterResource("SkinSettings", skins);
         new GameObject("Controller").AddComponent<MelreRenController>().ShopSettings = s_settings;
     }
 
     private static ShopUIManager Show(float money = 0)
     {
         TestHost.Boot(ShopScene);
-        _ = Inventory; //TEMPHACK
-        if (money > 0) Inventory.AddMoney(s_coins, money);
+        Inventory.AddMoney(s_coins, money);
         var shop = UIViewManager.GetInstance().ShowView("Shop").GetComponentInChildren<ShopUIManager>();
         StandInEngine.StepSeconds(0.5f);
         return shop;
     }
 
-    private static GInventory Inventory { get { var i = MelreRenShortcuts.Inventory; if (Get<object>(i, "m_items") == null) { Set(i, "m_items", new Dictionary<GItem, GItemStack>()); Set(i, "m_wallet", new Dictionary<GCurrency, float>()); Set(i, "m_onWalletUpdated", new Dictionary<GCurrency, System.Action<GCurrency, float, float>>()); } return i; } } //TEMPHACK
+    private static GInventory Inventory => MelreRenShortcuts.Inventory;
 
     private static ShopUIArrow Arrow(ShopUIManager shop, bool previous) =>
         shop.GetComponentsInChildren<ShopUIArrow>().Single(a => Get<bool>(a, "m_isPreviousArrow") == previous);
@@ -156,7 +159,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void SlotsShowTheirIconAndLockAnimateInAndFlash()
+    public void SlotsShowTheirIconAndLockAnimateInFlashAndEquipOnATap()
     {
         TestHost.Boot(ShopScene);
         var hat = s_settings.ShopPage[0].Items[1];
@@ -180,6 +183,11 @@ public class ShopTests
         StandInEngine.StepSeconds(0.2f);
         Assert.True(flashed);
         Assert.Equal(0f, light.color.a);
+
+        slots[0].OnClick();
+        slots[1].OnClick();
+        Assert.Same(hat, SkinManager.Instance.SkinSystemSaveData.PlayerSkins.GetCurrentSkin(SkinCategory.Outfit));
+        Assert.Equal(new[] { 0f, 1f, 0f }, slots.Select(slot => Get<Image>(slot, "m_highlightImage").color.a));
     }
 
     [Fact]
@@ -213,7 +221,6 @@ public class ShopTests
     public void ShopOpensOnItsStartPageAndASecondShowKeepsItsPages()
     {
         TestHost.Boot(ShopScene);
-        _ = Inventory; //TEMPHACK
         s_settings.StartPage = 1;
         var manager = UIViewManager.GetInstance();
         var shop = manager.ShowView("Shop").GetComponentInChildren<ShopUIManager>();
@@ -233,11 +240,12 @@ public class ShopTests
     }
 
     [Fact]
-    public void RandomUnlockRefusesWithoutMoneyKeepsControlsLockedAndHidesWhenAllAreOwned()
+    public void RandomUnlockCostIsPerPageRefusesWithoutMoneyIgnoresTapsWhilePickingAndHidesWhenAllAreOwned()
     {
         var shop = Show(120);
         Inventory.AddItem(s_settings.ShopPage[0].Items[0]);
         shop.GoToNextPage();
+        Assert.Equal("100", Cost(shop));
         shop.GoToPreviousPage();
         Assert.Equal("150", Cost(shop));
         RandomButton(shop).OnClick();
@@ -246,18 +254,18 @@ public class ShopTests
         Assert.Equal(120f, Inventory.GetMoney(s_coins));
 
         Inventory.AddMoney(s_coins, 280);
-        Inventory.AddItem(s_settings.ShopPage[0].Items[1]);
-        shop.GoToNextPage();
-        Assert.Equal("100", Cost(shop));
-        shop.GoToPreviousPage();
-        Assert.Equal("200", Cost(shop));
         RandomButton(shop).OnClick();
         RandomButton(shop).OnClick();
         Arrow(shop, false).ChangePage();
         StandInEngine.StepSeconds(1f);
         Assert.Equal(0, shop.CurrentPageIndex);
+        Assert.Equal(2, Unlocked(0));
+        Assert.Equal(250f, Inventory.GetMoney(s_coins));
+
+        RandomButton(shop).OnClick();
+        StandInEngine.StepSeconds(1f);
         Assert.Equal(3, Unlocked(0));
-        Assert.Equal(200f, Inventory.GetMoney(s_coins));
+        Assert.Equal(50f, Inventory.GetMoney(s_coins));
         Assert.False(RandomButton(shop).gameObject.activeSelf);
         shop.GoToNextPage();
         Assert.True(RandomButton(shop).gameObject.activeSelf);

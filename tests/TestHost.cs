@@ -5,23 +5,25 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Boots the stand-in engine the way the example does, with a fresh data folder per test.
+// Boots the stand-in engine the way the example does, with a fresh data folder per test. `assets` registers the
+// project's assets (settings, prefabs), which in Unity exist before the start-up hooks run.
 public static class TestHost
 {
     public static string DataPath { get; private set; }
 
-    public static void Boot(Action buildScene = null, string dataPath = null)
+    public static void Boot(Action buildScene = null, string dataPath = null, Action assets = null)
     {
         StandInEngine.Reset();
         DataPath = dataPath ?? Directory.CreateTempSubdirectory("melreren").FullName;
+        assets?.Invoke();
         StandInEngine.Boot(DataPath, buildScene);
         StandInEngine.Step();
     }
 
     // A second start on the same data folder, as after the game was closed.
-    public static void Reboot(Action buildScene = null)
+    public static void Reboot(Action buildScene = null, Action assets = null)
     {
         StandInEngine.Quit();
-        Boot(buildScene, DataPath);
+        Boot(buildScene, DataPath, assets);
     }
 }

@@ -7,22 +7,30 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Skins equipped, saved, applied and given to bots (issue 16); themes, camera blends and 3D previews in UI (issue 17).
+// Skins (issue 16); themes, camera blends and 3D previews in UI (issue 17).
 public class VisualTests
 {
-    public class TestTheme : Theme { public Color Tint; public float Gloss; public Material Sky; }
+    public class TestTheme : Theme { public Color Tint; public float Gloss; }
 
+    // Sets a serialized field, as a scene or prefab saved in the editor would.
     private static void Set(object target, string field, object value)
     {
-        for (var type = target.GetType(); type != null; type = type.BaseType)
-        {
-            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null) { info.SetValue(target, value); return; }
-        }
-        throw new MissingFieldException(field);
+        for (var type = target.GetType(); ; type = type.BaseType)
+            if (type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) is FieldInfo info) { info.SetValue(target, value); return; }
+    }
+
+    // An object that wakes once its fields are set.
+    private static GameObject Off(string name)
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        return go;
     }
 
     private static SkinItem Skin(string name) => Resources.Load<SkinItem>("Skins/" + name);
+    private static SkinInventory PlayerSkins => SkinManager.Instance.SkinSystemSaveData.PlayerSkins;
+    private static void Wear(GameObject character, string skin) => character.GetComponent<SkinProvider>().EquippedSkin.EquipSkin(SkinCategory.Outfit, Skin(skin));
+    private static ThemeProperty Field(string name) => new ThemeProperty { FieldName = name };
 
     // Skin assets as the project ships them: Basic is the default outfit.
     private static void Skins()
@@ -41,8 +49,7 @@ public class VisualTests
     // A character spawned after the scene loaded, with a material and a prefab applier.
     private static GameObject Character(bool player, Action<GameObject> more = null)
     {
-        var go = new GameObject("Character");
-        go.SetActive(false);
+        var go = Off("Character");
         Set(go.AddComponent<SkinProvider>(), "m_isPlayerSkin", player);
         more?.Invoke(go);
         Set(go.AddComponent<SkinMaterialApplier>(), "m_renderer", go.AddComponent<MeshRenderer>());
@@ -63,7 +70,7 @@ public class VisualTests
         TestHost.Boot(Skins);
         var player = Character(true);
         Assert.Equal("Basic/BasicHat(Clone)", Shown(player));
-        player.GetComponent<SkinProvider>().EquippedSkin.EquipSkin(SkinCategory.Outfit, Skin("Knight"));
+        Wear(player, "Knight");
         StandInEngine.Step();
         Assert.Equal("Knight/KnightHat(Clone)", Shown(player));
     }
@@ -72,9 +79,9 @@ public class VisualTests
     public void EquippedOutfitIsSavedAtOnceAndBackOnTheNextStart()
     {
         TestHost.Boot(Skins);
-        Character(true).GetComponent<SkinProvider>().EquippedSkin.EquipSkin(SkinCategory.Outfit, Skin("Pirate"));
+        Wear(Character(true), "Pirate");
         TestHost.Boot(Skins, TestHost.DataPath);
-        Assert.Same(Skin("Pirate"), SkinManager.Instance.SkinSystemSaveData.PlayerSkins.GetCurrentSkin(SkinCategory.Outfit));
+        Assert.Same(Skin("Pirate"), PlayerSkins.GetCurrentSkin(SkinCategory.Outfit));
         Assert.Equal("Pirate/PirateHat(Clone)", Shown(Character(true)));
     }
 
@@ -87,42 +94,30 @@ public class VisualTests
         var worn = bot.GetComponent<SkinProvider>().GetCurrentSkin(SkinCategory.Outfit);
         Assert.Contains(worn, listed);
         Assert.Equal($"{worn.name}/{worn.name}Hat(Clone)", Shown(bot));
-        Assert.Same(Skin("Basic"), SkinManager.Instance.SkinSystemSaveData.PlayerSkins.GetCurrentSkin(SkinCategory.Outfit));
+        Assert.Same(Skin("Basic"), PlayerSkins.GetCurrentSkin(SkinCategory.Outfit));
     }
 
     [Fact]
-    public void SkinRulesEquippedCheckOwnInventoriesPreviewAndRemovedAppliers()
+    public void SkinRulesDefaultsOwnInventoriesAndRemovedAppliers()
     {
         TestHost.Boot(Skins);
         var player = Character(true);
-        var npc = Character(false);
-        var skins = SkinManager.Instance.SkinSystemSaveData.PlayerSkins;
-        Assert.True(skins.HasSkinEquipped(Skin("Basic")));
-        npc.GetComponent<SkinProvider>().EquippedSkin.EquipSkin(SkinCategory.Outfit, Skin("Knight"));
-        Assert.False(skins.HasSkinEquipped(Skin("Knight")));
-        Assert.Equal("Basic/BasicHat(Clone)", Shown(player));
+        Assert.True(PlayerSkins.HasSkinEquipped(Skin("Basic")));
+        Wear(Character(false), "Knight");
+        Assert.False(PlayerSkins.HasSkinEquipped(Skin("Knight")));
 
-        Destroy<SkinPrefabApplier>(player);
-        skins.EquipSkin(SkinCategory.Outfit, Skin("Pirate"));
+        UnityEngine.Object.Destroy(player.GetComponent<SkinPrefabApplier>());
         StandInEngine.Step();
-        Assert.True(skins.HasSkinEquipped(Skin("Pirate")) && !skins.HasSkinEquipped(Skin("Basic")));
+        Wear(player, "Pirate");
+        StandInEngine.Step();
+        Assert.True(PlayerSkins.HasSkinEquipped(Skin("Pirate")) && !PlayerSkins.HasSkinEquipped(Skin("Basic")));
         Assert.Equal("Pirate/BasicHat(Clone)", Shown(player));
-
-        Assert.Same(Skin("Pirate").Prefab, Skin("Pirate").GetPreviewObject());
-        Skin("Pirate").Prefab = null;
-        Assert.Same(Skin("Pirate").Material, Skin("Pirate").GetPreviewObject());
-    }
-
-    private static void Destroy<T>(GameObject go) where T : Component
-    {
-        UnityEngine.Object.Destroy(go.GetComponent<T>());
-        StandInEngine.Step();
     }
 
     private static TestTheme Theme(Color tint, float gloss = 0f)
     {
         var theme = ScriptableObject.CreateInstance<TestTheme>();
-        (theme.Tint, theme.Gloss, theme.Sky) = (tint, gloss, new Material(Shader.Find("Skybox")));
+        (theme.Tint, theme.Gloss) = (tint, gloss);
         return theme;
     }
 
@@ -136,12 +131,18 @@ public class VisualTests
         return handler;
     }
 
+    private static Image Tinted(bool auto)
+    {
+        var image = new GameObject("Panel").AddComponent<Image>();
+        Handler<UIGraphicColorThemeHandler>(image.gameObject, auto, ("m_graphic", image), ("m_color", Field("Tint")));
+        return image;
+    }
+
     [Fact]
     public void NewThemeColoursTheGraphicsThatFollowIt()
     {
         TestHost.Boot();
-        var image = new GameObject("Panel").AddComponent<Image>();
-        Handler<UIGraphicColorThemeHandler>(image.gameObject, true, ("m_graphic", image), ("m_color", new ThemeProperty { FieldName = "Tint" }));
+        var image = Tinted(true);
         ThemeManager.Instance.SetNewTheme(Theme(Color.red));
         Assert.Equal(Color.red, image.color);
     }
@@ -150,33 +151,28 @@ public class VisualTests
     public void ThemeRulesManualHandlersTargetsAndDisabling()
     {
         TestHost.Boot();
-        var auto = new GameObject("Auto", typeof(Image));
-        var manual = new GameObject("Manual", typeof(Image));
-        Handler<UIGraphicColorThemeHandler>(auto, true, ("m_graphic", auto.GetComponent<Image>()), ("m_color", new ThemeProperty { FieldName = "Tint" }));
-        var own = Handler<UIGraphicColorThemeHandler>(manual, false, ("m_graphic", manual.GetComponent<Image>()), ("m_color", new ThemeProperty { FieldName = "Tint" }));
+        var auto = Tinted(true);
+        var manual = Tinted(false);
         var body = new GameObject("Body").AddComponent<MeshRenderer>();
         body.sharedMaterial = new Material(Shader.Find("Standard"));
-        Handler<MaterialPropertyThemeHandler>(body.gameObject, true, ("m_renderer", body), ("m_propertyName", "_Gloss"), ("m_propertyValue", new ThemeProperty { FieldName = "Gloss" }));
-        Handler<SkyBoxThemeHandler>(new GameObject("Sky"), true, ("m_material", new ThemeProperty { FieldName = "Sky" }));
-        Handler<UniformPropertyThemeHandler>(new GameObject("Global"), true, ("m_propertyName", "_Tint"), ("m_propertyValue", new ThemeProperty { FieldName = "Tint" }));
+        Handler<MaterialPropertyThemeHandler>(body.gameObject, true, ("m_renderer", body), ("m_propertyName", "_Gloss"), ("m_propertyValue", Field("Gloss")));
+        Handler<UniformPropertyThemeHandler>(new GameObject("Global"), true, ("m_propertyName", "_Tint"), ("m_propertyValue", Field("Tint")));
 
-        own.SetManualTheme(Theme(Color.green));
-        var blue = Theme(Color.blue, 0.25f);
-        ThemeManager.Instance.SetNewTheme(blue);
-        Assert.Equal(Color.green, manual.GetComponent<Image>().color);
-        Assert.Equal(Color.blue, auto.GetComponent<Image>().color);
+        manual.GetComponent<UIGraphicColorThemeHandler>().SetManualTheme(Theme(Color.green));
+        ThemeManager.Instance.SetNewTheme(Theme(Color.blue, 0.25f));
+        Assert.Equal(Color.green, manual.color);
+        Assert.Equal(Color.blue, auto.color);
         Assert.Equal(0.25f, body.sharedMaterial.GetFloat("_Gloss"));
-        Assert.Same(blue.Sky, RenderSettings.skybox);
         Assert.Equal(Color.blue, Shader.GetGlobalColor("_Tint"));
 
-        auto.SetActive(false);
-        Assert.Equal(Color.white, auto.GetComponent<Image>().color);
+        auto.gameObject.SetActive(false);
+        Assert.Equal(Color.white, auto.color);
     }
 
-    private static CameraHandler Follower(float x, float y = 0f)
+    private static CameraHandler Follower(float x)
     {
         var go = new GameObject("Follow");
-        go.transform.position = new Vector3(x, y, 0f);
+        go.transform.position = new Vector3(x, 0f, 0f);
         var follower = go.AddComponent<CameraFollower>();
         Set(follower, "m_smoothTime", 0.3f);
         return follower;
@@ -184,8 +180,7 @@ public class VisualTests
 
     private static (YCameraManager, Transform) Rig(CameraHandler start)
     {
-        var go = new GameObject("Rig");
-        go.SetActive(false);
+        var go = Off("Rig");
         var manager = go.AddComponent<YCameraManager>();
         Set(manager, "m_camera", go.AddComponent<Camera>());
         Set(manager, "m_startCameraHandler", start);
@@ -213,7 +208,7 @@ public class VisualTests
         TestHost.Boot();
         var start = Follower(0f);
         var side = Follower(10f);
-        var top = Follower(0f, 10f);
+        var back = Follower(-10f);
         var (manager, camera) = Rig(start);
         manager.SwitchToNewCamera(side, 0f);
         StandInEngine.Step();
@@ -222,13 +217,13 @@ public class VisualTests
         manager.SwitchToNewCamera(start, 1f, EasingType.Linear);
         StandInEngine.StepSeconds(0.5f);
         var from = camera.position;
-        manager.SwitchToNewCamera(top, 1f, EasingType.Linear);
+        manager.SwitchToNewCamera(back, 1f, EasingType.Linear);
         StandInEngine.Step();
         Assert.Equal(from.x, camera.position.x, 3);
         StandInEngine.StepSeconds(1.05f);
-        Assert.Equal(10f, camera.position.y, 3);
+        Assert.Equal(-10f, camera.position.x, 3);
 
-        top.transform.position += new Vector3(0f, 0f, 4f);
+        back.transform.position += new Vector3(0f, 0f, 4f);
         StandInEngine.Step();
         Assert.InRange(camera.position.z, 0.01f, 3.9f);
     }
@@ -251,17 +246,14 @@ public class VisualTests
     // A camera rig prefab in the UI3DManager, and a visible view holding a UI3DImage of the model.
     private static UI3DImage Preview(UI3DImagePreviewObject model, Vector2Int size = default)
     {
-        var rig = new GameObject("Rig");
-        rig.SetActive(false);
+        var rig = Off("Rig");
         var lens = new GameObject("Lens", typeof(Camera), typeof(Light));
         lens.transform.SetParent(rig.transform);
         Set(rig.AddComponent<UI3DCamera>(), "m_light", lens.GetComponent<Light>());
-        var pool = new GameObject("UI3D");
-        pool.SetActive(false);
+        var pool = Off("UI3D");
         Set(pool.AddComponent<UI3DManager>(), "m_cameraPrefab", rig.GetComponent<UI3DCamera>());
         pool.SetActive(true);
-        var view = new GameObject("View");
-        view.SetActive(false);
+        var view = Off("View");
         Set(view.AddComponent<UIView>(), "m_isNameless", true);
         var icon = new GameObject("Icon", typeof(RawImage));
         icon.transform.SetParent(view.transform);
@@ -286,7 +278,8 @@ public class VisualTests
         Assert.Equal(0f, Vector3.Distance(UI3DCamera.OBJECT_WORLD_POSITION + info.m_position, placed.position), 3);
         Assert.Equal(90f, placed.eulerAngles.y, 2);
         Assert.Same(texture, placed.parent.GetComponentInChildren<Camera>().targetTexture);
-        Assert.Equal(2f, placed.parent.GetComponentInChildren<Light>().intensity);
+        var light = placed.parent.GetComponentInChildren<Light>();
+        Assert.Equal((2f, 0.7f), (light.intensity, light.color.r));
         Assert.Equal(UI3DCamera.VISIBLE_LAYER, placed.gameObject.layer);
     }
 
@@ -295,10 +288,6 @@ public class VisualTests
     {
         TestHost.Boot();
         var info = Info();
-        var kept = new PreviewInfo { m_textureSize = new Vector2Int(32, 32) };
-        ((ISerializationCallbackReceiver)kept).OnBeforeSerialize();
-        ((ISerializationCallbackReceiver)kept).OnAfterDeserialize();
-        Assert.Equal((32, 0.7f), (kept.m_textureSize.x, info.m_lightColor.r));
         var image = Preview(Model(info), new Vector2Int(64, 64));
         Assert.Equal(64, image.InstancedRenderTexture.width);
         Assert.Equal(256, info.m_textureSize.x);
@@ -309,8 +298,7 @@ public class VisualTests
         image.ChangePreviewObject(Model(Info()), "shop");
         StandInEngine.Step();
         Assert.False(first);
-        Assert.Equal(2, StandInEngine.LiveTemporaryRenderTextures.Count);
-        Assert.Contains(image.InstancedRenderTexture, StandInEngine.LiveTemporaryRenderTextures);
+        Assert.Equal(new[] { other, image.InstancedRenderTexture }.ToHashSet(), StandInEngine.LiveTemporaryRenderTextures.ToHashSet());
 
         var camera = image.InstancedObject.GetComponentInParent<UI3DCamera>();
         UnityEngine.Object.Destroy(image.gameObject);

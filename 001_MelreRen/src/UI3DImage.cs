@@ -23,6 +23,7 @@ namespace MelreRen
 		public RenderTexture InstancedRenderTexture { get; private set; }
 
 		private PreviewInfo m_previewInfo;
+		private UI3DCamera m_camera;
 		private float m_time;
 		private bool m_isDirty = false;
 
@@ -61,8 +62,8 @@ namespace MelreRen
                 InstancedObject = Instantiate(m_imagePreviewObject, instanced.transform)
                     .GetOrAddComponent<UI3DImagePreviewObject>();
                 instanced.InitObject(InstancedObject.gameObject);
+                m_camera = instanced;
 
-                InstancedRenderTexture = null;
                 m_rawImage.texture = null;
                 m_previewInfo = previewInfo;
 
@@ -114,10 +115,10 @@ namespace MelreRen
 			var instanced = this.InstancedObject;
             if (instanced != null)
             {
-                instanced.transform.position = GetComponent<UI3DCamera>().transform.position;
-                instanced.transform.rotation = GetComponent<UI3DCamera>().transform.rotation;
+                instanced.transform.position = m_camera.transform.position;
+                instanced.transform.rotation = m_camera.transform.rotation;
 
-                GetComponent<UI3DCamera>().Render(instanced.gameObject,
+                m_camera.Render(instanced.gameObject,
                     this.InstancedRenderTexture, m_previewInfo, m_time);
             }
             
@@ -144,10 +145,9 @@ namespace MelreRen
         private void CreateRenderTexture()
         {
             if (m_previewInfo == null) return;
-            if (RenderTexture.active != null)
+            if (InstancedRenderTexture != null)
             {
-                RenderTexture.ReleaseTemporary(RenderTexture.active);
-                RenderTexture.active = null;
+                RenderTexture.ReleaseTemporary(InstancedRenderTexture);
             }
 
             InstancedRenderTexture = RenderTexture.GetTemporary(m_previewInfo.m_textureSize.x, m_previewInfo.m_textureSize.y, 24, m_previewInfo.m_hasAlpha ? RenderTextureFormat.ARGB32 : RenderTextureFormat.ARGB32);
@@ -163,6 +163,15 @@ namespace MelreRen
 
             m_rawImage.texture = InstancedRenderTexture;
         }
+
+		private void OnDestroy()
+		{
+			if (InstancedObject != null && UI3DManager.Instance != null)
+			{
+				UI3DManager.Instance.ReturnUI3DCamera(InstancedObject.gameObject);
+			}
+			RenderTexture.ReleaseTemporary(InstancedRenderTexture);
+		}
 
 		public void SetDirty()
 		{

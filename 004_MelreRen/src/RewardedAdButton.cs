@@ -35,13 +35,13 @@ namespace MelreRen {
 		private string m_adName;
 
 		[SerializeField] private bool m_autoBindToButton = true;
-		[SerializeField] private UnityEvent m_onAdReady = new UnityEvent();
-		[SerializeField] private UnityEvent m_onAdNotReady = new UnityEvent();
+		[SerializeField] private UnityEvent m_onAdReady;
+		[SerializeField] private UnityEvent m_onAdNotReady;
 
 		[Header( "Events" )] [SerializeField]
-		private UnityEvent m_onRewarded = new UnityEvent();
+		private UnityEvent m_onRewarded;
 
-		[SerializeField] private UnityEvent m_onRewardFail = new UnityEvent();
+		[SerializeField] private UnityEvent m_onRewardFail;
 		private UIButton m_uiButton;
 		private bool m_bypassRV;
 

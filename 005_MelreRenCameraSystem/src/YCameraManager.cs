@@ -39,9 +39,6 @@ namespace MelreRen.CameraSystem {
                 if (m_isSwitching) {
                     m_isSwitching = false;
                     m_isInterrupted = false;
-                    // Re-entering with the same handler and flags cleared sets the timer past the
-                    // duration, so later frames stay on the direct path.
-                    SwitchToNewCamera(m_targetHandler);
                 }
 
                 m_currentHandler.UpdateHandler();
@@ -53,9 +50,7 @@ namespace MelreRen.CameraSystem {
                 return;
             }
 
-            // An interrupted blend starts from the pose captured at interruption; otherwise the
-            // origin is last frame's camera pose, so each frame moves a fraction of the remaining
-            // gap.
+            // A blend starts from the pose captured by SwitchToNewCamera.
             CameraInfo originCameraInfo = m_isInterrupted ? m_interruptCameraInfo : GetCurrentCameraInfo();
             // Example: timer 0.25 with duration 1 gives percent 0.25.
             float percent = m_currentSwitchTimer / m_currentSwitchDuration;
@@ -80,20 +75,15 @@ namespace MelreRen.CameraSystem {
         }
 
         public void SwitchToNewCamera(CameraHandler cameraHandler, float duration = 1f, EasingType easing = EasingType.Sigmoid) {
-            // A switch during a blend freezes the camera's current pose as the new origin, so the
-            // camera never jumps.
-            if (m_isSwitching || m_targetHandler != m_currentHandler) {
-                m_isSwitching = false;
-                m_isInterrupted = true;
-                m_interruptCameraInfo = GetCurrentCameraInfo();
-            }
+            // The camera's current pose is frozen as the blend origin, so a switch during a blend
+            // starts from the pose it interrupts and the camera never jumps.
+            m_isInterrupted = true;
+            m_interruptCameraInfo = GetCurrentCameraInfo();
 
             m_currentHandler.DisableHandler();
             cameraHandler.EnableHandler();
 
-            // Without an interruption the timer starts past the duration, so the new handler takes
-            // over at once with no blend.
-            m_currentSwitchTimer = m_isInterrupted ? 0 : m_currentSwitchDuration + Time.deltaTime;
+            m_currentSwitchTimer = 0;
             m_currentHandler = cameraHandler;
             m_targetHandler = cameraHandler;
 

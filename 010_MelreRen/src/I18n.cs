@@ -1,15 +1,20 @@
 using Il2CppDummyDll;
 using System;
 using System.Collections.Generic;
+using System.Text;
 using UnityEngine;
 namespace MelreRen
 {
 	/// <summary>
 	/// Static localization store: holds one language's strings at a time, loaded from the
-	/// spreadsheet in I18nSettings and looked up by key.
+	/// spreadsheet in I18nSettings and looked up by key. The file's header row names the languages
+	/// after the key column; fields may be quoted ("" for a quote). The player's choice is kept
+	/// with ES3 under LANGUAGE_KEY.
 	/// </summary>
 	public class I18n
 	{
+		internal const string LANGUAGE_KEY = "I18n_Language";
+
 		[Token(Token = "0x4000001")]
 		[FieldOffset(Offset = "0x0")]
 		private static Dictionary<string, string> s_entries;
@@ -51,6 +56,8 @@ namespace MelreRen
 		[Address(RVA = "0x1731A20", Offset = "0x1731A20", VA = "0x1731A20")]
 		static I18n()
 		{
+			s_entries = new Dictionary<string, string>();
+			SupportedLanguages = new string[0];
 		}
 
 		/// <summary>
@@ -63,12 +70,18 @@ namespace MelreRen
 		[Attribute(Name = "RuntimeInitializeOnLoadMethodAttribute", RVA = "0x255798", Offset = "0x255798")]
 		private static void RunOnStart()
 		{
+			Initialize();
 		}
 
 		[Token(Token = "0x6000007")]
 		[Address(RVA = "0x1731B6C", Offset = "0x1731B6C", VA = "0x1731B6C")]
 		internal static void Initialize()
 		{
+			I18nSettings settings = I18nSettings.Instance;
+			string language = ES3.Load<string>(LANGUAGE_KEY, null);
+			if (language == null)
+				settings.SystemLanguageToKey?.TryGetValue(Application.systemLanguage, out language);
+			LoadLanguage(language, settings);
 		}
 
 		/// <summary>
@@ -78,6 +91,8 @@ namespace MelreRen
 		[Address(RVA = "0x1731E7C", Offset = "0x1731E7C", VA = "0x1731E7C")]
 		private static void LoadLanguage(string languageToLoad, I18nSettings settings)
 		{
+			ParseCSV(settings.TranslationFile, languageToLoad, settings);
+			OnLanguageChanged?.Invoke();
 		}
 
 		/// <summary>
@@ -88,6 +103,40 @@ namespace MelreRen
 		[Address(RVA = "0x1731F6C", Offset = "0x1731F6C", VA = "0x1731F6C")]
 		private static void ParseCSV(TextAsset textAsset, string languageKey, I18nSettings settings)
 		{
+			s_entries.Clear();
+			if (textAsset == null)
+				return;
+			List<string[]> rows = new List<string[]>();
+			List<string> row = new List<string>();
+			StringBuilder field = new StringBuilder();
+			bool quoted = false;
+			string text = textAsset.text;
+			for (int i = 0; i <= text.Length; i++)
+			{
+				char c = i < text.Length ? text[i] : '\n';
+				if (quoted && c == '"' && i + 1 < text.Length && text[i + 1] == '"')
+					field.Append(text[++i]);
+				else if (c == '"')
+					quoted = !quoted;
+				else if (quoted || (c != settings.TranslationFileSeparator && c != '\n' && c != '\r'))
+					field.Append(c);
+				else if (c != '\r')
+				{
+					row.Add(field.ToString());
+					field.Clear();
+					if (c == '\n' && (row.Count > 1 || row[0].Length > 0))
+						rows.Add(row.ToArray());
+					if (c == '\n')
+						row.Clear();
+				}
+			}
+			if (rows.Count == 0)
+				return;
+			// An unknown or missing choice falls back to the first language.
+			int langIndex = Math.Max(ParseHeader(rows[0], languageKey), 1);
+			LoadedLanguage = rows[0][langIndex];
+			for (int i = 1; i < rows.Count; i++)
+				ParseRow(rows[i], langIndex, i);
 		}
 
 		/// <summary>
@@ -97,13 +146,18 @@ namespace MelreRen
 		[Address(RVA = "0x1732698", Offset = "0x1732698", VA = "0x1732698")]
 		private static int ParseHeader(string[] headerRow, string languageKey)
 		{
-			return default(int);
+			SupportedLanguages = headerRow[1..];
+			return Array.IndexOf(headerRow, languageKey, 1);
 		}
 
 		[Token(Token = "0x600000B")]
 		[Address(RVA = "0x173278C", Offset = "0x173278C", VA = "0x173278C")]
 		private static void ParseRow(string[] row, int currentLangIndex, int rowIndex)
 		{
+			if (row.Length <= currentLangIndex)
+				Debug.LogWarning($"[I18n] Row {rowIndex} ({row[0]}) has no column {currentLangIndex}");
+			else if (!s_entries.TryAdd(row[0], row[currentLangIndex]))
+				Debug.LogWarning($"[I18n] Row {rowIndex}: duplicate key {row[0]}");
 		}
 
 		/// <summary>
@@ -113,14 +167,16 @@ namespace MelreRen
 		[Address(RVA = "0x1732A3C", Offset = "0x1732A3C", VA = "0x1732A3C")]
 		internal static string GetString(string key, params object[] parameters)
 		{
-			return null;
+			if (key == null || !s_entries.TryGetValue(key, out string value))
+				return key;
+			return parameters == null || parameters.Length == 0 ? value : string.Format(value, parameters);
 		}
 
 		[Token(Token = "0x600000D")]
 		[Address(RVA = "0x1732C68", Offset = "0x1732C68", VA = "0x1732C68")]
 		public static bool HasKey(string key)
 		{
-			return default(bool);
+			return s_entries.ContainsKey(key);
 		}
 
 		/// <summary>
@@ -130,6 +186,7 @@ namespace MelreRen
 		[Address(RVA = "0x1732D18", Offset = "0x1732D18", VA = "0x1732D18")]
 		internal static void UpdateLanguage()
 		{
+			Initialize();
 		}
 	}
 }

@@ -7,7 +7,9 @@ using UnityEngine;
 namespace MelreRen
 {
 	/// <summary>
-	/// Keeps a TextMeshPro label translated, refreshing it whenever the language changes.
+	/// Keeps a TextMeshPro label translated, refreshing it whenever the language changes. In
+	/// complex text each token {KEY} or {KEY;arg;arg} is replaced by the translation of KEY with
+	/// those arguments; the rest of the text stays as written.
 	/// </summary>
 	[Attribute(Name = "ExecutionOrderAttribute", RVA = "0x2554E0", Offset = "0x2554E0")]
 	[Attribute(Name = "AddComponentMenu", RVA = "0x2554E0", Offset = "0x2554E0")]
@@ -51,6 +53,8 @@ namespace MelreRen
 		[FieldOffset(Offset = "0x18")]
 		private bool m_isDirty;
 
+		private string[] m_arguments;
+
 		[Token(Token = "0x17000003")]
 		public string Text
 		{
@@ -58,7 +62,7 @@ namespace MelreRen
 			[Address(RVA = "0x1733B10", Offset = "0x1733B10", VA = "0x1733B10")]
 			get
 			{
-				return null;
+				return m_text;
 			}
 		}
 
@@ -69,7 +73,7 @@ namespace MelreRen
 			[Address(RVA = "0x1733B18", Offset = "0x1733B18", VA = "0x1733B18")]
 			get
 			{
-				return null;
+				return m_textComponent;
 			}
 		}
 
@@ -77,6 +81,7 @@ namespace MelreRen
 		[Address(RVA = "0x1733B20", Offset = "0x1733B20", VA = "0x1733B20")]
 		private void Awake()
 		{
+			m_textComponent = GetComponent<TMP_Text>();
 		}
 
 		/// <summary>
@@ -87,6 +92,8 @@ namespace MelreRen
 		[Address(RVA = "0x1733B88", Offset = "0x1733B88", VA = "0x1733B88")]
 		private void OnEnable()
 		{
+			I18n.OnLanguageChanged += OnLangChanged;
+			Refresh();
 		}
 
 		/// <summary>
@@ -96,25 +103,32 @@ namespace MelreRen
 		[Address(RVA = "0x1733ED8", Offset = "0x1733ED8", VA = "0x1733ED8")]
 		private void OnDisable()
 		{
+			I18n.OnLanguageChanged -= OnLangChanged;
 		}
 
 		[Token(Token = "0x600001C")]
 		[Address(RVA = "0x1734094", Offset = "0x1734094", VA = "0x1734094")]
 		private void OnLangChanged()
 		{
+			Refresh();
 		}
 
 		[Token(Token = "0x600001D")]
 		[Address(RVA = "0x1733D4C", Offset = "0x1733D4C", VA = "0x1733D4C")]
 		private void Refresh()
 		{
+			TextComponent.text = m_isComplexText ? ParseComplexText() : ParseTextFast(m_text, m_arguments);
 		}
 
 		[Token(Token = "0x600001E")]
 		[Address(RVA = "0x17340A0", Offset = "0x17340A0", VA = "0x17340A0")]
 		private string ParseComplexText()
 		{
-			return null;
+			return s_regex.Replace(m_text, match =>
+			{
+				string[] parts = match.Groups[1].Value.Split(';');
+				return ParseTextFast(parts[0], parts[1..]);
+			});
 		}
 
 		/// <summary>
@@ -124,7 +138,7 @@ namespace MelreRen
 		[Address(RVA = "0x17341D4", Offset = "0x17341D4", VA = "0x17341D4")]
 		private string ParseTextFast(string key, string[] arguments)
 		{
-			return null;
+			return I18n.GetString(key, arguments);
 		}
 
 		/// <summary>
@@ -134,18 +148,26 @@ namespace MelreRen
 		[Address(RVA = "0x173453C", Offset = "0x173453C", VA = "0x173453C")]
 		public void SetTextFast(string key, params object[] parameters)
 		{
+			m_isComplexText = false;
+			m_text = key;
+			m_arguments = Array.ConvertAll(parameters ?? new object[0], parameter => parameter?.ToString());
+			Refresh();
 		}
 
 		[Token(Token = "0x6000021")]
 		[Address(RVA = "0x17349E0", Offset = "0x17349E0", VA = "0x17349E0")]
 		public void SetTextComplex(string text)
 		{
+			m_isComplexText = true;
+			m_text = text;
+			Refresh();
 		}
 
 		[Token(Token = "0x6000023")]
 		[Address(RVA = "0x1734AAC", Offset = "0x1734AAC", VA = "0x1734AAC")]
 		static TranslateTMP()
 		{
+			s_regex = new Regex(@"\{([^{}]+)\}");
 		}
 	}
 }

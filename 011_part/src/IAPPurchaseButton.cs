@@ -14,11 +14,11 @@ public class IAPPurchaseButton : UIBehaviour
     private string[] m_identicalProductIds;
 
     [SerializeField]
-    private UnityEvent m_onBuySuccess = new UnityEvent();
+    private UnityEvent m_onBuySuccess;
     [SerializeField]
-    private UnityEvent m_onBuyError = new UnityEvent();
+    private UnityEvent m_onBuyError;
     [SerializeField]
-    private UnityEvent m_onOwned = new UnityEvent();
+    private UnityEvent m_onOwned;
     [SerializeField]
     private bool m_canBuyMultiple = false;
     [SerializeField]

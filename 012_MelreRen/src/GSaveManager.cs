@@ -1,8 +1,6 @@
 namespace MelreRen
 {
-	/// <summary>
-	/// The collected amount of an item is its quantity in the inventory.
-	/// </summary>
+	// The collected amount of an item is its quantity in the inventory.
 	public class GSaveManager
 	{
 		public static GSaveManager Instance { get; } = new GSaveManager();

@@ -2,9 +2,7 @@ using UnityEngine;
 
 namespace MelreRen
 {
-	/// <summary>
-	/// The game's controller object; it hands out the shop settings.
-	/// </summary>
+	// The game's controller object; it hands out the shop settings.
 	public class MelreRenController : MonoBehaviour
 	{
 		public static MelreRenController Instance { get; private set; }

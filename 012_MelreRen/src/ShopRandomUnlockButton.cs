@@ -99,7 +99,7 @@ namespace MelreRen
 
 		private int GetItemUnlockedAmount(int page)
 		{
-			return 0;
+			return m_randomUnlock.GetUnlockedAmount();
 		}
 	}
 }

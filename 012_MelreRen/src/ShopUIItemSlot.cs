@@ -46,9 +46,7 @@ namespace MelreRen
 
 		public ShopUIItemSlot ShopUIItem => this;
 
-		/// <summary>
-		/// The slot's index on its page, as given to Init.
-		/// </summary>
+		// The slot's index on its page, as given to Init.
 		public int SiblingIndex => m_animationOrder;
 
 		public void Init(UIShopPage page, GItem item, int animationOrder)
@@ -58,7 +56,6 @@ namespace MelreRen
 			m_animationOrder = animationOrder;
 
 			OnItemSet(item);
-			RefreshSlot();
 		}
 
 		public void OnShow()
@@ -81,12 +78,21 @@ namespace MelreRen
 			m_itemIconObject.SetActive(UnlockedItem);
 
 			var highlight = m_highlightImage.color;
-			highlight.a = false ? 1f : 0f;
+			highlight.a = SkinManager.Instance.SkinSystemSaveData.PlayerSkins.HasSkinEquipped(Item) ? 1f : 0f;
 			m_highlightImage.color = highlight;
 		}
 
 		public void OnClick()
 		{
+			if (UnlockedItem && Item is SkinItem skin)
+			{
+				SkinManager.Instance.SkinSystemSaveData.PlayerSkins.EquipSkin(SkinCategory.Outfit, skin);
+
+				foreach (var itemSlot in m_page.GetItemSlots())
+				{
+					itemSlot.RefreshSlot();
+				}
+			}
 		}
 
 		/// <summary>

@@ -205,10 +205,7 @@ namespace MelreRen
 	#endif
 		}
 
-		/// <summary>
-		/// The current page, whose top the shop panel keeps level with its own; null before the
-		/// pages exist.
-		/// </summary>
+		// The current page, whose top the shop panel keeps level with its own; null before the pages exist.
 		RectTransform GetTopRectReference()
 		{
 			return UIShopPages == null ? null : CurrentPage.GetComponent<RectTransform>();

@@ -6,18 +6,14 @@ namespace MelreRen
 {
 	public static class UIHelpers
 	{
-		/// <summary>
-		/// How far the top of reference lies below the top of rect's parent, in the parent's units.
-		/// </summary>
+		// How far the top of reference lies below the top of rect's parent, in the parent's units.
 		public static float GetRectReferenceDistanceFromToParentRect(RectTransform reference, RectTransform rect)
 		{
 			RectTransform parent = (RectTransform)rect.parent;
 			return parent.rect.yMax - parent.InverseTransformPoint(GetWorldTop(reference)).y;
 		}
 
-		/// <summary>
-		/// Moves content vertically so the top of reference is level with the top of rect.
-		/// </summary>
+		// Moves content vertically so the top of reference is level with the top of rect.
 		public static void MoveToSideRectTop(this RectTransform rect, RectTransform content, RectTransform reference)
 		{
 			if (reference == null) return;
@@ -29,9 +25,7 @@ namespace MelreRen
 			return rect.TransformPoint(new Vector3(0, rect.rect.yMax, 0));
 		}
 
-		/// <summary>
-		/// Runs the action after the given seconds, on CoroutineHelper's runner.
-		/// </summary>
+		// Runs the action after the given seconds, on CoroutineHelper's runner.
 		public static void ScheduleCall(this object owner, float seconds, Action action)
 		{
 			CoroutineHelper.Start(DelayedCall(seconds, action));

@@ -74,7 +74,8 @@ public partial class CurrencyFXUI : MonoBehaviour
 
     void LateUpdate()
     {
-        if (!this) return;
+        // Nothing to steer until the game view has shown and InitIfNecessary has run.
+        if (!this || m_system == null) return;
 
         var numParticlesAlive                                          = m_system.GetParticles(m_particles);
         if (numParticlesAlive != m_lastParticleAmount) HandleParticleChange(numParticlesAlive);
@@ -153,6 +154,10 @@ public partial class CurrencyFXUI : MonoBehaviour
         m_textCoin.enabled  = displayText;
         m_textGroup.enabled = displayText;
         m_textGroup.alpha   = 0;
+        m_textSequence?.Kill();
+        if (displayText)
+            m_textSequence = DOTween.Sequence().Append(m_textGroup.DOFade(1, 0.2f)).AppendInterval(m_startLifetime)
+                                    .Append(m_textGroup.DOFade(0, 0.2f));
 
         if (coinToGive <= 0 || m_currency.ParticlePerCoin == 0) FinallyIncrement(coinToGive);
         else
@@ -208,6 +213,9 @@ public partial class CurrencyFXUI : MonoBehaviour
 
             yield return new WaitForSeconds(timing);
         }
+
+        yield return new WaitForSeconds(m_startLifetime); //wait for the last coin to reach destination
+        FinallyIncrement(coinToGive);
     }
 
     IEnumerator CoinIncrement2(float lifeTime, int coinToGive)

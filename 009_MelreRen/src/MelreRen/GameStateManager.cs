@@ -108,8 +108,6 @@ namespace MelreRen
         [Il2CppDummyDll.TokenAttribute(Token = "0x600000C")]
         [Il2CppDummyDll.AddressAttribute(RVA = "0x17C44C0", Offset = "0x17C44C0", VA = "0x17C44C0")]
             private void Start() { 
-            // The scene is loaded once the first frame runs, so the game leaves LOADING for the lobby.
-            SetState(EGameState.LOBBY);
         }
         [Il2CppDummyDll.TokenAttribute(Token = "0x600000D")]
         [Il2CppDummyDll.AddressAttribute(RVA = "0x17C46B0", Offset = "0x17C46B0", VA = "0x17C46B0")]

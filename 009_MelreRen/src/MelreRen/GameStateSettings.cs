@@ -109,7 +109,7 @@ namespace MelreRen
         /// </summary>
         [Il2CppDummyDll.TokenAttribute(Token = "0x4000018")]
         [Il2CppDummyDll.FieldOffsetAttribute(Offset = "0x10")]
-        public GameStateTransitionDefinition[] StateTransition = new GameStateTransitionDefinition[0];
+        public GameStateTransitionDefinition[] StateTransition;
     }
     [Il2CppDummyDll.TokenAttribute(Token = "0x200000C")]
     [System.Serializable]

@@ -13,6 +13,8 @@ namespace MelreRen
         private readonly string[] m_currencyStepString = new string[]
             {"1", "5", "10", "50", "100", "1000", "5000", "10000"};
 
+        private int m_stepIndex;
+
         public string GetUIName()
         {
             return "Currency";
@@ -20,12 +22,12 @@ namespace MelreRen
 
         public string[] GetUICategories()
         {
-            return new string[] { };
+            return new[] {"Game"};
         }
 
         /// <summary>
-        /// Only the not-initialized guard is drawn here; when ItemSystem is ready nothing is laid
-        /// out.
+        /// Once ItemSystem is ready: the step toolbar, then each currency's balance with buttons
+        /// that add or remove the chosen step.
         /// </summary>
         public void OnDebugGUI()
         {
@@ -33,6 +35,18 @@ namespace MelreRen
             {
                 GUILayout.Label("ItemSystem is not initialized! Currency Menus is not available.");
                 return;
+            }
+
+            m_stepIndex = GUILayout.Toolbar(m_stepIndex, m_currencyStepString);
+            foreach (GCurrency currency in GCurrencyList.Instance.Currencies)
+            {
+                GUILayout.BeginHorizontal();
+                GUILayout.Label(currency.CurrencyName + ": " + MelreRenShortcuts.Inventory.GetMoney(currency));
+                if (GUILayout.Button("+" + m_currencyStepString[m_stepIndex] + " " + currency.CurrencyName))
+                    MelreRenShortcuts.Inventory.AddMoney(currency, m_currencyStep[m_stepIndex]);
+                if (GUILayout.Button("-" + m_currencyStepString[m_stepIndex] + " " + currency.CurrencyName))
+                    MelreRenShortcuts.Inventory.RemoveMoney(currency, m_currencyStep[m_stepIndex]);
+                GUILayout.EndHorizontal();
             }
         }
 

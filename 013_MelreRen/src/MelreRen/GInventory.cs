@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Serialization;
 using UnityEngine;
 
 namespace MelreRen
@@ -12,11 +13,17 @@ namespace MelreRen
     [Serializable]
     public class GInventory
     {
-        [ES3Serializable] private Dictionary<GItem, GItemStack> m_items;
-        [ES3Serializable] private Dictionary<GCurrency, float> m_wallet;
-        private Dictionary<GCurrency, Action<GCurrency, float, float>> m_onWalletUpdated;
+        [ES3Serializable] private Dictionary<GItem, GItemStack> m_items = new Dictionary<GItem, GItemStack>();
+        [ES3Serializable] private Dictionary<GCurrency, float> m_wallet = new Dictionary<GCurrency, float>();
+        [NonSerialized] private Dictionary<GCurrency, Action<GCurrency, float, float>> m_onWalletUpdated = new Dictionary<GCurrency, Action<GCurrency, float, float>>();
 
-        public Action<GCurrency, float, float> OnGlobalWalletUpdated { get; set; }
+        [field: NonSerialized] public Action<GCurrency, float, float> OnGlobalWalletUpdated { get; set; }
+
+        [OnDeserialized]
+        private void OnLoaded(StreamingContext context)
+        {
+            m_onWalletUpdated = new Dictionary<GCurrency, Action<GCurrency, float, float>>();
+        }
 
         #region Items
 
@@ -36,11 +43,11 @@ namespace MelreRen
 
         /// <summary>
         /// With storeIfExceedMaximumQuantity set, leftover quantity is fed back through AddItem
-        /// recursively, each call storing at most MaxQuantity.
+        /// recursively and the existing stack takes it beyond MaxQuantity.
         /// </summary>
         public EAddItemResult AddItem(GItem item, int quantity = 1, bool storeIfExceedMaximumQuantity = false)
         {
-            if (!CanStoreItem(item, quantity))
+            if (!storeIfExceedMaximumQuantity && !CanStoreItem(item, quantity))
                 return EAddItemResult.CANT_STORE;
 
             // Auto-use items that are used successfully never enter the inventory; if Use fails
@@ -52,9 +59,10 @@ namespace MelreRen
             if (HasItem(item))
             {
                 itemStack = GetItem(item);
-                // The existing stack takes the full quantity with no cap here.
-                itemStack.Quantity += quantity;
-                quantity -= itemStack.Quantity;
+                // The existing stack fills up to the cap, or takes everything when asked.
+                int storedQuantity = item.MaxQuantity == -1 || storeIfExceedMaximumQuantity ? quantity : Mathf.Min(item.MaxQuantity - itemStack.Quantity, quantity);
+                itemStack.Quantity += storedQuantity;
+                quantity -= storedQuantity;
             }
             else
             {
@@ -108,10 +116,10 @@ namespace MelreRen
 
         public bool CanStoreItem(GItem item, int quantity = 1)
         {
-            // True when unlimited, below the cap, or when the extra beyond the current count still
-            // fits. Example: cap 5, holding 5, quantity 5 checks room for 0, which passes.
+            // True when unlimited, below the cap, or when the quantity still fits. Example: cap 5,
+            // holding 5, quantity 5 has no room, so it fails.
             return item.MaxQuantity == -1 ||
-                   item.MaxQuantity > GetItemQuantity(item) || HasRoomForItem(item, quantity - GetItemQuantity(item));
+                   item.MaxQuantity > GetItemQuantity(item) || HasRoomForItem(item, quantity);
         }
 
         public bool HasRoomForItem(GItem item, int quantity = 1)

@@ -2,10 +2,9 @@ using UnityEngine;
 
 namespace MelreRen
 {
-    /// <summary>
-    /// The instance is made at each start before any scene hook, so RunOnStart can fill it;
-    /// Initialized turns true once the save data is loaded.
-    /// </summary>
+    // The instance is made at each start before any scene hook, so RunOnStart can fill it;
+    // Initialized turns true once the save data is loaded. The inventory is also written when the
+    // application pauses or quits.
     public partial class ItemSystem
     {
         public static ItemSystem Instance { get; private set; }
@@ -16,6 +15,22 @@ namespace MelreRen
         private static void CreateInstance()
         {
             Instance = new ItemSystem();
+            Object.DontDestroyOnLoad(new GameObject(nameof(ItemSystem), typeof(Saver)));
+        }
+
+        private class Saver : MonoBehaviour
+        {
+            private void OnApplicationPause(bool pauseStatus)
+            {
+                if (pauseStatus)
+                    OnApplicationQuit();
+            }
+
+            private void OnApplicationQuit()
+            {
+                if (Initialized)
+                    ES3.Save("Inventory", Instance.ItemSaveData);
+            }
         }
     }
 }

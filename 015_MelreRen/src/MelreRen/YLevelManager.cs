@@ -168,7 +168,7 @@ public class YLevelManager
         GameLevel[] levels = LevelSettings.Instance.LevelList.Levels;
         int loop = LevelSettings.Instance.LoopLevelIndex;
         if (levelIndex >= levels.Length)
-            levelIndex = loop < 0 ? levels.Length - 1 : loop + (levelIndex - loop) % (levels.Length - loop);
+            levelIndex = loop < 0 ? levels.Length - 1 : loop + (levelIndex - levels.Length) % (levels.Length - loop);
         return levels[levelIndex];
     }
 

@@ -13,11 +13,12 @@ namespace MelreRen
 
         /// <summary>
         /// Appliers call this with Outfit from Start to get the skin to show. A category never
-        /// equipped gives SkinSettings' default.
+        /// equipped (or whose saved skin is missing) gives SkinSettings' default.
         /// </summary>
         public SkinItem GetCurrentSkin(SkinCategory category)
         {
-            return m_skins[(int)category] ?? SkinSettings.Instance.DefaultSkins[(int)category];
+            SkinItem item = m_skins[(int)category];
+            return item != null ? item : SkinSettings.Instance.DefaultSkins[(int)category];
         }
 
         public void EquipSkin(SkinCategory category, SkinItem item)

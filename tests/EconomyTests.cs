@@ -1,0 +1,299 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using DarkTonic.MasterAudio;
+using MelreRen;
+using TMPro;
+using UnityEngine;
+using Xunit;
+using Result = MelreRen.GShop.EPurchaseResult;
+using Add = MelreRen.GInventory.EAddItemResult;
+
+// Translations (issue 11), wallet, items, purchases and their save (12), coins flying to the counter (13).
+public class EconomyTests
+{
+    public class Hat : GItem
+    {
+        public int Uses;
+        public override bool Use(int quantity) { Uses += quantity; return true; }
+    }
+
+    private const string Csv = "Key,EN,FR\r\nHELLO,Hello {0},Bonjour {0}\r\n\r\nQUOTE,\"Say \"\"hi\"\", {0}\",Salut\r\nHELLO,Dup,Dup\r\nSHORT,Short";
+    private static GCurrency s_coins, s_gems;
+    private static TranslateTMP s_label;
+    private static CurrencyFXUI s_fx;
+    private static readonly List<string> s_errors = new List<string>();
+    private static GInventory Inventory => MelreRenShortcuts.Inventory;
+
+    // Sets a serialized or internal field, as the editor would.
+    private static void Set(object target, string field, object value)
+    {
+        for (var type = target.GetType(); type != null; type = type.BaseType)
+        {
+            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (info != null) { info.SetValue(target, value); return; }
+        }
+        throw new MissingFieldException(field);
+    }
+
+    private static T Asset<T>(string name) where T : ScriptableObject
+    {
+        var asset = ScriptableObject.CreateInstance<T>();
+        asset.name = name;
+        StandInEngine.RegisterResource(name, asset);
+        return asset;
+    }
+
+    private static Hat Item(string name, int max = -1, float price = 0)
+    {
+        var hat = Asset<Hat>(name);
+        hat.MaxQuantity = max;
+        hat.Worth = new[] { new GCurrencyAmount { Currency = s_coins, Amount = price } };
+        return hat;
+    }
+
+    private static void Economy()
+    {
+        s_coins = Asset<GSoftCurrency>("Coins");
+        s_gems = Asset<GSoftCurrency>("Gems");
+        (s_coins.CurrencyName, s_coins.Time, s_coins.Icon, s_coins.Sound) = ("Coins", 1, "coin", "Coin");
+        (s_coins.MaximumParticlesInScene, s_coins.ScaleFactor) = (60, new AnimationCurve());
+        var list = Asset<GCurrencyList>("GCurrencyList");
+        (list.Currencies, list.MainCurrency) = (new List<GCurrency> { s_coins, s_gems }, s_coins);
+    }
+
+    private static Action Language(SystemLanguage system) => () =>
+    {
+        var settings = Asset<I18nSettings>("I18nSettings");
+        Set(settings, "TranslationFile", new TextAsset(Csv));
+        Set(settings, "TranslationFileSeparator", ',');
+        Set(settings, "SystemLanguageToKey", new SerializableDictionary<SystemLanguage, string> { [SystemLanguage.English] = "EN", [SystemLanguage.French] = "FR" });
+        Application.systemLanguage = system;
+        s_label = new GameObject("Label").AddComponent<TextMeshProUGUI>().gameObject.AddComponent<TranslateTMP>();
+    };
+
+    private static string Tr(string key, params object[] args) =>
+        (string)typeof(I18n).GetMethod("GetString", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { key, args });
+
+    private static void Click(string text)
+    {
+        StandInEngine.ClickGUI(text);
+        StandInEngine.Step(2);
+    }
+
+    private static void OpenPage(string category, string page)
+    {
+        DebugManager.Instance.OpenDebugManager();
+        StandInEngine.Step();
+        if (!StandInEngine.LastGUI.Contains("Toggle: " + category + " [x]"))
+            Click(category);
+        Click(page);
+    }
+
+    private static ScreenView View(string name)
+    {
+        var prefab = new GameObject(name + "Prefab");
+        prefab.SetActive(false);
+        var view = prefab.AddComponent<ScreenView>();
+        Set(view, "m_name", name);
+        prefab.GetComponent<Canvas>().enabled = false;
+        return view;
+    }
+
+    // A game view and a coin view holding the counter; the icon registers itself on the coin view when asked.
+    private static Action Coins(bool icon) => () =>
+    {
+        Economy();
+        var coinView = View("coinView");
+        var counter = new GameObject("Counter", typeof(RectTransform));
+        counter.transform.SetParent(coinView.transform, false);
+        counter.AddComponent<TextMeshProUGUI>();
+        counter.AddComponent<AutoTextAnimation>();
+        Set(counter.AddComponent<CoinText>(), "m_coinCurrency", s_coins);
+        var settings = ScriptableObject.CreateInstance<UIFrameworkSettings>();
+        Set(settings, "m_uiViewPrefabs", new List<UIView> { View("GameView"), coinView });
+        StandInEngine.RegisterResource("UIFrameworkSettings", settings);
+        var target = new GameObject("Icon", typeof(RectTransform));
+        if (icon) Set(target.AddComponent<UICurrencyIcon>(), "m_iconName", "coin");
+        s_fx = new GameObject("FX").AddComponent<CurrencyFXUI>();
+        var main = s_fx.GetComponent<ParticleSystem>().main;
+        main.startLifetime = 1f;
+        foreach (var (field, value) in new (string, object)[] { ("m_currency", s_coins), ("m_startLifetime", 1f), ("m_posToReach", target.transform),
+                     ("m_textCoin", s_fx.gameObject.AddComponent<TextMeshProUGUI>()), ("m_textGroup", s_fx.gameObject.AddComponent<CanvasGroup>()) })
+            Set(s_fx, field, value);
+    };
+
+    private static void Boot(Action scene)
+    {
+        TestHost.Boot(scene);
+        s_errors.Clear();
+        Application.logMessageReceived += (message, trace, type) => { if (type == LogType.Exception) s_errors.Add(message); };
+    }
+
+    private static string Counter => UIViewManager.GetView<ScreenView>("coinView").GetComponentInChildren<TMP_Text>().text;
+
+    [Fact]
+    public void TranslationFileGivesTheSystemLanguageWithParametersAndKeysForMisses()
+    {
+        TestHost.Boot(Language(SystemLanguage.English));
+        Assert.Equal("Hello Bob", Tr("HELLO", "Bob"));
+        Assert.Equal("MISSING", Tr("MISSING"));
+        Assert.Equal(("EN", true, false), (I18n.LoadedLanguage, I18n.HasKey("HELLO"), I18n.HasKey("MISSING")));
+    }
+
+    [Fact]
+    public void LabelTranslatesKeysAndComplexTextFromCode()
+    {
+        TestHost.Boot(Language(SystemLanguage.English));
+        s_label.SetTextFast("HELLO", 7);
+        Assert.Equal("Hello 7", s_label.TextComponent.text);
+        s_label.SetTextComplex("{HELLO;Ann}, {MISSING} 3");
+        Assert.Equal("Hello Ann, MISSING 3", s_label.TextComponent.text);
+    }
+
+    [Fact]
+    public void DebugPageSwitchesEnabledLabelsAndTheChoiceOutlivesARestart()
+    {
+        TestHost.Boot(Language(SystemLanguage.English));
+        s_label.SetTextFast("HELLO", "Bob");
+        OpenPage("Settings", "Language");
+        Click("FR");
+        Assert.Equal("Bonjour Bob", s_label.TextComponent.text);
+        TestHost.Reboot(Language(SystemLanguage.English));
+        Assert.Equal("FR", I18n.LoadedLanguage);
+    }
+
+    [Fact]
+    public void CsvRulesQuotesBlankShortAndDuplicateRowsAndLanguageFallbacks()
+    {
+        TestHost.Boot(Language(SystemLanguage.German));
+        Assert.Equal("EN", I18n.LoadedLanguage);
+        Assert.Equal("Say \"hi\", you", Tr("QUOTE", "you"));
+        Assert.Equal(("Hello {0}", "Short"), (Tr("HELLO"), Tr("SHORT")));
+        TestHost.Boot(Language(SystemLanguage.French));
+        Assert.Equal(("FR", "Salut", "SHORT"), (I18n.LoadedLanguage, Tr("QUOTE"), Tr("SHORT")));
+    }
+
+    [Fact]
+    public void AddMoneyTellsTheCurrencyListenerThenTheGlobalOne()
+    {
+        TestHost.Boot(Economy);
+        var calls = new List<string>();
+        Inventory.RegisterOnMoneyChange(s_coins, (c, n, o) => calls.Add($"{c.name} {n} {o}"));
+        Inventory.OnGlobalWalletUpdated += (c, n, o) => calls.Add($"all {c.name} {n} {o}");
+        Inventory.AddMoney(s_coins, 10);
+        Inventory.RemoveMoney(s_coins, 4);
+        Assert.Equal(new[] { "Coins 10 0", "all Coins 10 0", "Coins 6 10", "all Coins 6 10" }, calls);
+        Assert.Equal((6f, true, false), (Inventory.GetMoney(s_coins), Inventory.CanAfford(new GCurrencyAmount { Currency = s_coins, Amount = 6 }), Inventory.HasCurrency(s_gems)));
+    }
+
+    [Fact]
+    public void StackOfCapFiveHoldingFourTakesOneOfEight()
+    {
+        TestHost.Boot(Economy);
+        var hat = Item("Hat", 5);
+        Inventory.AddItem(hat, 4);
+        Assert.Equal(Add.VALID, Inventory.AddItem(hat, 8));
+        Assert.Equal(5, Inventory.GetItemQuantity(hat));
+        Assert.False(Inventory.CanStoreItem(hat, 5));
+        Assert.Equal(Add.CANT_STORE, Inventory.AddItem(hat, 1));
+    }
+
+    [Fact]
+    public void ItemRulesOverflowOnlyWhenAskedAutoUseUseAndRemove()
+    {
+        TestHost.Boot(Economy);
+        var (capped, asked, free, auto) = (Item("A", 5), Item("B", 5), Item("C"), Item("D"));
+        Inventory.AddItem(capped, 12);
+        Inventory.AddItem(asked, 12, true);
+        Inventory.AddItem(free, 100);
+        auto.AutoUse = free.Consumable = true;
+        Inventory.AddItem(auto, 2);
+        Assert.Equal(new[] { 5, 12, 100, 0 }, new GItem[] { capped, asked, free, auto }.Select(Inventory.GetItemQuantity));
+        Assert.Equal((false, 2), (Inventory.HasRoomForItem(capped), auto.Uses));
+        Assert.True(Inventory.UseItem(free, 40));
+        Assert.False(Inventory.UseItem(capped));
+        Inventory.RemoveItem(free, 60);
+        Assert.Equal((40, false), (free.Uses, Inventory.HasItem(free)));
+    }
+
+    [Fact]
+    public void PurchasePaysTheWorthAndAddsTheItemOrReportsWhyNot()
+    {
+        TestHost.Boot(Economy);
+        var (hat, cap) = (Item("Hat", 1, 30), Item("Cap", -1, 30));
+        var results = new List<Result>();
+        var shop = new GShop();
+        Inventory.AddMoney(s_coins, 50);
+        shop.PurchaseItem(hat, results.Add);
+        shop.PurchaseItem(cap, results.Add);
+        Assert.Equal(new[] { Result.VALID, Result.CANT_AFFORD }, results);
+        Assert.Equal((20f, true, false), (Inventory.GetMoney(s_coins), Inventory.HasItem(hat), Inventory.HasItem(cap)));
+        Assert.Equal(Result.CANT_STORE, shop.CanPurchase(hat));
+    }
+
+    [Fact]
+    public void SavedInventoryComesBackOnTheSameAssetsWithWorkingListeners()
+    {
+        Action scene = () => { Economy(); Item("Hat"); };
+        TestHost.Boot(scene);
+        Inventory.OnGlobalWalletUpdated += (c, n, o) => { };
+        Inventory.AddMoney(s_coins, 42);
+        Inventory.AddItem(Resources.Load<Hat>("Hat"), 2);
+        TestHost.Reboot(scene);
+        var seen = 0f;
+        Inventory.RegisterOnMoneyChange(s_coins, (c, n, o) => seen = n);
+        Inventory.AddMoney(s_coins, 1);
+        Assert.Equal((43f, 2), (seen, Inventory.GetItemQuantity(Resources.Load<Hat>("Hat"))));
+    }
+
+    [Fact]
+    public void CurrencyDebugPageAddsAndRemovesTheChosenStep()
+    {
+        TestHost.Boot(Economy);
+        OpenPage("Game", "Currency");
+        Click("50");
+        Click("+50 Coins");
+        Click("+50 Coins");
+        Click("-50 Coins");
+        Assert.Equal(50f, Inventory.GetMoney(s_coins));
+        Assert.Contains("Label: Coins: 50", StandInEngine.LastGUI);
+    }
+
+    [Fact]
+    public void FiveCoinsFlyToTheIconThenReachTheWalletAndTheCounter()
+    {
+        Boot(Coins(true));
+        Assert.Equal("0", Counter);
+        s_fx.Play(5);
+        StandInEngine.StepSeconds(1f);
+        Assert.Equal(0f, Inventory.GetMoney(s_coins));
+        StandInEngine.StepSeconds(1.5f);
+        Assert.Equal((5f, "5"), (Inventory.GetMoney(s_coins), Counter));
+        Assert.Contains("Coin", MasterAudio.PlayedSounds);
+        Assert.Empty(s_errors);
+    }
+
+    [Fact]
+    public void LargeRewardShowsItsTextAndCountsOnlyItsCurrency()
+    {
+        Boot(Coins(true));
+        s_fx.Play(50, true);
+        StandInEngine.StepSeconds(0.5f);
+        var group = s_fx.GetComponent<CanvasGroup>();
+        Assert.Equal((1f, "+50"), (group.alpha, s_fx.GetComponent<TMP_Text>().text));
+        Inventory.AddMoney(s_gems, 3);
+        StandInEngine.StepSeconds(1.5f);
+        Assert.Equal((50f, "50", 0f), (Inventory.GetMoney(s_coins), Counter, group.alpha));
+        Assert.Empty(s_errors);
+    }
+
+    [Fact]
+    public void EffectWaitsQuietlyUntilTheGameViewShows()
+    {
+        Boot(Coins(false));
+        StandInEngine.Step(3);
+        Assert.Empty(s_errors);
+    }
+}
