@@ -26,7 +26,7 @@ public class EconomyTests
     private static readonly List<string> s_errors = new List<string>();
     private static GInventory Inventory => MelreRenShortcuts.Inventory;
 
-    // Sets a serialized or internal field, as the editor would.
+    // Sets a serialized field, as the editor would.
     private static void Set(object target, string field, object value)
     {
         for (var type = target.GetType(); type != null; type = type.BaseType)
@@ -66,15 +66,11 @@ public class EconomyTests
     private static Action Language(SystemLanguage system) => () =>
     {
         var settings = Asset<I18nSettings>("I18nSettings");
-        Set(settings, "TranslationFile", new TextAsset(Csv));
-        Set(settings, "TranslationFileSeparator", ',');
-        Set(settings, "SystemLanguageToKey", new SerializableDictionary<SystemLanguage, string> { [SystemLanguage.English] = "EN", [SystemLanguage.French] = "FR" });
+        (settings.TranslationFile, settings.TranslationFileSeparator) = (new TextAsset(Csv), ',');
+        settings.SystemLanguageToKey = new SerializableDictionary<SystemLanguage, string> { [SystemLanguage.English] = "EN", [SystemLanguage.French] = "FR" };
         Application.systemLanguage = system;
         s_label = new GameObject("Label").AddComponent<TextMeshProUGUI>().gameObject.AddComponent<TranslateTMP>();
     };
-
-    private static string Tr(string key, params object[] args) =>
-        (string)typeof(I18n).GetMethod("GetString", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { key, args });
 
     private static void Click(string text)
     {
@@ -104,6 +100,8 @@ public class EconomyTests
     // A game view and a coin view holding the counter; the icon registers itself on the coin view when asked.
     private static Action Coins(bool icon) => () =>
     {
+        s_errors.Clear();
+        Application.logMessageReceived += (message, trace, type) => { if (type == LogType.Exception) s_errors.Add(message); };
         Economy();
         var coinView = View("coinView");
         var counter = new GameObject("Counter", typeof(RectTransform));
@@ -124,21 +122,15 @@ public class EconomyTests
             Set(s_fx, field, value);
     };
 
-    private static void Boot(Action scene)
-    {
-        TestHost.Boot(scene);
-        s_errors.Clear();
-        Application.logMessageReceived += (message, trace, type) => { if (type == LogType.Exception) s_errors.Add(message); };
-    }
-
     private static string Counter => UIViewManager.GetView<ScreenView>("coinView").GetComponentInChildren<TMP_Text>().text;
 
     [Fact]
     public void TranslationFileGivesTheSystemLanguageWithParametersAndKeysForMisses()
     {
         TestHost.Boot(Language(SystemLanguage.English));
-        Assert.Equal("Hello Bob", Tr("HELLO", "Bob"));
-        Assert.Equal("MISSING", Tr("MISSING"));
+        Assert.Equal("Hello Bob", I18n.GetString("HELLO", "Bob"));
+        Assert.Equal("MISSING", I18n.GetString("MISSING"));
+        Assert.Equal(new[] { "EN", "FR" }, I18n.SupportedLanguages);
         Assert.Equal(("EN", true, false), (I18n.LoadedLanguage, I18n.HasKey("HELLO"), I18n.HasKey("MISSING")));
     }
 
@@ -169,10 +161,10 @@ public class EconomyTests
     {
         TestHost.Boot(Language(SystemLanguage.German));
         Assert.Equal("EN", I18n.LoadedLanguage);
-        Assert.Equal("Say \"hi\", you", Tr("QUOTE", "you"));
-        Assert.Equal(("Hello {0}", "Short"), (Tr("HELLO"), Tr("SHORT")));
+        Assert.Equal("Say \"hi\", you", I18n.GetString("QUOTE", "you"));
+        Assert.Equal(("Hello {0}", "Short"), (I18n.GetString("HELLO"), I18n.GetString("SHORT")));
         TestHost.Boot(Language(SystemLanguage.French));
-        Assert.Equal(("FR", "Salut", "SHORT"), (I18n.LoadedLanguage, Tr("QUOTE"), Tr("SHORT")));
+        Assert.Equal(("FR", "Salut", "SHORT"), (I18n.LoadedLanguage, I18n.GetString("QUOTE"), I18n.GetString("SHORT")));
     }
 
     [Fact]
@@ -264,7 +256,7 @@ public class EconomyTests
     [Fact]
     public void FiveCoinsFlyToTheIconThenReachTheWalletAndTheCounter()
     {
-        Boot(Coins(true));
+        TestHost.Boot(Coins(true));
         Assert.Equal("0", Counter);
         s_fx.Play(5);
         StandInEngine.StepSeconds(1f);
@@ -278,7 +270,7 @@ public class EconomyTests
     [Fact]
     public void LargeRewardShowsItsTextAndCountsOnlyItsCurrency()
     {
-        Boot(Coins(true));
+        TestHost.Boot(Coins(true));
         s_fx.Play(50, true);
         StandInEngine.StepSeconds(0.5f);
         var group = s_fx.GetComponent<CanvasGroup>();
@@ -292,7 +284,7 @@ public class EconomyTests
     [Fact]
     public void EffectWaitsQuietlyUntilTheGameViewShows()
     {
-        Boot(Coins(false));
+        TestHost.Boot(Coins(false));
         StandInEngine.Step(3);
         Assert.Empty(s_errors);
     }

@@ -110,14 +110,13 @@ public class LevelTests
         Transform layout = null;
         TestHost.Boot(() =>
         {
-            Scene();
             View(go => map = Add<LevelMapUI>(go, ("m_todoSlotPrefab", Slot("Todo")), ("m_currentSlotPrefab", Slot("Current")),
                 ("m_doneSlotPrefab", Slot("Done")), ("m_spacerPrefab", new GameObject("Spacer", typeof(RectTransform)).transform),
                 ("m_slotLayout", layout = new GameObject("Layout", typeof(RectTransform)).transform), ("m_progressBar", bar = go.AddComponent<Image>()),
                 ("m_currentThemeWidget", (current = Widget(go.transform)).transform), ("m_nextThemeWidget", (next = Widget(null)).transform)),
                 go => Add<LevelText>(label = go.AddComponent<TextMeshProUGUI>(), ("m_offset", 1)));
             configure?.Invoke(map);
-        });
+        }, assets: Scene);
         Manager.CurrentLevelIndex = levelIndex;
         map.UIView.Show(true);
         StandInEngine.Step();
@@ -128,7 +127,7 @@ public class LevelTests
     [Fact]
     public void StatesStartWinAndMoveOnALevelAndTheProgressIsReadBackAfterAReload()
     {
-        TestHost.Boot(Scene);
+        TestHost.Boot(assets: Scene);
         Assert.Same(Levels[5], Manager.GetLevelForIndex(10));
         Assert.Same(Levels[0], Manager.CurrentLevel);
         State(EGameState.INGAME);
@@ -143,7 +142,7 @@ public class LevelTests
         StandInEngine.StepSeconds(2.5f);
         State(EGameState.GAMEOVER);
 
-        TestHost.Reboot(Scene);
+        TestHost.Reboot(assets: Scene);
         Assert.Equal((1, 1, 2), (Manager.CurrentLevelIndex, Manager.LevelTryAmount, Manager.LevelTotalTime));
         Assert.Same(Levels[1], Manager.CurrentLevel);
     }
@@ -151,7 +150,7 @@ public class LevelTests
     [Fact]
     public void DebugPageShowsTheLevelAndLoadsTypedPreviousAndNextLevels()
     {
-        TestHost.Boot(Scene);
+        TestHost.Boot(assets: Scene);
         DebugManager.Instance.OpenDebugManager();
         StandInEngine.ClickGUI("Game");
         StandInEngine.Step(2);
@@ -189,11 +188,8 @@ public class LevelTests
     {
         TextMeshProUGUI text = null;
         UIView view = null;
-        TestHost.Boot(() =>
-        {
-            Scene();
-            view = View(go => Add<UILevelRewardMoney>(text = go.AddComponent<TextMeshProUGUI>(), ("m_currency", Coin), ("m_delayBeforeCount", 1f), ("m_countSpeed", 10f)));
-        });
+        TestHost.Boot(() => view = View(go => Add<UILevelRewardMoney>(text = go.AddComponent<TextMeshProUGUI>(), ("m_currency", Coin),
+            ("m_delayBeforeCount", 1f), ("m_countSpeed", 10f))), assets: Scene);
         var gem = ScriptableObject.CreateInstance<GSoftCurrency>();
         State(EGameState.INGAME);
         Manager.AddMoney(Coin, 10f);
@@ -218,7 +214,7 @@ public class LevelTests
     [Fact]
     public void LevelsPastTheListLoopEachRoundOrStayOnTheLastWithoutALoop()
     {
-        TestHost.Boot(Scene);
+        TestHost.Boot(assets: Scene);
         Assert.Equal(new[] { 9, 9, 5, 6 }, new[] { 9, 14, 15, 21 }.Select(i => Array.IndexOf(Levels, Manager.GetLevelForIndex(i))));
         LevelSettings.Instance.LoopLevelIndex = -1;
         Assert.Same(Levels[9], Manager.GetLevelForIndex(12));
@@ -227,7 +223,7 @@ public class LevelTests
     [Fact]
     public void ALevelLoadedOnTheUnloadStateIsUnloadedFirstAndOnlyOnce()
     {
-        TestHost.Boot(() => { Scene(); LevelSettings.Instance.UnloadLevelStates = new[] { EGameState.LOBBY, EGameState.VICTORY }; });
+        TestHost.Boot(assets: () => { Scene(); LevelSettings.Instance.UnloadLevelStates = new[] { EGameState.LOBBY, EGameState.VICTORY }; });
         var events = new List<string>();
         Manager.OnLevelLoad.Add(level => events.Add("load " + Array.IndexOf(Levels, level)));
         Manager.OnLevelUnload.Add(level => events.Add("unload " + Array.IndexOf(Levels, level)));
@@ -238,7 +234,7 @@ public class LevelTests
     [Fact]
     public void WithoutTheLevelSystemThereIsNoManagerNorDebugPage()
     {
-        TestHost.Boot(Scene);
+        TestHost.Boot(assets: Scene);
         Assert.True(new LevelDebugMenu().IsMenuUsable());
         TestHost.Boot();
         Assert.Null(Manager);
@@ -264,12 +260,9 @@ public class LevelTests
     {
         Image mask = null;
         RectTransform marker = null;
-        TestHost.Boot(() =>
-        {
-            Scene();
-            View(go => Add<LevelProgressBar>(go, ("m_progressMask", mask = go.AddComponent<Image>()), ("m_smoothing", 0.1f),
-                ("m_minBarProgress", 0.2f), ("m_maxBarProgress", 0.6f), ("m_marker", marker = new GameObject("Marker", typeof(RectTransform)).GetComponent<RectTransform>()))).Show(true);
-        });
+        TestHost.Boot(() => View(go => Add<LevelProgressBar>(go, ("m_progressMask", mask = go.AddComponent<Image>()), ("m_smoothing", 0.1f),
+            ("m_minBarProgress", 0.2f), ("m_maxBarProgress", 0.6f), ("m_marker", marker = new GameObject("M", typeof(RectTransform)).GetComponent<RectTransform>()))).Show(true),
+            assets: Scene);
         Manager.CurrentLevelIndex = 9;
         State(EGameState.LOBBY);
         Assert.Equal(0.2f, mask.fillAmount);

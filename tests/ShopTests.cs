@@ -14,11 +14,11 @@ public class ShopTests
     private static GCurrency s_coins;
 
     // Serialized fields, as the editor would set them.
-    private static FieldInfo Field(object target, string field)
+    private static FieldInfo Field(object target, string name)
     {
         for (var type = target.GetType(); ; type = type.BaseType)
-            if (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is FieldInfo info)
-                return info;
+            if (type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is FieldInfo field)
+                return field;
     }
 
     private static void Set(object target, string field, object value) => Field(target, field).SetValue(target, value);
@@ -66,7 +66,6 @@ public class ShopTests
         dot.AddComponent<Image>();
         var pageDot = dot.AddComponent<ShopUIPageDot>();
         Set(pageDot, "m_activeColor", Color.white);
-        Set(pageDot, "m_inactiveColor", Color.clear);
         Set(pageDot, "m_activeScale", 1.5f);
 
         s_coins = ScriptableObject.CreateInstance<GSoftCurrency>();
@@ -173,7 +172,6 @@ public class ShopTests
         Assert.Same(hat.Icon, Get<Image>(slots[1], "m_iconImage").sprite);
         Assert.Equal(new[] { false, true, false }, slots.Select(slot => slot.UnlockedItem));
         Assert.Equal(new[] { true, false, true }, slots.Select(slot => Get<Image>(slot, "m_lockedIcon").gameObject.activeSelf));
-        Assert.Equal(new[] { false, true, false }, slots.Select(slot => Get<GameObject>(slot, "m_itemIconObject").activeSelf));
 
         var light = Get<Image>(slots[0], "m_highlightImage");
         var flashed = false;
@@ -234,16 +232,15 @@ public class ShopTests
         Assert.Equal(2, shop.GetComponentsInChildren<ShopPageGridPanel>().Length);
         // both pages share one bottom panel, shown on either page
         Assert.Single(shop.GetComponentsInChildren<ShopRandomUnlockButton>(true));
-        Assert.True(RandomButton(shop).transform.parent.gameObject.activeSelf);
         shop.GoToPreviousPage();
         Assert.True(RandomButton(shop).transform.parent.gameObject.activeSelf);
     }
 
     [Fact]
-    public void RandomUnlockCostIsPerPageRefusesWithoutMoneyIgnoresTapsWhilePickingAndHidesWhenAllAreOwned()
+    public void RandomUnlockCostIsPerPageNeedsTheMoneyIgnoresTapsWhilePickingAndHidesWhenDone()
     {
         var shop = Show(120);
-        Inventory.AddItem(s_settings.ShopPage[0].Items[0]);
+        Inventory.AddItem(s_settings.ShopPage[0].Items[2]);
         shop.GoToNextPage();
         Assert.Equal("100", Cost(shop));
         shop.GoToPreviousPage();

@@ -58,7 +58,7 @@ namespace MelreRen.CameraSystem {
 
             switch (m_easing) {
                 case EasingType.Sigmoid:
-                    alpha = percent;
+                    alpha = Easing.Get(EasingType.Sigmoid)(percent);
                     break;
                 case EasingType.Linear:
                     alpha = Mathf.Lerp(0, 1, percent);

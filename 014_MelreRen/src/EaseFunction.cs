@@ -1,10 +1,8 @@
 using System;
 using MelreRen;
 
-/// <summary>
-/// MelreRen.Easing in the (time, duration) form. Global, so it wins over DOTween's EaseFunction
-/// in files that import both namespaces.
-/// </summary>
+// MelreRen.Easing in the (time, duration) form. Global, so it wins over DOTween's EaseFunction
+// in files that import both namespaces.
 public static class EaseFunction
 {
 	public static Func<float, float, float> GetEasingFunction(EasingType type)

@@ -5,17 +5,13 @@ using UnityEngine;
 
 namespace MelreRen
 {
-	/// <summary>
-	/// A UIView whose items (icons, targets) are registered by name, for effects to find them.
-	/// </summary>
+	// A UIView whose items (icons, targets) are registered by name, for effects to find them.
 	public class ScreenView : UIView
 	{
 		private readonly Dictionary<string, Transform> m_items = new Dictionary<string, Transform>();
 
-		/// <summary>
-		/// Shows the named view (under parentName when given) unless it is visible, and runs
-		/// onShown once it is shown.
-		/// </summary>
+		// Shows the named view (under parentName when given) unless it is visible, and runs
+		// onShown once it is shown.
 		public static void ShowOrOpen(string viewName, Action onShown)
 		{
 			ShowOrOpen(viewName, "", onShown);
@@ -37,18 +33,14 @@ namespace MelreRen
 			view.OnShowOrAlreadyShow(onShown);
 		}
 
-		/// <summary>
-		/// The view of that name inside parent, or else the named view of the view manager.
-		/// </summary>
+		// The view of that name inside parent, or else the named view of the view manager.
 		public static T GetView<T>(ScreenView parent, string viewName) where T : UIView
 		{
 			T child = parent != null ? parent.GetComponentsInChildren<T>(true).FirstOrDefault(view => view.name == viewName) : null;
 			return child != null ? child : UIViewManager.GetView<T>(viewName);
 		}
 
-		/// <summary>
-		/// Runs the action now if the view is visible, else once on its next show.
-		/// </summary>
+		// Runs the action now if the view is visible, else once on its next show.
 		public void OnShowOrAlreadyShow(Action action)
 		{
 			if (IsVisible && !IsHiding)

@@ -224,9 +224,7 @@ namespace MelreRen
         [Tooltip("The rarity of the item")] public GItemRarity ItemRarity;
         [Tooltip("The preview object shown in any UI")] public UI3DImagePreviewObject PreviewObject;
 
-        /// <summary>
-        /// The item's classification: items of one type share it (random unlock needs one per page).
-        /// </summary>
+        // The item's classification: items of one type share it (random unlock needs one per page).
         public string UniqueId => GetType().FullName;
 
         public bool IsLockedForGame => !MelreRenShortcuts.Inventory.HasItem(this);

@@ -21,18 +21,14 @@ namespace MelreRen
         }
     }
 
-    /// <summary>
-    /// A game's fights raise these.
-    /// </summary>
+    // A game's fights raise these.
     public static class CombatManager
     {
         public static event Action onFightStart;
         public static event Action onFightEnd;
     }
 
-    /// <summary>
-    /// Punches the text's scale when the value it shows changes.
-    /// </summary>
+    // Punches the text's scale when the value it shows changes.
     public class AutoTextAnimation : MonoBehaviour
     {
         [SerializeField] private float m_punchScale = 0.2f;

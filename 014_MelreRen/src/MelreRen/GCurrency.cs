@@ -4,9 +4,7 @@ using UnityEngine;
 
 namespace MelreRen
 {
-    /// <summary>
-    /// The coin-fly and counter settings read by CurrencyFXUI and CoinText.
-    /// </summary>
+    // The coin-fly and counter settings read by CurrencyFXUI and CoinText.
     public abstract partial class GCurrency
     {
         [Header("UI FX")]

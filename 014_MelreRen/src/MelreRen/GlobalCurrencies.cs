@@ -5,10 +5,8 @@ using UnityEngine;
 
 namespace MelreRen
 {
-    /// <summary>
-    /// The wallet as the coin UI sees it: its change event (the inventory's global one), the main
-    /// currency's balance, and the coin counter with its sound and punch.
-    /// </summary>
+    // The wallet as the coin UI sees it: its change event (the inventory's global one), the main
+    // currency's balance, and the coin counter with its sound and punch.
     public class GlobalCurrencies
     {
         public static GlobalCurrencies Instance { get; } = new GlobalCurrencies();
@@ -21,9 +19,7 @@ namespace MelreRen
 
         public int Coins => (int)MelreRenShortcuts.Inventory.GetMoney(MelreRenShortcuts.MainCurrency);
 
-        /// <summary>
-        /// The balance the counter showed last.
-        /// </summary>
+        // The balance the counter showed last.
         public int PreCoins { get; set; }
 
         public CoinText Text => CoinText.CurrentCoinText;

@@ -76,15 +76,16 @@ public class YLevelManager
     }
 
     /// <summary>
-    /// One startup hook creates the manager, then initialises it, so the two keep this order.
+    /// The manager is created before the scene loads and initialised after it, once the game state
+    /// manager exists, so the two startup hooks keep this order.
     /// </summary>
-    [RuntimeInitializeOnLoadMethod]
+    [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
     private static void RunOnStart()
     {
         CreateLevelManager();
-        InitLevelManager();
     }
 
+    [RuntimeInitializeOnLoadMethod]
     private static void InitLevelManager()
     {
         MelreRenShortcuts.LevelManager?.Init();
@@ -168,7 +169,7 @@ public class YLevelManager
         GameLevel[] levels = LevelSettings.Instance.LevelList.Levels;
         int loop = LevelSettings.Instance.LoopLevelIndex;
         if (levelIndex >= levels.Length)
-            levelIndex = loop < 0 ? levels.Length - 1 : loop + (levelIndex - levels.Length) % (levels.Length - loop);
+            levelIndex = loop < 0 ? levels.Length - 1 : loop + (levelIndex - loop) % (levels.Length - loop);
         return levels[levelIndex];
     }
 
