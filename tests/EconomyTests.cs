@@ -29,12 +29,8 @@ public class EconomyTests
     // Sets a serialized field, as the editor would.
     private static void Set(object target, string field, object value)
     {
-        for (var type = target.GetType(); type != null; type = type.BaseType)
-        {
-            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null) { info.SetValue(target, value); return; }
-        }
-        throw new MissingFieldException(field);
+        for (var type = target.GetType(); ; type = type.BaseType)
+            if (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is FieldInfo info) { info.SetValue(target, value); return; }
     }
 
     private static T Asset<T>(string name) where T : ScriptableObject

@@ -7,6 +7,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static UnityEngine.StandInEngine;
 
 // Level progression, level debug page, level map and level widgets (issue 14).
 public class LevelTests
@@ -20,14 +21,13 @@ public class LevelTests
 
     private static YLevelManager Manager => MelreRenShortcuts.LevelManager;
 
+    // Serialized fields, as the editor sets them (private ones may sit on a base class).
     private static void Set(object target, string field, object value)
     {
-        for (var type = target.GetType(); type != null; type = type.BaseType)
-        {
-            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null) { info.SetValue(target, value); return; }
-        }
-        throw new MissingFieldException(field);
+        var type = target.GetType();
+        while (type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) == null)
+            type = type.BaseType;
+        type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
     }
 
     private static void State(params EGameState[] states)
@@ -36,8 +36,8 @@ public class LevelTests
             MelreRenShortcuts.GameStateManager.SetState(state);
     }
 
-    // Ten levels (a tinted theme each, the last HalfDone) looping back to the sixth: a level starts in game,
-    // VICTORY wins it and moves on, GAMEOVER loses it, the lobby loads the current one.
+    // Ten tinted levels (the last half done) looping to the sixth: INGAME starts one, VICTORY wins it and moves on,
+    // GAMEOVER loses it, LOBBY loads the current one.
     private static void Scene()
     {
         var settings = ScriptableObject.CreateInstance<LevelSettings>();
@@ -58,7 +58,7 @@ public class LevelTests
         settings.LevelVictoryStates = settings.IncrementLevelStates = new[] { EGameState.VICTORY };
         settings.LevelDefeatStates = new[] { EGameState.GAMEOVER };
         settings.LoadLevelStates = new[] { EGameState.LOBBY };
-        StandInEngine.RegisterResource("LevelSettings", settings);
+        RegisterResource("LevelSettings", settings);
     }
 
     // A view, hidden at start, with one child per setup.
@@ -66,7 +66,7 @@ public class LevelTests
     {
         var root = new GameObject("View", typeof(RectTransform));
         root.SetActive(false);
-        var view = Add<UIView>(root, ("m_isNameless", true), ("m_hideOnStart", true));
+        var view = Add<UIView>(root.transform, ("m_isNameless", true), ("m_hideOnStart", true));
         foreach (var child in children)
         {
             var go = new GameObject("Child", typeof(RectTransform));
@@ -77,11 +77,9 @@ public class LevelTests
         return view;
     }
 
-    private static T Add<T>(Component on, params (string field, object value)[] fields) where T : Component => Add<T>(on.gameObject, fields);
-
-    private static T Add<T>(GameObject go, params (string field, object value)[] fields) where T : Component
+    private static T Add<T>(Component on, params (string field, object value)[] fields) where T : Component
     {
-        var component = go.AddComponent<T>();
+        var component = on.gameObject.AddComponent<T>();
         foreach (var (field, value) in fields)
             Set(component, field, value);
         return component;
@@ -89,8 +87,8 @@ public class LevelTests
 
     private static LevelMapSlot Slot(string name)
     {
-        var go = new GameObject(name, typeof(RectTransform));
-        return Add<LevelMapSlot>(go, ("m_text", go.AddComponent<TextMeshProUGUI>()));
+        var text = new GameObject(name, typeof(RectTransform)).AddComponent<TextMeshProUGUI>();
+        return Add<LevelMapSlot>(text, ("m_text", text));
     }
 
     private static Image Widget(Transform parent)
@@ -101,7 +99,7 @@ public class LevelTests
         return image;
     }
 
-    // A map and a level label (offset 1) in a view, shown at levelIndex: the slots as "prefab:number", bar, widgets, label.
+    // A map and a level label (offset 1) shown at levelIndex; the slots read as "prefab:number".
     private static (string slots, Image bar, Image current, Image next, TMP_Text label) ShowMap(int levelIndex, Action<LevelMapUI> configure = null)
     {
         LevelMapUI map = null;
@@ -110,7 +108,7 @@ public class LevelTests
         Transform layout = null;
         TestHost.Boot(() =>
         {
-            View(go => map = Add<LevelMapUI>(go, ("m_todoSlotPrefab", Slot("Todo")), ("m_currentSlotPrefab", Slot("Current")),
+            View(go => map = Add<LevelMapUI>(go.transform, ("m_todoSlotPrefab", Slot("Todo")), ("m_currentSlotPrefab", Slot("Current")),
                 ("m_doneSlotPrefab", Slot("Done")), ("m_spacerPrefab", new GameObject("Spacer", typeof(RectTransform)).transform),
                 ("m_slotLayout", layout = new GameObject("Layout", typeof(RectTransform)).transform), ("m_progressBar", bar = go.AddComponent<Image>()),
                 ("m_currentThemeWidget", (current = Widget(go.transform)).transform), ("m_nextThemeWidget", (next = Widget(null)).transform)),
@@ -119,7 +117,7 @@ public class LevelTests
         }, assets: Scene);
         Manager.CurrentLevelIndex = levelIndex;
         map.UIView.Show(true);
-        StandInEngine.Step();
+        Step();
         Assert.Equal(9, layout.childCount);
         return (string.Join(" ", layout.GetComponentsInChildren<LevelMapSlot>().Select(s => s.name.Replace("(Clone)", "") + ":" + s.GetComponent<TextMeshProUGUI>().text)), bar, current, next, label);
     }
@@ -131,7 +129,7 @@ public class LevelTests
         Assert.Same(Levels[5], Manager.GetLevelForIndex(10));
         Assert.Same(Levels[0], Manager.CurrentLevel);
         State(EGameState.INGAME);
-        StandInEngine.StepSeconds(1.5f);
+        StepSeconds(1.5f);
         State(EGameState.GAMEOVER, EGameState.LOBBY, EGameState.INGAME);
         Assert.Equal((2, 1, 0f), (Manager.LevelTryAmount, Manager.LevelTotalTime, Manager.LevelTime));
         State(EGameState.VICTORY);
@@ -139,7 +137,7 @@ public class LevelTests
         State(EGameState.LOBBY, EGameState.INGAME);
         Assert.Same(Levels[1], Manager.CurrentLevel);
         Assert.Same(Levels[1].LevelTheme, ThemeManager.Instance.CurrentTheme);
-        StandInEngine.StepSeconds(2.5f);
+        StepSeconds(2.5f);
         State(EGameState.GAMEOVER);
 
         TestHost.Reboot(assets: Scene);
@@ -152,27 +150,27 @@ public class LevelTests
     {
         TestHost.Boot(assets: Scene);
         DebugManager.Instance.OpenDebugManager();
-        StandInEngine.ClickGUI("Game");
-        StandInEngine.Step(2);
-        StandInEngine.ClickGUI("Level");
-        StandInEngine.Step(2);
-        Assert.Contains("Label: Level index: 0", StandInEngine.LastGUI);
-        Assert.Contains("Label: Tries: 0", StandInEngine.LastGUI);
-        StandInEngine.TypeGUI("7");
-        StandInEngine.ClickGUI("Load");
-        StandInEngine.Step();
+        ClickGUI("Game");
+        Step(2);
+        ClickGUI("Level");
+        Step(2);
+        Assert.Contains("Label: Level index: 0", LastGUI);
+        Assert.Contains("Label: Tries: 0", LastGUI);
+        TypeGUI("7");
+        ClickGUI("Load");
+        Step();
         Assert.Same(Levels[7], Manager.CurrentLevel);
         foreach (var (button, level) in new[] { ("Next", 8), ("Previous", 7) })
         {
-            StandInEngine.ClickGUI(button);
-            StandInEngine.Step();
+            ClickGUI(button);
+            Step();
             Assert.Equal(level, Manager.CurrentLevelIndex);
             Assert.Same(Levels[level], Manager.CurrentLevel);
         }
     }
 
     [Fact]
-    public void MapAtLevelSevenShowsTheBlockOfSixToTenDoneCurrentAndToDoWithItsThemesAndLabel()
+    public void MapAtLevelSevenShowsLevelsSixToTenDoneCurrentAndToDoWithThemesAndLabel()
     {
         var (slots, bar, current, next, label) = ShowMap(6);
         Assert.Equal("Done:6 Current:7 Todo:8 Todo:9 Todo:10", slots);
@@ -201,11 +199,11 @@ public class LevelTests
         Assert.Equal((20f, 5f), (MelreRenShortcuts.Inventory.GetMoney(Coin), MelreRenShortcuts.Inventory.GetMoney(gem)));
 
         view.Show(true);
-        StandInEngine.StepSeconds(0.9f);
+        StepSeconds(0.9f);
         Assert.Equal("0", text.text);
-        StandInEngine.StepSeconds(1.6f);
+        StepSeconds(1.6f);
         Assert.InRange(int.Parse(text.text), 10, 20);
-        StandInEngine.StepSeconds(2f);
+        StepSeconds(2f);
         Assert.Equal("30", text.text);
         State(EGameState.VICTORY, EGameState.LOBBY, EGameState.INGAME);
         Assert.Equal(0f, Manager.GetLevelCurrencyAmount(Coin));
@@ -260,15 +258,15 @@ public class LevelTests
     {
         Image mask = null;
         RectTransform marker = null;
-        TestHost.Boot(() => View(go => Add<LevelProgressBar>(go, ("m_progressMask", mask = go.AddComponent<Image>()), ("m_smoothing", 0.1f),
+        TestHost.Boot(() => View(go => Add<LevelProgressBar>(go.transform, ("m_progressMask", mask = go.AddComponent<Image>()), ("m_smoothing", 0.1f),
             ("m_minBarProgress", 0.2f), ("m_maxBarProgress", 0.6f), ("m_marker", marker = new GameObject("M", typeof(RectTransform)).GetComponent<RectTransform>()))).Show(true),
             assets: Scene);
         Manager.CurrentLevelIndex = 9;
         State(EGameState.LOBBY);
         Assert.Equal(0.2f, mask.fillAmount);
-        StandInEngine.StepSeconds(0.05f);
+        StepSeconds(0.05f);
         Assert.InRange(mask.fillAmount, 0.21f, 0.39f);
-        StandInEngine.StepSeconds(2f);
+        StepSeconds(2f);
         Assert.Equal(0.4f, mask.fillAmount, 3);
         Assert.Equal(0.4f, marker.anchorMax.x, 3);
     }
