@@ -21,13 +21,13 @@ public class LevelTests
 
     private static YLevelManager Manager => MelreRenShortcuts.LevelManager;
 
-    // Serialized fields, as the editor sets them (private ones may sit on a base class).
+    // Serialized fields, as the editor sets them.
     private static void Set(object target, string field, object value)
     {
         var type = target.GetType();
-        while (type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) == null)
+        while (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic) == null)
             type = type.BaseType;
-        type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+        type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }
 
     private static void State(params EGameState[] states)
@@ -99,7 +99,7 @@ public class LevelTests
         return image;
     }
 
-    // A map and a level label (offset 1) shown at levelIndex; the slots read as "prefab:number".
+    // A map and a prefixed level label (offset 1) shown at levelIndex; the slots read as "prefab:number".
     private static (string slots, Image bar, Image current, Image next, TMP_Text label) ShowMap(int levelIndex, Action<LevelMapUI> configure = null)
     {
         LevelMapUI map = null;
@@ -112,9 +112,14 @@ public class LevelTests
                 ("m_doneSlotPrefab", Slot("Done")), ("m_spacerPrefab", new GameObject("Spacer", typeof(RectTransform)).transform),
                 ("m_slotLayout", layout = new GameObject("Layout", typeof(RectTransform)).transform), ("m_progressBar", bar = go.AddComponent<Image>()),
                 ("m_currentThemeWidget", (current = Widget(go.transform)).transform), ("m_nextThemeWidget", (next = Widget(null)).transform)),
-                go => Add<LevelText>(label = go.AddComponent<TextMeshProUGUI>(), ("m_offset", 1)));
+                go => Add<LevelText>(label = go.AddComponent<TextMeshProUGUI>(), ("m_offset", 1), ("m_displayPrefix", true)));
             configure?.Invoke(map);
-        }, assets: Scene);
+        }, assets: () =>
+        {
+            Scene();
+            var i18n = ScriptableObject.CreateInstance<I18nSettings>();
+            (i18n.TranslationFile, i18n.TranslationFileSeparator) = (Resources.Load<TextAsset>("I18n"), ',');
+        });
         Manager.CurrentLevelIndex = levelIndex;
         map.UIView.Show(true);
         Step();
@@ -174,7 +179,7 @@ public class LevelTests
     {
         var (slots, bar, current, next, label) = ShowMap(6);
         Assert.Equal("Done:6 Current:7 Todo:8 Todo:9 Todo:10", slots);
-        Assert.Equal("7", label.text);
+        Assert.Equal("Level 7", label.text);
         Assert.Equal(0.25f, bar.fillAmount, 3);
         Assert.Equal(((TintTheme)Levels[6].LevelTheme).Tint, current.color);
         Assert.Equal(((TintTheme)Levels[7].LevelTheme).Tint, next.color);
