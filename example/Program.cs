@@ -1,6 +1,6 @@
-// The start: does Unity's part for the MelreRen scripts on the stand-in engine (stubs/). It boots the engine, which
-// runs the project's startup hooks, registers the settings assets, builds a small scene in code (a "Main" view holding
-// a UIButton), steps frames, taps the button; what the game logs is printed by the stand-in Debug.
+// The start: does Unity's part for the MelreRen scripts on the stand-in engine (stubs/). It registers the assets (a
+// "Main" view prefab holding a UIButton, and the settings), boots the engine, which runs the project's startup hooks,
+// shows the view, steps frames, taps the button; what the game logs is printed by the stand-in Debug.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,19 +12,17 @@ using UnityEngine.UI;
 var data = Path.Combine(Path.GetTempPath(), "melreren-example");
 Directory.CreateDirectory(data);
 
-StandInEngine.Boot(data, () =>
-{
-    var prefab = new GameObject("MainView");
-    prefab.SetActive(false);
-    var view = prefab.AddComponent<UIView>();
-    SetSerialized(view, "m_name", "Main");
-    var play = new GameObject("PlayButton", typeof(RectTransform));
-    play.transform.SetParent(prefab.transform, false);
-    play.AddComponent<UIButton>();
-    var settings = ScriptableObject.CreateInstance<UIFrameworkSettings>();
-    SetSerialized(settings, "m_uiViewPrefabs", new List<UIView> { view });
-    StandInEngine.RegisterResource("UIFrameworkSettings", settings);
-});
+var prefab = new GameObject("MainView");
+prefab.SetActive(false);
+var view = prefab.AddComponent<UIView>();
+SetSerialized(view, "m_name", "Main");
+var play = new GameObject("PlayButton", typeof(RectTransform));
+play.transform.SetParent(prefab.transform, false);
+play.AddComponent<UIButton>();
+var settings = ScriptableObject.CreateInstance<UIFrameworkSettings>();
+SetSerialized(settings, "m_uiViewPrefabs", new List<UIView> { view });
+StandInEngine.RegisterResource("UIFrameworkSettings", settings);
+StandInEngine.Boot(data);
 
 var main = UIViewManager.GetInstance().ShowView("Main");
 var button = main.GetComponentInChildren<Button>();

@@ -94,10 +94,20 @@ public class EconomyTests
     }
 
     // A game view and a coin view holding the counter; the icon registers itself on the coin view when asked.
-    private static Action Coins(bool icon) => () =>
+    private static void Coins(bool icon) => TestHost.Boot(() =>
     {
         s_errors.Clear();
         Application.logMessageReceived += (message, trace, type) => { if (type == LogType.Exception) s_errors.Add(message); };
+        var target = new GameObject("Icon", typeof(RectTransform));
+        if (icon) Set(target.AddComponent<UICurrencyIcon>(), "m_iconName", "coin");
+        s_fx = new GameObject("FX").AddComponent<CurrencyFXUI>();
+        var main = s_fx.GetComponent<ParticleSystem>().main;
+        main.startLifetime = 1f;
+        foreach (var (field, value) in new (string, object)[] { ("m_currency", s_coins), ("m_startLifetime", 1f), ("m_posToReach", target.transform),
+                     ("m_textCoin", s_fx.gameObject.AddComponent<TextMeshProUGUI>()), ("m_textGroup", s_fx.gameObject.AddComponent<CanvasGroup>()) })
+            Set(s_fx, field, value);
+    }, assets: () =>
+    {
         Economy();
         var coinView = View("coinView");
         var counter = new GameObject("Counter", typeof(RectTransform));
@@ -108,15 +118,7 @@ public class EconomyTests
         var settings = ScriptableObject.CreateInstance<UIFrameworkSettings>();
         Set(settings, "m_uiViewPrefabs", new List<UIView> { View("GameView"), coinView });
         StandInEngine.RegisterResource("UIFrameworkSettings", settings);
-        var target = new GameObject("Icon", typeof(RectTransform));
-        if (icon) Set(target.AddComponent<UICurrencyIcon>(), "m_iconName", "coin");
-        s_fx = new GameObject("FX").AddComponent<CurrencyFXUI>();
-        var main = s_fx.GetComponent<ParticleSystem>().main;
-        main.startLifetime = 1f;
-        foreach (var (field, value) in new (string, object)[] { ("m_currency", s_coins), ("m_startLifetime", 1f), ("m_posToReach", target.transform),
-                     ("m_textCoin", s_fx.gameObject.AddComponent<TextMeshProUGUI>()), ("m_textGroup", s_fx.gameObject.AddComponent<CanvasGroup>()) })
-            Set(s_fx, field, value);
-    };
+    });
 
     private static string Counter => UIViewManager.GetView<ScreenView>("coinView").GetComponentInChildren<TMP_Text>().text;
 
@@ -252,7 +254,7 @@ public class EconomyTests
     [Fact]
     public void FiveCoinsFlyToTheIconThenReachTheWalletAndTheCounter()
     {
-        TestHost.Boot(Coins(true));
+        Coins(true);
         Assert.Equal("0", Counter);
         s_fx.Play(5);
         StandInEngine.StepSeconds(1f);
@@ -266,7 +268,7 @@ public class EconomyTests
     [Fact]
     public void LargeRewardShowsItsTextAndCountsOnlyItsCurrency()
     {
-        TestHost.Boot(Coins(true));
+        Coins(true);
         s_fx.Play(50, true);
         StandInEngine.StepSeconds(0.5f);
         var group = s_fx.GetComponent<CanvasGroup>();
@@ -280,7 +282,7 @@ public class EconomyTests
     [Fact]
     public void EffectWaitsQuietlyUntilTheGameViewShows()
     {
-        TestHost.Boot(Coins(false));
+        Coins(false);
         StandInEngine.Step(3);
         Assert.Empty(s_errors);
     }

@@ -42,7 +42,7 @@ public class ServicesTests
         return component;
     }
 
-    private static UIView ViewPrefab(string name)
+    private static UIView Prefab(string name)
     {
         var go = new GameObject(name);
         go.SetActive(false);
@@ -62,13 +62,13 @@ public class ServicesTests
             OnEnterToStatesViewToShow = new[] { View("Game") },
         };
         configure?.Invoke(transition);
-        TestHost.Boot(() =>
+        TestHost.Boot(assets: () =>
         {
             var settings = ScriptableObject.CreateInstance<GameStateSettings>();
             settings.StateTransition = new[] { transition };
             StandInEngine.RegisterResource("GameStateSettings", settings);
             var ui = ScriptableObject.CreateInstance<UIFrameworkSettings>();
-            Set(ui, "m_uiViewPrefabs", new List<UIView> { ViewPrefab("Menu"), ViewPrefab("Game"), ViewPrefab("Fade") });
+            Set(ui, "m_uiViewPrefabs", new List<UIView> { Prefab("Menu"), Prefab("Game"), Prefab("Fade") });
             StandInEngine.RegisterResource("UIFrameworkSettings", ui);
         });
         Assert.Equal(EGameState.LOADING, States.State);

@@ -40,8 +40,9 @@ public class ShopTests
     }
 
     // A "Shop" view prefab: 2 pages of 3 skins sharing one bottom panel (the random unlock button),
-    // both arrows, a dot list and the ad button; the controller hands out the same settings.
-    private static void ShopScene()
+    // both arrows, a dot list and the ad button; the scene's controller hands out the same settings.
+    private static void Boot() => TestHost.Boot(() =>
+        new GameObject("Controller").AddComponent<MelreRenController>().ShopSettings = s_settings, assets: () =>
     {
         var prefabs = new GameObject("Prefabs");
         prefabs.SetActive(false);
@@ -105,12 +106,11 @@ public class ShopTests
         var skins = ScriptableObject.CreateInstance<SkinSettings>();
         skins.DefaultSkins = new SkinItem[1];
         StandInEngine.RegisterResource("SkinSettings", skins);
-        new GameObject("Controller").AddComponent<MelreRenController>().ShopSettings = s_settings;
-    }
+    });
 
     private static ShopUIManager Show(float money = 0)
     {
-        TestHost.Boot(ShopScene);
+        Boot();
         Inventory.AddMoney(s_coins, money);
         var shop = UIViewManager.GetInstance().ShowView("Shop").GetComponentInChildren<ShopUIManager>();
         StandInEngine.StepSeconds(0.5f);
@@ -160,7 +160,7 @@ public class ShopTests
     [Fact]
     public void SlotsShowTheirIconAndLockAnimateInFlashAndEquipOnATap()
     {
-        TestHost.Boot(ShopScene);
+        Boot();
         var hat = s_settings.ShopPage[0].Items[1];
         Inventory.AddItem(hat);
         var shop = UIViewManager.GetInstance().ShowView("Shop").GetComponentInChildren<ShopUIManager>();
@@ -218,7 +218,7 @@ public class ShopTests
     [Fact]
     public void ShopOpensOnItsStartPageAndASecondShowKeepsItsPages()
     {
-        TestHost.Boot(ShopScene);
+        Boot();
         s_settings.StartPage = 1;
         var manager = UIViewManager.GetInstance();
         var shop = manager.ShowView("Shop").GetComponentInChildren<ShopUIManager>();

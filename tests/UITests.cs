@@ -54,7 +54,7 @@ public class UITests
     }
 
     // A "Menu" view prefab whose panel has a nested canvas and a probe; it hides with a 0.2 s scale to 0.
-    private static void MenuScene()
+    private static void Menu()
     {
         var root = new GameObject("MenuPrefab");
         root.SetActive(false);
@@ -65,15 +65,15 @@ public class UITests
         panel.transform.SetParent(root.transform, false);
         panel.AddComponent<UINestedCanvas>();
         panel.AddComponent<Probe>();
-        var settings = ScriptableObject.CreateInstance<UIFrameworkSettings>();
-        Set(settings, "m_uiViewPrefabs", new List<UIView> { view });
-        StandInEngine.RegisterResource("UIFrameworkSettings", settings);
+        var ui = ScriptableObject.CreateInstance<UIFrameworkSettings>();
+        Set(ui, "m_uiViewPrefabs", new List<UIView> { view });
+        StandInEngine.RegisterResource("UIFrameworkSettings", ui);
     }
 
     [Fact]
     public void NamedViewIsCreatedFromItsPrefabShownAndHiddenWithItsChildren()
     {
-        TestHost.Boot(MenuScene);
+        TestHost.Boot(assets: Menu);
         var manager = UIViewManager.GetInstance();
         var view = manager.ShowView("Menu");
         var probe = view.GetComponentInChildren<Probe>();
@@ -101,9 +101,9 @@ public class UITests
     [Fact]
     public void ShowCountsAreSavedAndReportedOnTheNextStart()
     {
-        TestHost.Boot(MenuScene);
+        TestHost.Boot(assets: Menu);
         UIViewManager.GetInstance().ShowView("Menu", true);
-        TestHost.Reboot(MenuScene);
+        TestHost.Reboot(assets: Menu);
         var analytics = new Analytics();
         AnalyticManager.Instance.RegisterAnalyticsHandler(analytics);
         UIViewManager.GetInstance().ShowView("Menu", true);

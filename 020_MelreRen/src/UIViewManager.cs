@@ -93,15 +93,7 @@ namespace MelreRen
 			GameObject root = new GameObject("_UIViewManager");
 			Object.DontDestroyOnLoad(root);
 			AnimationManager = root.AddComponent<UIAnimationManager>();
-			FillPrefabViews();
-		}
-
-		/// <summary>
-		/// Takes the prefab views listed in UIFrameworkSettings, each with its view record. It runs
-		/// again when a name is missing, so a settings asset loaded after Init still counts.
-		/// </summary>
-		private void FillPrefabViews()
-		{
+			// Takes the prefab views listed in UIFrameworkSettings, each with its view record.
 			UIFrameworkSettings settings = UIFrameworkSettings.Instance;
 			if (settings == null || settings.UIViewPrefabs == null)
 			{
@@ -115,15 +107,6 @@ namespace MelreRen
 					UIFrameworkSaveData.ViewRecordDictionary[prefab.name] = new UIFrameworkSaveData.UIFrameworkViewRecord();
 				}
 			}
-		}
-
-		private bool TryGetPrefabView(string viewName, out UIView viewPrefab)
-		{
-			if (!m_prefabViewDictionary.ContainsKey(viewName))
-			{
-				FillPrefabViews();
-			}
-			return m_prefabViewDictionary.TryGetValue(viewName, out viewPrefab);
 		}
 
 		/// <summary>
@@ -329,7 +312,7 @@ namespace MelreRen
 
 			// Falls back to creating an instance from the stored template; null is returned when
 			// neither exists or the template refuses.
-			if (TryGetPrefabView(viewName, out UIView viewPrefab) && viewPrefab != null && viewPrefab.TryRegisterAgainstOwners(out UIView instance))
+			if (m_prefabViewDictionary.TryGetValue(viewName, out UIView viewPrefab) && viewPrefab != null && viewPrefab.TryRegisterAgainstOwners(out UIView instance))
 			{
 				return instance;
 			}
@@ -344,7 +327,7 @@ namespace MelreRen
 		{
 			// Only names with a stored template can be shown, even if an alive instance exists
 			// under that name.
-			if (!TryGetPrefabView(viewName, out var _))
+			if (!m_prefabViewDictionary.TryGetValue(viewName, out var _))
 			{
 				Debug.LogErrorFormat("[{0}] ShowView refused: ({1}) doesn't exist in PrefabDictionary", GetType().Name, viewName);
 				return null;
