@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using MelreRen;
@@ -9,15 +10,6 @@ using Xunit;
 // Debug overlay, in-game log, save slots (issue 5), saving and game parameters (6), analytics (7).
 public class DebugTests
 {
-    private static readonly Assembly Game = typeof(DebugManager).Assembly;
-
-    // Internal statics (overrides) and inspector fields are reached the way the editor would.
-    private static object CallInternal(string type, string method, params object[] args) =>
-        Game.GetType("MelreRen." + type).GetMethod(method, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, args);
-
-    private static void SetField(object target, string field, object value) =>
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-
     private static IReadOnlyList<string> Frame(int frames = 1)
     {
         StandInEngine.Step(frames);
@@ -77,7 +69,7 @@ public class DebugTests
         UnityEngine.UI.Button button = null;
         TestHost.Boot(() =>
         {
-            SetField(ScriptableObject.CreateInstance(Game.GetType("MelreRen.DebugManagerSettings")), "DebugManagerPassword", "1234");
+            ScriptableObject.CreateInstance<DebugManagerSettings>().DebugManagerPassword = "1234";
             button = new GameObject("Debug").AddComponent<UnityEngine.UI.Button>();
             button.gameObject.AddComponent<DebugManagerButton>();
         });
@@ -164,17 +156,18 @@ public class DebugTests
     {
         TestHost.Boot();
         var reference = new GameParameterReference<float>();
-        SetField(reference, "m_variableName", "ShootRange");
+        // The inspector sets the field name.
+        reference.GetType().GetField("m_variableName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(reference, "ShootRange");
         Assert.Equal(15f, (float)reference);
 
-        CallInternal("GameParametersManager", "AddOverride", "ShootRange", 30f);
-        CallInternal("GameParametersManager", "AddOverride", "ZombieBloodColor", Color.green);
+        GameParametersManager.AddOverride("ShootRange", 30f);
+        GameParametersManager.AddOverride("ZombieBloodColor", Color.green);
         Assert.Equal(30f, GameParameterList.Get().ShootRange.Value);
         Assert.Equal(30f, reference.GetValue());
         Assert.Equal(30f, (float)reference);
 
         TestHost.Reboot();
-        Assert.Equal(2, CallInternal("GameParametersManager", "GetOverrideCount"));
+        Assert.Equal(2, GameParametersManager.GetOverrideCount());
         Assert.Equal(30f, GameParameterList.Get().ShootRange.Value);
         Assert.Equal(Color.green, GameParameterList.Get().ZombieBloodColor.Value);
         GameParameterList.Get().ShootRange.Reset();
@@ -214,6 +207,20 @@ public class DebugTests
         Assert.DoesNotContain("Field: 15", Frame());
         Assert.Contains("Field: 20", Click("MaxZombieSpeed"));
         Assert.Contains("Label: ZombieBloodColor", Click("ZombieBloodColor"));
+    }
+
+    [Fact]
+    public void ExportedSheetImportsBackAsOverrides()
+    {
+        TestHost.Boot();
+        GameParameterSettings.Get().SheetId = "Sheet";
+        OpenPage("Tuning", "Game Parameters");
+        Click("Export CSV");
+        var sheet = Path.Combine(TestHost.DataPath, "ParameterSheets", "Sheet.csv");
+        File.WriteAllText(sheet, File.ReadAllText(sheet).Replace("\"ShootRange\",\"15\"", "\"ShootRange\",\"30\""));
+        Click("Import CSV from Sheet");
+        Assert.Equal(30f, GameParameterList.Get().ShootRange.Value);
+        Assert.Equal(1, GameParametersManager.GetOverrideCount());
     }
 
     [Fact]

@@ -7,6 +7,7 @@ using MelreRen;
 using TMPro;
 using UnityEngine;
 using Xunit;
+using static UnityEngine.StandInEngine;
 using Result = MelreRen.GShop.EPurchaseResult;
 using Add = MelreRen.GInventory.EAddItemResult;
 
@@ -37,7 +38,7 @@ public class EconomyTests
     {
         var asset = ScriptableObject.CreateInstance<T>();
         asset.name = name;
-        StandInEngine.RegisterResource(name, asset);
+        RegisterResource(name, asset);
         return asset;
     }
 
@@ -53,7 +54,7 @@ public class EconomyTests
     {
         s_coins = Asset<GSoftCurrency>("Coins");
         s_gems = Asset<GSoftCurrency>("Gems");
-        (s_coins.CurrencyName, s_coins.Time, s_coins.Icon, s_coins.Sound) = ("Coins", 1, "coin", "Coin");
+        (s_coins.CurrencyName, s_coins.Time, s_coins.Icon, s_coins.Sound, s_coins.CurrencyTextString) = ("Coins", 1, "coin", "Coin", "$");
         (s_coins.MaximumParticlesInScene, s_coins.ScaleFactor) = (60, new AnimationCurve());
         var list = Asset<GCurrencyList>("GCurrencyList");
         (list.Currencies, list.MainCurrency) = (new List<GCurrency> { s_coins, s_gems }, s_coins);
@@ -70,15 +71,15 @@ public class EconomyTests
 
     private static void Click(string text)
     {
-        StandInEngine.ClickGUI(text);
-        StandInEngine.Step(2);
+        ClickGUI(text);
+        Step(2);
     }
 
     private static void OpenPage(string category, string page)
     {
         DebugManager.Instance.OpenDebugManager();
-        StandInEngine.Step();
-        if (!StandInEngine.LastGUI.Contains("Toggle: " + category + " [x]"))
+        Step();
+        if (!LastGUI.Contains("Toggle: " + category + " [x]"))
             Click(category);
         Click(page);
     }
@@ -117,7 +118,7 @@ public class EconomyTests
         Set(counter.AddComponent<CoinText>(), "m_coinCurrency", s_coins);
         var settings = ScriptableObject.CreateInstance<UIFrameworkSettings>();
         Set(settings, "m_uiViewPrefabs", new List<UIView> { View("GameView"), coinView });
-        StandInEngine.RegisterResource("UIFrameworkSettings", settings);
+        RegisterResource("UIFrameworkSettings", settings);
     });
 
     private static string Counter => UIViewManager.GetView<ScreenView>("coinView").GetComponentInChildren<TMP_Text>().text;
@@ -212,14 +213,16 @@ public class EconomyTests
     public void PurchasePaysTheWorthAndAddsTheItemOrReportsWhyNot()
     {
         TestHost.Boot(Economy);
-        var (hat, cap) = (Item("Hat", 1, 30), Item("Cap", -1, 30));
+        var (hat, cap) = (Item("Hat", 1, 30), Item("Cap", -1, 10));
         var results = new List<Result>();
         var shop = new GShop();
+        shop.PurchaseItem(Item("Free"), results.Add);
         Inventory.AddMoney(s_coins, 50);
         shop.PurchaseItem(hat, results.Add);
-        shop.PurchaseItem(cap, results.Add);
-        Assert.Equal(new[] { Result.VALID, Result.CANT_AFFORD }, results);
-        Assert.Equal((20f, true, false), (Inventory.GetMoney(s_coins), Inventory.HasItem(hat), Inventory.HasItem(cap)));
+        shop.PurchaseItem(cap, results.Add, 3);
+        shop.PurchaseItem(cap, results.Add, 2);
+        Assert.Equal(new[] { Result.VALID, Result.VALID, Result.CANT_AFFORD, Result.VALID }, results);
+        Assert.Equal((0f, true, 2), (Inventory.GetMoney(s_coins), Inventory.HasItem(hat), Inventory.GetItemQuantity(cap)));
         Assert.Equal(Result.CANT_STORE, shop.CanPurchase(hat));
     }
 
@@ -248,34 +251,48 @@ public class EconomyTests
         Click("+50 Coins");
         Click("-50 Coins");
         Assert.Equal(50f, Inventory.GetMoney(s_coins));
-        Assert.Contains("Label: Coins: 50", StandInEngine.LastGUI);
+        Assert.Contains("Label: Coins: 50", LastGUI);
     }
 
     [Fact]
     public void FiveCoinsFlyToTheIconThenReachTheWalletAndTheCounter()
     {
         Coins(true);
-        Assert.Equal("0", Counter);
+        Assert.Equal("$0", Counter);
         s_fx.Play(5);
-        StandInEngine.StepSeconds(1f);
+        StepSeconds(1f);
         Assert.Equal(0f, Inventory.GetMoney(s_coins));
-        StandInEngine.StepSeconds(1.5f);
-        Assert.Equal((5f, "5"), (Inventory.GetMoney(s_coins), Counter));
+        StepSeconds(1.5f);
+        Assert.Equal((5f, "$5"), (Inventory.GetMoney(s_coins), Counter));
         Assert.Contains("Coin", MasterAudio.PlayedSounds);
         Assert.Empty(s_errors);
     }
 
     [Fact]
-    public void LargeRewardShowsItsTextAndCountsOnlyItsCurrency()
+    public void LargeRewardFliesUnderScaleShowsItsTextAndCountsOnlyItsCurrency()
     {
         Coins(true);
+        var (fx, particles) = (s_fx.transform, new ParticleSystem.Particle[9]);
+        (fx.position, fx.localScale) = (new Vector3(90, 0), Vector3.one * 3);
+        s_fx.GetComponent<ParticleSystem>().Play();
         s_fx.Play(50, true);
-        StandInEngine.StepSeconds(0.5f);
+        StepSeconds(0.5f);
+        s_fx.GetComponent<ParticleSystem>().GetParticles(particles);
+        Assert.InRange(fx.TransformPoint(particles[0].position).x, -1, 1);
         var group = s_fx.GetComponent<CanvasGroup>();
-        Assert.Equal((1f, "+50"), (group.alpha, s_fx.GetComponent<TMP_Text>().text));
+        Assert.Equal((1f, "+$50"), (group.alpha, s_fx.GetComponent<TMP_Text>().text));
         Inventory.AddMoney(s_gems, 3);
-        StandInEngine.StepSeconds(1.5f);
-        Assert.Equal((50f, "50", 0f), (Inventory.GetMoney(s_coins), Counter, group.alpha));
+        StepSeconds(1.5f);
+        Assert.Equal((50f, "$50", 0f), (Inventory.GetMoney(s_coins), Counter, group.alpha));
+        GCurrencyList.Instance.MainCurrency = s_gems;
+        var view = UIViewManager.GetView<ScreenView>("coinView");
+        view.Hide(true);
+        view.Show(true);
+        Assert.Equal("$50", Counter);
+        UnityEngine.Object.Destroy(view.gameObject);
+        Step();
+        Inventory.AddMoney(s_coins, 1);
+        Assert.Equal(51f, Inventory.GetMoney(s_coins));
         Assert.Empty(s_errors);
     }
 
@@ -283,7 +300,7 @@ public class EconomyTests
     public void EffectWaitsQuietlyUntilTheGameViewShows()
     {
         Coins(false);
-        StandInEngine.Step(3);
+        Step(3);
         Assert.Empty(s_errors);
     }
 }

@@ -24,32 +24,24 @@ public class ServicesTests
     }
 
     // Serialized fields, as a scene or prefab saved in the editor would set them.
-    private static FieldInfo Field(object target, string field) =>
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic) ?? throw new MissingFieldException(field);
+    private static FieldInfo Field(object target, string field) => target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
 
     private static void Set(object target, string field, object value) => Field(target, field).SetValue(target, value);
 
     private static UnityEvent Event(object target, string field) => (UnityEvent)Field(target, field).GetValue(target);
 
-    // A component on a new object, its fields set before it wakes.
-    private static T Make<T>(Action<T> setup = null) where T : Component
+    // A component on a new object, its fields set before it wakes (a prefab stays asleep).
+    private static T Make<T>(Action<T> setup = null, bool wake = true) where T : Component
     {
         var go = new GameObject(typeof(T).Name);
         go.SetActive(false);
         var component = go.AddComponent<T>();
         setup?.Invoke(component);
-        go.SetActive(true);
+        go.SetActive(wake);
         return component;
     }
 
-    private static UIView Prefab(string name)
-    {
-        var go = new GameObject(name);
-        go.SetActive(false);
-        var view = go.AddComponent<UIView>();
-        Set(view, "m_name", name);
-        return view;
-    }
+    private static UIView Prefab(string name) => Make<UIView>(view => Set(view, "m_name", name), false);
 
     // Settings with one LOBBY to INGAME transition that hides "Menu" and shows "Game"; views are prefabs.
     private static void Scene(Action<GameStateTransitionDefinition> configure = null)
@@ -68,7 +60,7 @@ public class ServicesTests
             settings.StateTransition = new[] { transition };
             StandInEngine.RegisterResource("GameStateSettings", settings);
             var ui = ScriptableObject.CreateInstance<UIFrameworkSettings>();
-            Set(ui, "m_uiViewPrefabs", new List<UIView> { Prefab("Menu"), Prefab("Game"), Prefab("Fade") });
+            ui.UIViewPrefabs.AddRange(new[] { Prefab("Menu"), Prefab("Game"), Prefab("Fade") });
             StandInEngine.RegisterResource("UIFrameworkSettings", ui);
         });
         Assert.Equal(EGameState.LOADING, States.State);
@@ -80,9 +72,9 @@ public class ServicesTests
     private static GameStateManager States => MelreRenShortcuts.GameStateManager;
 
     [Fact]
-    public void SetStateRunsCallbacksInPriorityOrderAndSwitchesTheTransitionViews()
+    public void SetStateRunsCallbacksInPriorityOrderSwitchesTheTransitionViewsAndSaves()
     {
-        Scene();
+        Scene(t => t.SaveGameData = true);
         var views = UIViewManager.GetInstance();
         var menu = views.ShowView("Menu", true);
         var calls = new List<string>();
@@ -93,12 +85,14 @@ public class ServicesTests
         States.UnregisterOnEnterState(EGameState.INGAME, removed);
         States.RegisterOnExitState(EGameState.LOBBY, (n, o) => calls.Add("exit " + n));
         States.OnStateChanged.Add((n, o) => calls.Add(o + ">" + n));
+        Assert.False(ES3.KeyExists("Inventory"));
 
         States.SetState(EGameState.INGAME);
         Assert.Equal(new[] { "exit INGAME", "high", "low", "LOBBY>INGAME" }, calls);
         Assert.Equal(EGameState.INGAME, States.State);
         Assert.False(menu.IsVisible);
         Assert.True(views.GetView("Game").IsVisible);
+        Assert.True(ES3.KeyExists("Inventory"));
         StandInEngine.StepSeconds(1f);
         Assert.Equal(1f, States.GetTimeSinceStateEnter(EGameState.INGAME), 1);
     }
@@ -149,7 +143,7 @@ public class ServicesTests
         Scene(t =>
         {
             t.UseScreenTransition = true;
-            t.ScreenTransitionDefinition = new ScreenTransitionDefinition { TransitionView = new UIViewName { Name = "Fade" }, Duration = 0.5f };
+            t.ScreenTransitionDefinition = new ScreenTransitionDefinition { TransitionView = View("Fade").ViewName, Duration = 0.5f };
         });
         States.SetState(EGameState.INGAME);
         Assert.True(UIViewManager.GetView<UIView>("Fade").IsVisible);
@@ -158,15 +152,6 @@ public class ServicesTests
         StandInEngine.StepSeconds(0.3f);
         Assert.Equal(EGameState.INGAME, States.State);
         Assert.False(UIViewManager.GetView<UIView>("Fade").IsVisible);
-    }
-
-    [Fact]
-    public void SaveGameDataTransitionWritesTheInventory()
-    {
-        Scene(t => t.SaveGameData = true);
-        Assert.False(ES3.KeyExists("Inventory"));
-        States.SetState(EGameState.INGAME);
-        Assert.True(ES3.KeyExists("Inventory"));
     }
 
     [Fact]
@@ -202,6 +187,9 @@ public class ServicesTests
     public void RewardedAdFailsWithoutAnAdAndWhenSkipped()
     {
         TestHost.Boot();
+        UnityEngine.Object.Destroy(Make<RewardedAdButton>().gameObject);
+        StandInEngine.Step();
+        AdManager.OnInitialized.Invoke();
         var button = Make<RewardedAdButton>();
         int rewards = 0, fails = 0;
         button.OnRewarded.AddListener(() => rewards++);
@@ -267,10 +255,7 @@ public class ServicesTests
         IAP.Initialize(true, new Product("no_ads", "$1.99"));
         var logs = new List<string>();
         Application.logMessageReceived += (message, stack, type) => logs.Add(message);
-        var tap = Make<Button>(b => b.interactable = false);
-        tap.gameObject.SetActive(false);
-        Set(tap.gameObject.AddComponent<IAPRestoreButton>(), "m_button", tap);
-        tap.gameObject.SetActive(true);
+        var tap = Make<Button>(b => { b.interactable = false; Set(b.gameObject.AddComponent<IAPRestoreButton>(), "m_button", b); });
         Assert.True(tap.interactable);
         StandInEngine.Tap(tap);
         Assert.Contains(logs, line => line.Contains("Restore purchases succeeded"));
@@ -292,7 +277,7 @@ public class ServicesTests
         notifications.RequestAuthorization(allowed => answer = allowed);
         StandInEngine.Step(3);
         Assert.True(answer);
-        TestHost.Boot(dataPath: TestHost.DataPath);
+        TestHost.Reboot();
         Assert.True(NotificationManager.Instance.HasAlreadyAskedAuthorization);
     }
 
@@ -314,7 +299,7 @@ public class ServicesTests
         rating.OpenStorePageForRating();
         Assert.Contains("market://details?id=" + Application.identifier, Application.OpenedURLs);
 
-        TestHost.Boot(dataPath: TestHost.DataPath);
+        TestHost.Reboot();
         Assert.True(RatingManager.Instance.HasAlreadyAsked);
     }
 

@@ -153,8 +153,13 @@ public class ShopTests
         Assert.Equal(Color.clear, DotColor(shop, 0));
         Assert.Equal(Color.white, DotColor(shop, 1));
 
-        shop.GetComponentsInChildren<ShopUIPageDot>()[0].OnClick();
+        var dots = shop.GetComponentsInChildren<ShopUIPageDot>();
+        dots[0].OnClick();
         Assert.Equal(0, shop.CurrentPageIndex);
+        shop.GoToNextPage(); // while the dots still change
+        StandInEngine.StepSeconds(0.5f);
+        Assert.Equal((Color.clear, Vector3.one), (DotColor(shop, 0), dots[0].transform.localScale));
+        Assert.Equal(Color.white, DotColor(shop, 1));
     }
 
     [Fact]

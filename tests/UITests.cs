@@ -43,13 +43,8 @@ public class UITests
     private static UIAnimationSequence Scale(UnityEngine.Object target, float from, float to, float duration = 1f)
     {
         var handler = new UIAnimationScaleHandler();
-        foreach (var (field, value) in new[] { ("m_from", from), ("m_to", to) })
-        {
-            var info = handler.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
-            object end = Activator.CreateInstance(info.FieldType);
-            info.FieldType.GetField("Vector3").SetValue(end, Vector3.one * value);
-            info.SetValue(handler, end);
-        }
+        Set(handler, "m_from", new Vector3Relative { Vector3 = Vector3.one * from });
+        Set(handler, "m_to", new Vector3Relative { Vector3 = Vector3.one * to });
         return new UIAnimationSequence { Animations = { new UIAnimation { Target = target, Duration = duration, AnimationHandler = handler } } };
     }
 
@@ -96,6 +91,17 @@ public class UITests
         Assert.Same(view, manager.ShowView("Menu"));
         Assert.True(nested.enabled);
         Assert.Equal("Show", probe.Calls[4]);
+    }
+
+    [Fact]
+    public void DestroyingAnUntrackedDuplicateKeepsTheTrackedView()
+    {
+        TestHost.Boot(assets: Menu);
+        var manager = UIViewManager.GetInstance();
+        var view = manager.ShowView("Menu", true);
+        UnityEngine.Object.Destroy(UnityEngine.Object.Instantiate(view).gameObject);
+        StandInEngine.Step();
+        Assert.Same(view, manager.ShowView("Menu"));
     }
 
     [Fact]

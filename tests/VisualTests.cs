@@ -98,7 +98,7 @@ public class VisualTests
     }
 
     [Fact]
-    public void SkinRulesDefaultsOwnInventoriesAndRemovedAppliers()
+    public void SkinRulesDefaultsOwnInventoriesRemovedAppliersAndPrefabOnlySkins()
     {
         TestHost.Boot(Skins);
         var player = Character(true);
@@ -107,11 +107,12 @@ public class VisualTests
         Assert.False(PlayerSkins.HasSkinEquipped(Skin("Knight")));
 
         UnityEngine.Object.Destroy(player.GetComponent<SkinPrefabApplier>());
+        Skin("Pirate").Material = null;
         StandInEngine.Step();
         Wear(player, "Pirate");
         StandInEngine.Step();
         Assert.True(PlayerSkins.HasSkinEquipped(Skin("Pirate")) && !PlayerSkins.HasSkinEquipped(Skin("Basic")));
-        Assert.Equal("Pirate/BasicHat(Clone)", Shown(player));
+        Assert.Equal("Basic/BasicHat(Clone)", Shown(player));
     }
 
     private static TestTheme Theme(Color tint, float gloss = 0f)
@@ -232,7 +233,7 @@ public class VisualTests
     {
         var info = new PreviewInfo();
         ((ISerializationCallbackReceiver)info).OnAfterDeserialize();
-        (info.m_textureSize, info.m_position, info.m_startRotation, info.m_lightIntensity) = (new Vector2Int(256, 128), new Vector3(0f, 1f, 5f), new Vector3(0f, 90f, 0f), 2f);
+        (info.m_textureSize, info.m_position, info.m_startRotation, info.m_lightIntensity, info.m_backgroundColor) = (new Vector2Int(256, 128), new Vector3(0f, 1f, 5f), new Vector3(0f, 90f, 0f), 2f, Color.red);
         return info;
     }
 
@@ -277,7 +278,8 @@ public class VisualTests
         var placed = image.InstancedObject.transform;
         Assert.Equal(0f, Vector3.Distance(UI3DCamera.OBJECT_WORLD_POSITION + info.m_position, placed.position), 3);
         Assert.Equal(90f, placed.eulerAngles.y, 2);
-        Assert.Same(texture, placed.parent.GetComponentInChildren<Camera>().targetTexture);
+        var camera = placed.parent.GetComponentInChildren<Camera>();
+        Assert.Equal((texture, Color.red), (camera.targetTexture, camera.backgroundColor));
         var light = placed.parent.GetComponentInChildren<Light>();
         Assert.Equal((2f, 0.7f), (light.intensity, light.color.r));
         Assert.Equal(UI3DCamera.VISIBLE_LAYER, placed.gameObject.layer);

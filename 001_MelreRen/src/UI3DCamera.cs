@@ -53,6 +53,7 @@ namespace MelreRen
 		public void Render(GameObject obj, RenderTexture renderTexture, PreviewInfo previewInfo, float time)
 		{
 			m_camera.targetTexture = renderTexture;
+			m_camera.backgroundColor = previewInfo.m_backgroundColor;
 
             PlaceObjectForRender(obj.transform, previewInfo, !Application.isPlaying, time);
 			ApplyLightForRendering(m_light, previewInfo);

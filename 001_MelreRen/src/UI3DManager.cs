@@ -22,15 +22,9 @@ namespace MelreRen
 			Instance = this;
 		}
 
-		private void OnDestroy()
-		{
-			if (Instance == this) Instance = null;
-		}
-
 		public bool CreateUI3DCamera(out UI3DCamera camera)
 		{
-			camera = null;
-			while (camera == null && m_pool.Count > 0) camera = m_pool.Pop();
+			camera = m_pool.Count > 0 ? m_pool.Pop() : null;
 			if (camera == null)
 			{
 				UI3DCamera prefab = m_cameraPrefab != null ? m_cameraPrefab
@@ -50,7 +44,6 @@ namespace MelreRen
 		{
 			UI3DCamera camera = previewObject.GetComponentInParent<UI3DCamera>();
 			Destroy(previewObject);
-			if (camera == null) return;
 			camera.gameObject.SetActive(false);
 			m_pool.Push(camera);
 		}

@@ -45,8 +45,7 @@ namespace MelreRen
 
         public void RegisterAnalyticsHandler(IAnalyticsHandler handler)
         {
-            if (!m_analyticsHandlers.Contains(handler))
-                m_analyticsHandlers.Add(handler);
+            m_analyticsHandlers.Add(handler);
         }
 
         public void UnregisterAnalyticsHandler(IAnalyticsHandler handler)
@@ -63,7 +62,6 @@ namespace MelreRen
                 return;
             m_lastSessionEndNumber = AnalyticsSaveData.SessionAmount;
             TrackDesignEvent("session_end", AnalyticsSaveData.TotalGameTime);
-            YSRVSaveSystem.Save(AnalyticsSaveData);
         }
 
         public void TrackDesignEvent(string eventName)

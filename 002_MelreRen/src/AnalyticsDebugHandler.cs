@@ -16,8 +16,7 @@ namespace MelreRen
 
         private void OnDisable()
         {
-            if (AnalyticManager.Instance != null)
-                AnalyticManager.Instance.UnregisterAnalyticsHandler(this);
+            AnalyticManager.Instance.UnregisterAnalyticsHandler(this);
         }
 
         public void TrackDesignEvent(string eventName)

@@ -8,11 +8,8 @@ namespace MelreRen
     /// </summary>
     public class EnumNamedArrayAttribute : PropertyAttribute
     {
-        public readonly string[] Names;
-
         public EnumNamedArrayAttribute(Type enumType)
         {
-            Names = Enum.GetNames(enumType);
         }
     }
 }

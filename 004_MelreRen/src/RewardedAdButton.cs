@@ -64,13 +64,15 @@ namespace MelreRen {
 				UpdateState();
 			}
 
-			AdManager.OnInitialized.AddListener( () => {
-				m_rewardedAdAvailable = AdManager.RewardedAdAvailable;
-				UpdateState();
-			} );
+			AdManager.OnInitialized.AddListener( OnAdInitialized );
 
 			AdManager.OnNetwotkStateChanged.AddListener( OnNetworkChanged );
 			AdManager.OnRewardedAvailabilityChanged.AddListener( OnAvailabilityChanged );
+		}
+
+		private void OnAdInitialized() {
+			m_rewardedAdAvailable = AdManager.RewardedAdAvailable;
+			UpdateState();
 		}
 
 		public override void OnShow() {
@@ -156,6 +158,7 @@ namespace MelreRen {
 		}
 
 		protected void OnDestroy() {
+			AdManager.OnInitialized.RemoveListener( OnAdInitialized );
 			AdManager.OnNetwotkStateChanged.RemoveListener( OnNetworkChanged );
 			AdManager.OnRewardedAvailabilityChanged.RemoveListener( OnAvailabilityChanged );
 			AdManager.OnRewardedResult.RemoveListener( OnRewardEvent );

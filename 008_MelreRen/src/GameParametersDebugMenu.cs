@@ -12,7 +12,7 @@ namespace MelreRen
 
         public string[] GetUICategories() => new[] { "Tuning" };
 
-        public bool IsMenuUsable() => DebugManager.Instance != null;
+        public bool IsMenuUsable() => true;
 
         public void OnDebugGUI()
         {

@@ -93,18 +93,6 @@ namespace MelreRen
             File.WriteAllText(ActiveSlotFile, slot);
         }
 
-        /// <summary>
-        /// The current slot stays; deleting the active one makes the current one active.
-        /// </summary>
-        public static void DeleteSaveSlot(string slot)
-        {
-            if (slot == CurrentSlot)
-                return;
-            if (slot == ActiveSlot)
-                SetActiveSlot(CurrentSlot);
-            Directory.Delete(Path.Combine(SlotsDirectory, slot), true);
-        }
-
         private static void Write(string file, object data)
         {
             Directory.CreateDirectory(CurrentSlotDirectory);

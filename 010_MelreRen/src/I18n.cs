@@ -80,7 +80,7 @@ namespace MelreRen
 			I18nSettings settings = I18nSettings.Instance;
 			string language = ES3.Load<string>(LANGUAGE_KEY, null);
 			if (language == null)
-				settings.SystemLanguageToKey?.TryGetValue(Application.systemLanguage, out language);
+				settings.SystemLanguageToKey.TryGetValue(Application.systemLanguage, out language);
 			LoadLanguage(language, settings);
 		}
 
@@ -130,8 +130,6 @@ namespace MelreRen
 						row.Clear();
 				}
 			}
-			if (rows.Count == 0)
-				return;
 			// An unknown or missing choice falls back to the first language.
 			int langIndex = Math.Max(ParseHeader(rows[0], languageKey), 1);
 			LoadedLanguage = rows[0][langIndex];
@@ -167,7 +165,7 @@ namespace MelreRen
 		[Address(RVA = "0x1732A3C", Offset = "0x1732A3C", VA = "0x1732A3C")]
 		internal static string GetString(string key, params object[] parameters)
 		{
-			if (key == null || !s_entries.TryGetValue(key, out string value))
+			if (!s_entries.TryGetValue(key, out string value))
 				return key;
 			return parameters == null || parameters.Length == 0 ? value : string.Format(value, parameters);
 		}

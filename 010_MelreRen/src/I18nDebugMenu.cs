@@ -47,9 +47,7 @@ namespace MelreRen
 				{
 					// A language with another character set needs its fonts rebuilt at the next start.
 					var definitions = I18nSettings.Instance.LanguageDefinitions;
-					LanguageDefinition previous = null;
-					if (I18n.LoadedLanguage != null)
-						definitions.TryGetValue(I18n.LoadedLanguage, out previous);
+					definitions.TryGetValue(I18n.LoadedLanguage, out LanguageDefinition previous);
 					definitions.TryGetValue(language, out LanguageDefinition next);
 					m_needReboot |= previous?.CharSetName != next?.CharSetName;
 					ES3.Save(I18n.LANGUAGE_KEY, language);

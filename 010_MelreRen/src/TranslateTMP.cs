@@ -150,7 +150,7 @@ namespace MelreRen
 		{
 			m_isComplexText = false;
 			m_text = key;
-			m_arguments = Array.ConvertAll(parameters ?? new object[0], parameter => parameter?.ToString());
+			m_arguments = Array.ConvertAll(parameters, parameter => parameter?.ToString());
 			Refresh();
 		}
 

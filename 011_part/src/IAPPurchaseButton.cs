@@ -171,10 +171,6 @@ public class IAPPurchaseButton : UIBehaviour
 
     private void Reset()
     {
-#if UNITY_EDITOR
-        if (GetComponent<MelreRen.GraphicAssistant>() == null)
-            gameObject.AddComponent<MelreRen.GraphicAssistant>();
-#endif
     }
 
     private UIButton.FeedbackDefinition CreateFeedback(bool isSuccessFeedback)

@@ -23,30 +23,20 @@ namespace MelreRen
 		
 		public void SetActive()
 		{
-			// Ignored while a colour tween is still running, so a call made mid-transition is
-			// dropped.
-			if (m_colorTweener == null || m_colorTweener.IsComplete())
-			{
-				KillActiveTweens();
+			KillActiveTweens();
 
-				m_scaleTweener = transform.DOScale(m_activeScale, m_shopUIDotList.TransitionTimeSeconds);
-				m_colorTweener = gameObject.GetComponent<Image>()
-					.DOColor(m_activeColor, m_shopUIDotList.TransitionTimeSeconds);
-			}
+			m_scaleTweener = transform.DOScale(m_activeScale, m_shopUIDotList.TransitionTimeSeconds);
+			m_colorTweener = gameObject.GetComponent<Image>()
+				.DOColor(m_activeColor, m_shopUIDotList.TransitionTimeSeconds);
 		}
 
 		public void SetInactive()
 		{
-			if (m_colorTweener == null || m_colorTweener.IsComplete())
-			{
-				KillActiveTweens();
-				
-				// Scales to the inverse of the active scale, e.g. active 1.5 gives about 0.667,
-				// not back to 1.
-				m_scaleTweener = transform.DOScale(1f / m_activeScale, m_shopUIDotList.TransitionTimeSeconds);
-				m_colorTweener = gameObject.GetComponent<Image>()
-					.DOColor(m_inactiveColor, m_shopUIDotList.TransitionTimeSeconds);
-			}
+			KillActiveTweens();
+			
+			m_scaleTweener = transform.DOScale(1f, m_shopUIDotList.TransitionTimeSeconds);
+			m_colorTweener = gameObject.GetComponent<Image>()
+				.DOColor(m_inactiveColor, m_shopUIDotList.TransitionTimeSeconds);
 		}
 
 		/// <summary>

@@ -16,4 +16,9 @@ public partial class CurrencyFXUI
         DOTween.Kill(m_posToReach, true);
         m_posToReach.DOPunchScale(m_originalScale * 0.2f, 0.2f);
     }
+
+    private void OnDestroy()
+    {
+        GlobalCurrencies.Instance.OnCurrencyChanged -= OnCurrencyChanged;
+    }
 }

@@ -89,7 +89,7 @@ public partial class CurrencyFXUI : MonoBehaviour
             m_particles[i].remainingLifetime          -= Time.deltaTime * m_currency.ParticleLifeTimeMultiplier;
             if (m_particles[i].remainingLifetime <= 0) continue;
 
-            var particlePosition = m_system.transform.position + m_particles[i].position;
+            var particlePosition = m_system.transform.TransformPoint(m_particles[i].position);
 
             var lerpVal = 1 - (m_particles[i].remainingLifetime / m_startLifetime);
 

@@ -23,9 +23,6 @@ namespace MelreRen
 
 		public void OpenStorePageForRating()
 		{
-#if UNITY_IOS
-			UnityEngine.Application.OpenURL("itms-apps://itunes.apple.com/app/id" + RatingSettings.Instance.AppStoreId + "?action=write-review");
-#endif
 		}
 	}
 }

@@ -44,10 +44,9 @@ namespace MelreRen
 
 		public void PlayFeedback(UIButton.FeedbackDefinition feedback)
 		{
-			UIAnimationSequence sequence = feedback.ClickAnimationSequence;
-			if (sequence != null && sequence.Animations.Count > 0 && UIViewManager.HasInstance())
+			if (UIViewManager.HasInstance())
 			{
-				UIViewManager.GetInstance().AnimationManager.PlayAnimationSequence(sequence, 0);
+				UIViewManager.GetInstance().AnimationManager.PlayAnimationSequence(feedback.ClickAnimationSequence, 0);
 			}
 		}
 

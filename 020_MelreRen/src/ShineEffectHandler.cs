@@ -19,16 +19,13 @@ namespace MelreRen
 			{
 				return;
 			}
-			// One material of the shine shader for all graphics; their own ones are kept aside.
+			// One material of the shine shader for all graphics.
 			this.m_material = new Material(ShineEffectHandler.s_shader);
-			this.m_originalMaterials = new Material[this.m_elementsToShine.Length];
-			for (int i = 0; i < this.m_elementsToShine.Length; i++)
+			foreach (Graphic graphic in this.m_elementsToShine)
 			{
-				Graphic graphic = this.m_elementsToShine[i];
 				// Null entries are skipped here and in every later loop.
 				if (!(graphic == null))
 				{
-					this.m_originalMaterials[i] = graphic.material;
 					graphic.material = this.m_material;
 				}
 			}

@@ -13,7 +13,7 @@ namespace MelreRen
 	{
 		public List<UIAnimation> Animations = new List<UIAnimation>();
 		/// <summary>
-		/// Must stay positive because durations and loop delays divide by it.
+		/// Must stay positive because durations divide by it.
 		/// </summary>
 		[Min(0.001f)]
 		public float SpeedScale = 1f;

@@ -512,10 +512,7 @@ namespace MelreRen
             Dictionary<string, int> counts = isShowEvent ? saveData.UIViewShowCount : saveData.UIViewHideCount;
             counts.TryGetValue(name, out int count);
             counts[name] = ++count;
-            if (AnalyticManager.Instance != null)
-            {
-                AnalyticManager.Instance.TrackDesignEvent((isShowEvent ? "UIViewShow:" : "UIViewHide:") + name, count);
-            }
+            AnalyticManager.Instance.TrackDesignEvent((isShowEvent ? "UIViewShow:" : "UIViewHide:") + name, count);
         }
         public void PlaySound(string soundName)
         {

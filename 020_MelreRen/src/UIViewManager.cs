@@ -248,6 +248,12 @@ namespace MelreRen
 
 			string viewName = view.name;
 
+			// An untracked duplicate leaves the tracked view of its name and its record alone.
+			if (m_aliveViewDictionary.TryGetValue(viewName, out UIView aliveView) && aliveView != view)
+			{
+				return;
+			}
+
 			if (m_aliveViewDictionary.ContainsKey(viewName))
 			{
 				// Removal happens before the record checks, so the name is freed even when the

@@ -167,7 +167,7 @@ namespace MelreRen
 		}
 
 		/// <summary>
-		/// Closing starts the next opening from the category list and saves the tags.
+		/// Closing starts the next opening from the category list.
 		/// </summary>
 		public void CloseDebugManager()
 		{
@@ -175,7 +175,6 @@ namespace MelreRen
 			m_resetCurrentUI = m_resetCurrentCategory = true;
 			m_antiClickCanvas.enabled = false;
 			OnGUIManager.NotifyChange();
-			YSRVSaveSystem.Save(m_debugManagerSaveData);
 		}
 
 		/// <summary>

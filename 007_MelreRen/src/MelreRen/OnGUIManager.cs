@@ -36,8 +36,7 @@ namespace MelreRen
 
         public void RegisterOnGUIHandler(IOnGUIHandler handler)
         {
-            if (!m_handlers.Contains(handler))
-                m_handlers.Add(handler);
+            m_handlers.Add(handler);
             m_changed = true;
         }
 

@@ -38,7 +38,7 @@ namespace MelreRen
 		}
 
 		/// <summary>
-		/// Draws one save slot row; true when a slot was activated or deleted.
+		/// Draws one save slot row; true when a slot was activated.
 		/// </summary>
 		private bool DrawSaveSlot(string saveSlot, string currentSlot, string activeSlot)
 		{
@@ -48,11 +48,6 @@ namespace MelreRen
 			if (saveSlot != activeSlot && GUILayout.Button("Activate " + saveSlot, MelreRenGlobals.DebugButtonStyle))
 			{
 				YSRVSaveSystem.SetActiveSlot(saveSlot);
-				changed = true;
-			}
-			if (saveSlot != currentSlot && GUILayout.Button("Delete " + saveSlot, MelreRenGlobals.DebugButtonStyle))
-			{
-				YSRVSaveSystem.DeleteSaveSlot(saveSlot);
 				changed = true;
 			}
 			GUILayout.EndHorizontal();

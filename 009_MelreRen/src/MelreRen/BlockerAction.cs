@@ -34,13 +34,6 @@ namespace MelreRen
             m_steps.Insert(m_steps.FindLastIndex(s => s.Key >= priority) + 1, new KeyValuePair<int, IBlockerActionStep<T1, T2>>(priority, step));
         }
 
-        public void RemoveStep(IBlockerActionStep<T1, T2> step)
-        {
-            int index = m_steps.FindIndex(s => s.Value == step);
-            if (index >= 0)
-                m_steps.RemoveAt(index);
-        }
-
         public void Invoke(T1 arg1, T2 arg2, Action<T1, T2> onAllStepsPassed)
         {
             m_arg1 = arg1;

@@ -39,7 +39,7 @@ namespace MelreRen
         [Il2CppDummyDll.TokenAttribute(Token = "0x6000006")]
         [Il2CppDummyDll.AddressAttribute(RVA = "0x17C39A8", Offset = "0x17C39A8", VA = "0x17C39A8")]
         [Il2CppDummyDll.AttributeAttribute(Name = "RuntimeInitializeOnLoadMethodAttribute", RVA = "0x256720", Offset = "0x256720")]
-        [UnityEngine.RuntimeInitializeOnLoadMethod]
+        [UnityEngine.RuntimeInitializeOnLoadMethod(UnityEngine.RuntimeInitializeLoadType.BeforeSceneLoad)]
         private static void RunOnStart()
         {
             UnityEngine.GameObject gameObject = new UnityEngine.GameObject(nameof(GameStateManager));

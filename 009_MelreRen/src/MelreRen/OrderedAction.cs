@@ -16,13 +16,6 @@ namespace MelreRen
             m_actions.Insert(m_actions.FindLastIndex(a => a.Key >= priority) + 1, new KeyValuePair<int, Del>(priority, action));
         }
 
-        public void Remove(Del action)
-        {
-            int index = m_actions.FindIndex(a => a.Value == action);
-            if (index >= 0)
-                m_actions.RemoveAt(index);
-        }
-
         public void Invoke(T arg)
         {
             foreach (KeyValuePair<int, Del> action in m_actions.ToArray())

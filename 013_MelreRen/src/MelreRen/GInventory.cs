@@ -159,8 +159,8 @@ namespace MelreRen
 
         public bool CanAfford(GCurrencyAmount cost)
         {
-            // A currency never added to the wallet fails even for a cost of 0.
-            return HasCurrency(cost.Currency) && GetMoney(cost.Currency) >= cost.Amount;
+            // A currency never added to the wallet reads as 0, so a cost of 0 passes.
+            return GetMoney(cost.Currency) >= cost.Amount;
         }
 
         public bool HasCurrency(GCurrency currency)
@@ -264,14 +264,16 @@ namespace MelreRen
         }
 
         /// <summary>
-        /// Only the price of a single unit is checked; quantity affects the room check alone.
+        /// The price checked is the unit worth times the quantity.
         /// </summary>
         public EPurchaseResult CanPurchase(GItem item, GCurrency currency, int quantity = 1)
         {
             if (!MelreRenShortcuts.Inventory.HasRoomForItem(item, quantity))
                 return EPurchaseResult.CANT_STORE;
 
-            return MelreRenShortcuts.Inventory.CanAfford(item.GetWorthForCurrency(currency))
+            GCurrencyAmount price = item.GetWorthForCurrency(currency);
+            price.Amount *= quantity;
+            return MelreRenShortcuts.Inventory.CanAfford(price)
                 ? EPurchaseResult.VALID
                 : EPurchaseResult.CANT_AFFORD;
         }
@@ -305,7 +307,7 @@ namespace MelreRen
                 // CanPurchase.
                 MelreRenShortcuts.Inventory.AddItem(item, quantity, true);
                 onPurchaseResult?.Invoke(EPurchaseResult.VALID);
-            }, item.GetWorthForCurrency(currency).Amount);
+            }, item.GetWorthForCurrency(currency).Amount * quantity);
         }
 
         public enum EPurchaseResult

@@ -31,7 +31,7 @@ namespace MelreRen
 
             // Animates only when the balance moved since the last show; equal values refresh
             // silently.
-            RefreshText(GlobalCurrencies.Instance.Coins,
+            RefreshText((int) MelreRenShortcuts.Inventory.GetMoney(m_coinCurrency),
                         GlobalCurrencies.Instance.Coins == GlobalCurrencies.Instance.PreCoins);
 
             // Records the shown balance so the next show compares against it.
@@ -62,8 +62,15 @@ namespace MelreRen
             this.FinalStringFormat();
         }
 
+        // The amount follows the currency's text, as in the coin effect's "+N".
         private void FinalStringFormat()
         {
+            Text.text = m_coinCurrency.CurrencyTextString + Text.text;
+        }
+
+        private void OnDestroy()
+        {
+            GlobalCurrencies.Instance.OnCurrencyChanged -= OnCurrencyChanged;
         }
     }
 }

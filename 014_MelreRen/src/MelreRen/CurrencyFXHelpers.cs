@@ -7,7 +7,7 @@ namespace MelreRen
 {
     public static class CurveFunctions
     {
-        public static float Evaluate(AnimationCurve curve, float time, float multiplier = 1f)
+        public static float Evaluate(AnimationCurve curve, float time, float multiplier)
         {
             return curve.Evaluate(time) * multiplier;
         }
@@ -24,8 +24,8 @@ namespace MelreRen
     // A game's fights raise these.
     public static class CombatManager
     {
-        public static event Action onFightStart;
-        public static event Action onFightEnd;
+        public static Action onFightStart;
+        public static Action onFightEnd;
     }
 
     // Punches the text's scale when the value it shows changes.

@@ -63,7 +63,9 @@ namespace MelreRen
 
         public override void OnSkinUpdate(SkinItem item)
         {
-            m_renderer.material = item.Material;
+            // A prefab-only skin keeps the renderer's material.
+            if (item.Material != null)
+                m_renderer.material = item.Material;
         }
     }
 
