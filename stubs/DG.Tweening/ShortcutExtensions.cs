@@ -1,4 +1,4 @@
-// Stand-in for DOTween's shortcut extensions (Transform, RectTransform, UI Graphic, CanvasGroup), DOTween and DOVirtual.
+// Stand-in for DOTween's shortcut extensions (Transform, UI Graphic, CanvasGroup) and DOTween.
 using System;
 using DG.Tweening.Core;
 using UnityEngine;
@@ -27,12 +27,6 @@ namespace DG.Tweening
         public static TweenerCore<Vector3> DOScale(this Transform t, float endValue, float duration) =>
             t.DOScale(new Vector3(endValue, endValue, endValue), duration);
 
-        public static TweenerCore<Vector3> DOMove(this Transform t, Vector3 endValue, float duration) =>
-            new TweenerCore<Vector3>(t, () => t.position, v => t.position = v, endValue, duration, Lerp);
-
-        public static TweenerCore<Vector3> DOLocalMove(this Transform t, Vector3 endValue, float duration) =>
-            new TweenerCore<Vector3>(t, () => t.localPosition, v => t.localPosition = v, endValue, duration, Lerp);
-
         public static TweenerCore<Vector3> DOPunchScale(this Transform t, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1) =>
             Punch(t, () => t.localScale, v => t.localScale = v, punch, duration, vibrato, elasticity);
 
@@ -42,9 +36,6 @@ namespace DG.Tweening
         public static TweenerCore<Vector3> DOShakePosition(this Transform t, float duration, float strength = 1) =>
             new TweenerCore<Vector3>(t, () => t.localPosition, v => t.localPosition = v, default, duration, (a, b, p) =>
                 a + new Vector3((float)shakeRandom.NextDouble() * 2 - 1, (float)shakeRandom.NextDouble() * 2 - 1, 0) * (strength * (1 - p)));
-
-        public static TweenerCore<Vector2> DOAnchorPos(this RectTransform t, Vector2 endValue, float duration) =>
-            new TweenerCore<Vector2>(t, () => t.anchoredPosition, v => t.anchoredPosition = v, endValue, duration, (a, b, p) => a + (b - a) * p);
 
         public static TweenerCore<Color> DOColor(this Graphic g, Color endValue, float duration) =>
             new TweenerCore<Color>(g, () => g.color, v => g.color = v, endValue, duration, (a, b, p) => a + (b - a) * p);
@@ -66,21 +57,5 @@ namespace DG.Tweening
             foreach (var t in found) t.Kill(complete);
             return found.Count;
         }
-
-        public static int KillAll(bool complete = false)
-        {
-            var all = Tween.live.ToArray();
-            foreach (var t in all) t.Kill(complete);
-            return all.Length;
-        }
-    }
-
-    public static class DOVirtual
-    {
-        public static Tween DelayedCall(float delay, TweenCallback callback, bool ignoreTimeScale = true) =>
-            new TweenerCore<float>(null, () => 0, v => { }, 0, delay, (a, b, p) => 0) { unscaled = ignoreTimeScale }.OnComplete(callback);
-
-        public static Tweener Float(float from, float to, float duration, TweenCallback<float> onVirtualUpdate) =>
-            new TweenerCore<float>(null, () => from, v => onVirtualUpdate(v), to, duration, (a, b, p) => a + (b - a) * p);
     }
 }

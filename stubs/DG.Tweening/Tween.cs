@@ -11,8 +11,6 @@ namespace DG.Tweening
 
     public delegate void TweenCallback();
 
-    public delegate void TweenCallback<in T>(T value);
-
     public abstract class Tween
     {
         internal static readonly List<Tween> live = new List<Tween>();
@@ -21,8 +19,8 @@ namespace DG.Tweening
         internal int loops = 1, completedLoops;
         internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
-        internal bool unscaled, started, done, killed, nested;
-        internal TweenCallback onComplete, onUpdate;
+        internal bool started, done, killed, nested;
+        internal TweenCallback onComplete;
 
         static Tween()
         {
@@ -44,7 +42,7 @@ namespace DG.Tweening
             {
                 if (t.killed) continue;
                 if (t.target is UnityEngine.Object o && o == null) t.Kill();
-                else t.Goto(t.elapsed + (t.unscaled ? Time.unscaledDeltaTime : Time.deltaTime));
+                else t.Goto(t.elapsed + Time.deltaTime);
             }
         }
 
@@ -61,7 +59,6 @@ namespace DG.Tweening
             float p = end ? 1 : duration > 0 ? u / duration - loop : 1;
             if (loopType == LoopType.Yoyo && index % 2 == 1) p = 1 - p;
             Apply(Eval(ease, p), index);
-            onUpdate?.Invoke();
             if (!end || done) return;
             done = true;
             onComplete?.Invoke();
@@ -102,11 +99,7 @@ namespace DG.Tweening
             OnKill();
         }
 
-        public bool IsActive() => !killed;
-
         public bool IsComplete() => done;
-
-        public bool IsPlaying() => !killed && !done;
 
         public int CompletedLoops() => completedLoops;
     }
@@ -137,20 +130,12 @@ namespace DG.Tweening
             return Insert(lastAt, t);
         }
 
-        public Sequence Join(Tween t)
-        {
-            end = Math.Max(end, lastAt + t.FullDuration);
-            return Insert(lastAt, t);
-        }
-
         public Sequence AppendInterval(float interval)
         {
             end += interval;
             duration = Math.Max(duration, end);
             return this;
         }
-
-        public Sequence AppendCallback(TweenCallback callback) => Insert(end, DOVirtual.DelayedCall(0, callback));
 
         internal override void Begin() { }
 
@@ -187,10 +172,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.unscaled = isIndependentUpdate; return t; }
-
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
-
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
     }
 }

@@ -11,7 +11,6 @@ namespace Google.Play.Common
     {
         readonly TResult result;
         readonly TError error;
-        Action<PlayAsyncOperation<TResult, TError>> completed;
 
         internal PlayAsyncOperation(TResult result, TError error)
         {
@@ -28,12 +27,6 @@ namespace Google.Play.Common
 
         public override bool keepWaiting => !IsDone;
 
-        public event Action<PlayAsyncOperation<TResult, TError>> Completed
-        {
-            add { if (IsDone) value(this); else completed += value; }
-            remove { completed -= value; }
-        }
-
         public TResult GetResult()
         {
             if (!IsSuccessful) throw new InvalidOperationException("GetResult called on an operation that did not succeed: " + Error);
@@ -44,7 +37,6 @@ namespace Google.Play.Common
         {
             StandInEngine.Frame -= Finish;
             IsDone = true;
-            completed?.Invoke(this);
         }
     }
 }

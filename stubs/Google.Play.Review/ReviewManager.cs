@@ -1,10 +1,10 @@
-// Stand-in for Google Play In-App Review: request and launch operations complete on the next frame; test settings can make them fail.
+// Stand-in for Google Play In-App Review: request and launch operations complete on the next frame; a test setting can make the request fail.
 using Google.Play.Common;
 using UnityEngine;
 
 namespace Google.Play.Review
 {
-    public enum ReviewErrorCode { NoError, PlayStoreNotFound, ErrorRequestingFlow, ErrorLaunchingFlow }
+    public enum ReviewErrorCode { NoError, ErrorRequestingFlow, ErrorLaunchingFlow }
 
     public class PlayReviewInfo
     {
@@ -13,13 +13,13 @@ namespace Google.Play.Review
 
     public class ReviewManager
     {
-        public static ReviewErrorCode RequestFlowError, LaunchFlowError;
+        public static ReviewErrorCode RequestFlowError;
 
         public static int LaunchedFlows { get; private set; }
 
         static ReviewManager() => StandInEngine.Resetting += () =>
         {
-            RequestFlowError = LaunchFlowError = ReviewErrorCode.NoError;
+            RequestFlowError = ReviewErrorCode.NoError;
             LaunchedFlows = 0;
         };
 
@@ -28,7 +28,7 @@ namespace Google.Play.Review
 
         public PlayAsyncOperation<VoidResult, ReviewErrorCode> LaunchReviewFlow(PlayReviewInfo reviewInfo)
         {
-            var error = reviewInfo == null || reviewInfo.used ? ReviewErrorCode.ErrorLaunchingFlow : LaunchFlowError;
+            var error = reviewInfo == null || reviewInfo.used ? ReviewErrorCode.ErrorLaunchingFlow : ReviewErrorCode.NoError;
             if (error == ReviewErrorCode.NoError)
             {
                 reviewInfo.used = true;

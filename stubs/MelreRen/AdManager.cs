@@ -11,7 +11,7 @@ namespace MelreRen
 
         public enum ERewardedAdResult { Success, Failed, Skipped }
 
-        public enum EInterstitialAdResult { Success, Failed, Skipped }
+        public enum EInterstitialAdResult { Skipped }
 
         static bool rewardedShowing;
         static Action<EInterstitialAdResult> interstitialCallback;

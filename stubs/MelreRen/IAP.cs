@@ -38,22 +38,14 @@ namespace MelreRen
         public static void Initialize(bool success, params Product[] catalog)
         {
             if (success)
-                foreach (var product in catalog)
-                {
-                    product.hasReceipt = purchased.Contains(product.id);
-                    products[product.id] = product;
-                }
+                foreach (var product in catalog) products[product.id] = product;
             IsInitialized = success;
             OnPurchasingInitialized.Invoke(success);
         }
 
         public static void ApproveNextPurchase() => approveNext = true;
 
-        public static void SetPurchased(string productId)
-        {
-            purchased.Add(productId);
-            if (products.TryGetValue(productId, out var product)) product.hasReceipt = true;
-        }
+        public static void SetPurchased(string productId) => purchased.Add(productId);
 
         public static bool AreIAPObjectsLoaded() => IsInitialized && products.Count > 0;
 

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace MoreMountains.NiceVibrations
 {
-    public enum HapticTypes { Selection, Success, Warning, Failure, LightImpact, MediumImpact, HeavyImpact, None }
+    public enum HapticTypes { Selection, Success, Failure, LightImpact, None }
 
     public static class MMVibrationManager
     {

@@ -1,7 +1,7 @@
 // Stand-in for TextMesh Pro: TMP_Text/TextMeshProUGUI hold their text and style (a Graphic, so colour and material too); TMP_FontAsset is a plain asset.
 namespace TMPro
 {
-    public enum FontStyles { Normal = 0, Bold = 1, Italic = 2 }
+    public enum FontStyles { Normal = 0 }
 
     public abstract class TMP_Text : UnityEngine.UI.Graphic
     {

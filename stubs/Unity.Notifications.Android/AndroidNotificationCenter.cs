@@ -5,9 +5,9 @@ using UnityEngine;
 
 namespace Unity.Notifications.Android
 {
-    public enum Importance { None, Low, Default, High }
+    public enum Importance { Default }
 
-    public enum PermissionStatus { RequestPending, Allowed, Denied }
+    public enum PermissionStatus { RequestPending, Allowed }
 
     public struct AndroidNotificationChannel
     {
@@ -32,15 +32,12 @@ namespace Unity.Notifications.Android
         static readonly Dictionary<int, AndroidNotification> scheduled = new Dictionary<int, AndroidNotification>();
         static int lastId;
 
-        public static PermissionStatus PermissionAnswer = PermissionStatus.Allowed;
-
         public static IReadOnlyDictionary<int, AndroidNotification> ScheduledNotifications => scheduled;
 
         static AndroidNotificationCenter() => StandInEngine.Resetting += () =>
         {
             channels.Clear();
             scheduled.Clear();
-            PermissionAnswer = PermissionStatus.Allowed;
         };
 
         public static void RegisterNotificationChannel(AndroidNotificationChannel channel) => channels[channel.Id] = channel;
@@ -71,7 +68,7 @@ namespace Unity.Notifications.Android
         void Answer()
         {
             StandInEngine.Frame -= Answer;
-            Status = AndroidNotificationCenter.PermissionAnswer;
+            Status = PermissionStatus.Allowed;
         }
     }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine.Events
         private List<TCall> Calls => m_calls ??= new List<TCall>();
         public void AddListener(TCall call) => Calls.Add(call);
         public void RemoveListener(TCall call) => Calls.RemoveAll(c => c.Equals(call));
-        public void RemoveAllListeners() => Calls.Clear();
         protected TCall[] Snapshot() => Calls.ToArray();
     }
 

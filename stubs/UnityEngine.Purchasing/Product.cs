@@ -12,8 +12,6 @@ namespace UnityEngine.Purchasing
         }
 
         public ProductMetadata metadata { get; }
-
-        public bool hasReceipt { get; internal set; }
     }
 
     public class ProductMetadata

@@ -1,11 +1,7 @@
-// Stand-in for Unity's UnityEngine.Serialization: FormerlySerializedAs (an editor-time rename hint that does nothing here).
+// Stand-in for Unity's UnityEngine.Serialization: the namespace is imported by the project, nothing in it is used.
 using System;
 
 namespace UnityEngine.Serialization
 {
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class FormerlySerializedAsAttribute : Attribute
-    {
-        public FormerlySerializedAsAttribute(string oldName) { }
-    }
+    public sealed class FormerlySerializedAsAttribute : Attribute { }
 }

@@ -7,7 +7,7 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public abstract class LayoutGroup : MonoBehaviour
     {
-        public RectOffset padding { get; set; } = new RectOffset();
+        public RectOffset padding { get; } = new RectOffset();
 
         protected float Width => ((RectTransform)transform).rect.width;
 
@@ -31,12 +31,10 @@ namespace UnityEngine.UI
 
     public class VerticalLayoutGroup : LayoutGroup
     {
-        public float spacing { get; set; }
-
         internal override float PreferredHeight()
         {
             var children = Children();
-            float height = padding.vertical + spacing * Mathf.Max(0, children.Count - 1);
+            float height = padding.vertical;
             foreach (var child in children) height += PreferredHeight(child);
             return height;
         }
@@ -51,34 +49,29 @@ namespace UnityEngine.UI
             {
                 float height = PreferredHeight(child);
                 child.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, y, height);
-                y += height + spacing;
+                y += height;
             }
         }
     }
 
     public class GridLayoutGroup : LayoutGroup
     {
-        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
-
         public Vector2 cellSize { get; set; } = new Vector2(100f, 100f);
-        public Vector2 spacing { get; set; }
-        public Constraint constraint { get; set; }
-        public int constraintCount { get; set; } = 2;
+        public Vector2 spacing { get; }
+        public int constraintCount { get; } = 2;
 
-        private int Columns(int count) => Mathf.Max(1, constraint == Constraint.FixedColumnCount ? constraintCount
-            : constraint == Constraint.FixedRowCount ? Mathf.CeilToInt(count / (float)Mathf.Max(1, constraintCount))
-            : Mathf.FloorToInt((Width - padding.horizontal + spacing.x + 0.001f) / (cellSize.x + spacing.x)));
+        private int Columns() => Mathf.Max(1, Mathf.FloorToInt((Width - padding.horizontal + spacing.x + 0.001f) / (cellSize.x + spacing.x)));
 
         internal override float PreferredHeight()
         {
-            int count = Children().Count, rows = Mathf.CeilToInt(count / (float)Columns(count));
+            int count = Children().Count, rows = Mathf.CeilToInt(count / (float)Columns());
             return padding.vertical + rows * cellSize.y + Mathf.Max(0, rows - 1) * spacing.y;
         }
 
         internal override void Arrange()
         {
             var children = Children();
-            int columns = Columns(children.Count);
+            int columns = Columns();
             for (int i = 0; i < children.Count; i++)
             {
                 children[i].SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, padding.left + i % columns * (cellSize.x + spacing.x), cellSize.x);

@@ -1,12 +1,11 @@
-// Stand-in for Unity's Application, RuntimePlatform, NetworkReachability and SystemLanguage: an Android player whose state the host may set.
+// Stand-in for Unity's Application, NetworkReachability and SystemLanguage: an Android player whose state the host may set.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { Android, IPhonePlayer }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum SystemLanguage { English, French, German, Spanish, Italian, Portuguese, Russian, Japanese, Korean, ChineseSimplified, ChineseTraditional, Unknown }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
+    public enum SystemLanguage { English, French, German }
 
     public static class Application
     {
@@ -19,14 +18,11 @@ namespace UnityEngine
 
         public static string persistentDataPath { get; internal set; } = "";
         public static bool isPlaying => true;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
         public static NetworkReachability internetReachability { get; set; }
         public static SystemLanguage systemLanguage { get; set; }
         public static string identifier { get; set; }
-        public static string version { get; set; }
 
         public static void OpenURL(string url) => OpenedURLs.Add(url);
-        public static void Quit() => StandInEngine.Quit();
 
         internal static void RaiseLog(string condition, string stackTrace, LogType type)
         {
@@ -44,7 +40,6 @@ namespace UnityEngine
             internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             systemLanguage = SystemLanguage.English;
             identifier = "com.standin.melreren";
-            version = "1.0";
         }
     }
 }

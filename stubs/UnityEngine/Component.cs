@@ -1,7 +1,6 @@
-// Stand-in for Unity's Component, Behaviour, MonoBehaviour and ScriptableObject: component lookups, enabled state, coroutines and Invoke.
+// Stand-in for Unity's Component, Behaviour, MonoBehaviour and ScriptableObject: component lookups, enabled state and coroutines.
 using System;
 using System.Collections;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -11,10 +10,8 @@ namespace UnityEngine
 
         public GameObject gameObject => m_gameObject;
         public Transform transform => m_gameObject?.transform;
-        public string tag { get => m_gameObject.tag; set => m_gameObject.tag = value; }
 
         public T GetComponent<T>() => m_gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_gameObject.GetComponent(type);
         public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentsInChildren<T>(includeInactive);
@@ -52,28 +49,8 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            return Coroutine.Start(this, routine, null);
+            return Coroutine.Start(this, routine);
         }
-
-        public void StopCoroutine(Coroutine routine) => routine?.Stop();
-        public void StopCoroutine(IEnumerator routine) => Coroutine.StopWhere(c => c.m_routine == routine);
-        public void StopAllCoroutines() => Coroutine.StopWhere(c => c.m_owner == this && c.m_invoke == null);
-
-        public void Invoke(string methodName, float time)
-        {
-            var method = StandInEngine.Message(GetType(), methodName, Type.EmptyTypes);
-            if (method == null) Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + methodName + " couldn't be called.");
-            else Coroutine.Start(this, Invoking(method, time), methodName);
-        }
-
-        IEnumerator Invoking(MethodInfo method, float time)
-        {
-            yield return new WaitForSeconds(time);
-            StandInEngine.Call(this, method);
-        }
-
-        public void CancelInvoke() => Coroutine.StopWhere(c => c.m_owner == this && c.m_invoke != null);
-        public void CancelInvoke(string methodName) => Coroutine.StopWhere(c => c.m_owner == this && c.m_invoke == methodName);
     }
 
     public class ScriptableObject : Object

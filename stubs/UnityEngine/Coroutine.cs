@@ -1,4 +1,4 @@
-// Stand-in for Unity's coroutines: Coroutine, YieldInstruction, WaitForSeconds(Realtime), WaitForEndOfFrame, CustomYieldInstruction, WaitUntil/While.
+// Stand-in for Unity's coroutines: Coroutine, YieldInstruction, WaitForSeconds, WaitForEndOfFrame, CustomYieldInstruction.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,38 +24,6 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        double m_until = -1;
-        public WaitForSecondsRealtime(float time) => waitTime = time;
-        public float waitTime { get; set; }
-
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_until < 0) m_until = Time.realtimeSinceStartupAsDouble + waitTime;
-                if (Time.realtimeSinceStartupAsDouble < m_until) return true;
-                m_until = -1;
-                return false;
-            }
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_predicate;
-        public WaitUntil(Func<bool> predicate) => m_predicate = predicate;
-        public override bool keepWaiting => !m_predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_predicate;
-        public WaitWhile(Func<bool> predicate) => m_predicate = predicate;
-        public override bool keepWaiting => m_predicate();
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal static readonly List<Coroutine> s_running = new List<Coroutine>();
@@ -63,7 +31,6 @@ namespace UnityEngine
 
         internal MonoBehaviour m_owner;
         internal IEnumerator m_routine;
-        internal string m_invoke;
         bool m_done, m_endOfFrame, m_ownsAwaited;
         double m_resumeAt;
         int m_frame;
@@ -71,9 +38,9 @@ namespace UnityEngine
         Coroutine m_awaiting;
         List<Coroutine> m_waiters;
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string invoke)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
-            var co = new Coroutine { m_owner = owner, m_routine = routine, m_invoke = invoke };
+            var co = new Coroutine { m_owner = owner, m_routine = routine };
             s_running.Add(co);
             co.Advance();
             return co;
@@ -111,7 +78,7 @@ namespace UnityEngine
                 m_resumeAt = yielded is WaitForSeconds wait ? Time.timeAsDouble + wait.m_seconds : 0;
                 var awaited = yielded as Coroutine;
                 m_ownsAwaited = awaited is null && yielded is IEnumerator;
-                if (m_ownsAwaited) awaited = Start(m_owner, (IEnumerator)yielded, null);
+                if (m_ownsAwaited) awaited = Start(m_owner, (IEnumerator)yielded);
                 if (awaited is null) return;
                 if (awaited.m_done) continue;
                 m_awaiting = awaited;

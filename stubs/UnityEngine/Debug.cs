@@ -16,11 +16,6 @@ namespace UnityEngine
         public static void LogWarningFormat(string format, params object[] args) => Emit(LogType.Warning, string.Format(format, args));
         public static void LogErrorFormat(string format, params object[] args) => Emit(LogType.Error, string.Format(format, args));
 
-        public static void Assert(bool condition, object message = null)
-        {
-            if (!condition) Emit(LogType.Assert, message ?? "Assertion failed");
-        }
-
         public static void LogException(Exception exception, Object context = null) =>
             Emit(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "");
 

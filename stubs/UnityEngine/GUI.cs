@@ -1,6 +1,6 @@
 // Stand-in for Unity's IMGUI GUI and GUILayout: each OnGUI pass is recorded as text, one entry per control
-// ("Label: x", "Button: x", "Toggle: x [x]", "Field: x", "Grid: a | [b]", "Toolbar: ...", "Box: x"), and returns the
-// clicks and typing the host queued for it; layout groups, areas and scroll views only nest.
+// ("Label: x", "Button: x", "Toggle: x [x]", "Field: x", "Grid: a | [b]", "Toolbar: ..."), and returns the
+// clicks and typing the host queued for it; layout groups and scroll views only nest.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,8 +9,7 @@ namespace UnityEngine
 {
     public static class GUI
     {
-        public static Color backgroundColor, color;
-        public static bool enabled;
+        public static Color backgroundColor;
         public static Matrix4x4 matrix;
         public static GUISkin skin;
 
@@ -29,8 +28,7 @@ namespace UnityEngine
 
         private static void Clear()
         {
-            backgroundColor = color = Color.white;
-            enabled = true;
+            backgroundColor = Color.white;
             matrix = Matrix4x4.identity;
             skin = new GUISkin();
             s_pendingClicks.Clear();
@@ -66,14 +64,14 @@ namespace UnityEngine
         internal static bool Click(string text)
         {
             int index = s_clicks.IndexOf(text);
-            if (index < 0 || !enabled) return false;
+            if (index < 0) return false;
             s_clicks.RemoveAt(index);
             return true;
         }
 
         internal static string Field(string text, char? mask = null)
         {
-            if (s_typing.Remove(s_field++, out var typed) && enabled) text = typed;
+            if (s_typing.Remove(s_field++, out var typed)) text = typed;
             Record("Field", mask == null || text == null ? text : new string(mask.Value, text.Length));
             return text;
         }
@@ -102,7 +100,6 @@ namespace UnityEngine
         public static void Label(Texture image, params GUILayoutOption[] options) => Label(new GUIContent(image));
         public static void Label(GUIContent content, params GUILayoutOption[] options) => GUI.Record("Label", GUI.Text(content));
         public static void Label(GUIContent content, GUIStyle style, params GUILayoutOption[] options) => Label(content);
-        public static void Box(string text, params GUILayoutOption[] options) => GUI.Record("Box", text);
 
         public static bool Button(string text, params GUILayoutOption[] options)
         {
@@ -129,15 +126,12 @@ namespace UnityEngine
         public static int Toolbar(int selected, string[] texts, params GUILayoutOption[] options) => GUI.Grid("Toolbar", selected, texts);
 
         public static void Space(float pixels) { }
-        public static void FlexibleSpace() { }
         public static void BeginHorizontal(params GUILayoutOption[] options) => GUI.Begin();
         public static void BeginHorizontal(GUIStyle style, params GUILayoutOption[] options) => GUI.Begin();
         public static void EndHorizontal() => GUI.End();
         public static void BeginVertical(params GUILayoutOption[] options) => GUI.Begin();
         public static void BeginVertical(GUIStyle style, params GUILayoutOption[] options) => GUI.Begin();
         public static void EndVertical() => GUI.End();
-        public static void BeginArea(Rect screenRect) => GUI.Begin();
-        public static void EndArea() => GUI.End();
 
         public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options)
         {

@@ -42,19 +42,17 @@ namespace UnityEngine
 
     public class GUISkin
     {
-        public GUIStyle label = new GUIStyle(), button = new GUIStyle(), box = new GUIStyle(), toggle = new GUIStyle(),
-            textField = new GUIStyle(), verticalScrollbar = new GUIStyle();
+        public GUIStyle label = new GUIStyle(), button = new GUIStyle(), box = new GUIStyle(), verticalScrollbar = new GUIStyle();
         public GUIStyle[] customStyles = { new GUIStyle() };
     }
 
     public class GUIContent
     {
-        public string text, tooltip;
+        public string text;
         public Texture image;
 
-        public GUIContent() { }
         public GUIContent(string text) => this.text = text;
-        public GUIContent(string text, string tooltip) { this.text = text; this.tooltip = tooltip; }
+        public GUIContent(string text, string tooltip) => this.text = text;
         public GUIContent(Texture image) => this.image = image;
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's GameObject: active state, layer, tag and its components (AddComponent honours [RequireComponent]).
+// Stand-in for Unity's GameObject: active state, layer and its components (AddComponent honours [RequireComponent]).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,7 +23,6 @@ namespace UnityEngine
 
         public Transform transform => (Transform)m_components[0];
         public int layer { get; set; }
-        public string tag { get; set; } = "Untagged";
         public bool activeSelf => m_active;
         public bool activeInHierarchy => m_active && !m_dying && !m_destroyed && (transform.m_parent is null || transform.m_parent.gameObject.activeInHierarchy);
 

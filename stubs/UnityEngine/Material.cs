@@ -1,4 +1,4 @@
-// Stand-in for Unity's Material: a shader plus property values set by name or id and readable back.
+// Stand-in for Unity's Material: property values set by name or id and readable back.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,13 +8,8 @@ namespace UnityEngine
         readonly Dictionary<int, object> m_values;
         [System.NonSerialized] internal Renderer m_owner;
 
-        public Material(Shader shader) { this.shader = shader; m_values = new Dictionary<int, object>(); }
-        public Material(Material source) { shader = source.shader; name = source.name; m_values = new Dictionary<int, object>(source.m_values); }
-
-        public Shader shader { get; set; }
-
-        public bool HasProperty(string name) => HasProperty(Shader.PropertyToID(name));
-        public bool HasProperty(int id) => m_values.ContainsKey(id);
+        public Material(Shader shader) { m_values = new Dictionary<int, object>(); }
+        public Material(Material source) { name = source.name; m_values = new Dictionary<int, object>(source.m_values); }
 
         public void SetFloat(string name, float value) => SetFloat(Shader.PropertyToID(name), value);
         public void SetFloat(int id, float value) => m_values[id] = value;
@@ -27,11 +22,6 @@ namespace UnityEngine
 
         public float GetFloat(string name) => GetFloat(Shader.PropertyToID(name));
         public float GetFloat(int id) => Shader.Read<float>(m_values, id);
-        public int GetInt(string name) => (int)GetFloat(name);
-        public int GetInt(int id) => (int)GetFloat(id);
-        public Color GetColor(string name) => GetColor(Shader.PropertyToID(name));
         public Color GetColor(int id) => Shader.Read<Color>(m_values, id);
-        public Texture GetTexture(string name) => GetTexture(Shader.PropertyToID(name));
-        public Texture GetTexture(int id) => Shader.Read<Texture>(m_values, id);
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Object: name, instance id, fake null once destroyed, Destroy/Instantiate/Find, saved as a reference.
+// Stand-in for Unity's UnityEngine.Object: name, fake null once destroyed, Destroy/Instantiate/Find, saved as a reference.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -26,7 +26,6 @@ namespace UnityEngine
             set { if (this is Component c && c.m_gameObject is not null) c.m_gameObject.m_name = value; else m_name = value; }
         }
 
-        public int GetInstanceID() => m_id;
         public override int GetHashCode() => m_id;
         public override bool Equals(object other) => other is Object o ? this == o : other == null && !this;
         public override string ToString() => name + " (" + GetType().FullName + ")";
@@ -42,11 +41,6 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t = 0f)
         {
             if (Destroyable(obj)) StandInEngine.s_pendingDestroy.Add((obj, Time.timeAsDouble + t));
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (Destroyable(obj)) StandInEngine.DestroyNow(obj);
         }
 
         static bool Destroyable(Object obj)
@@ -103,7 +97,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject src, Dictionary<object, object> map, List<(Component, Component)> pairs)
         {
-            var go = new GameObject(src.m_name, src.transform is RectTransform) { m_active = false, layer = src.layer, tag = src.tag };
+            var go = new GameObject(src.m_name, src.transform is RectTransform) { m_active = false, layer = src.layer };
             foreach (var c in src.m_components)
             {
                 var copy = c is Transform ? go.transform : (Component)New(c.GetType());

@@ -11,7 +11,7 @@ namespace UnityEngine
         readonly List<Particle> m_particles = new List<Particle>();
         readonly List<Burst> m_bursts = new List<Burst>();
         float m_duration = 5f, m_time, m_toEmit;
-        bool m_loop = true, m_playing, m_emitting;
+        bool m_loop = true, m_emitting;
         int m_maxParticles = 1000;
         MinMaxCurve m_startLifetime = 5f, m_startSize = 1f, m_rateOverTime = 10f;
 
@@ -23,20 +23,18 @@ namespace UnityEngine
 
         public MainModule main => new MainModule(this);
         public EmissionModule emission => new EmissionModule(this);
-        public bool isPlaying => m_playing;
-        public int particleCount => m_particles.Count;
 
         public void Play(bool withChildren = true)
         {
             foreach (var s in Systems(withChildren))
-                if (!s.m_emitting) { s.m_playing = s.m_emitting = true; s.m_time = s.m_toEmit = 0f; }
+                if (!s.m_emitting) { s.m_emitting = true; s.m_time = s.m_toEmit = 0f; }
         }
 
         public void Stop(bool withChildren = true, ParticleSystemStopBehavior stopBehavior = ParticleSystemStopBehavior.StopEmitting)
         {
             foreach (var s in Systems(withChildren))
             {
-                s.m_playing = s.m_emitting = false;
+                s.m_emitting = false;
                 if (stopBehavior == ParticleSystemStopBehavior.StopEmittingAndClear) s.Clear();
             }
         }
@@ -48,7 +46,6 @@ namespace UnityEngine
             for (int i = 0; i < count && m_particles.Count < m_maxParticles; i++)
                 m_particles.Add(new Particle
                 {
-                    startLifetime = m_startLifetime.constant,
                     remainingLifetime = m_startLifetime.constant,
                     startSize = m_startSize.constant
                 });
@@ -84,11 +81,7 @@ namespace UnityEngine
                 if (p.remainingLifetime <= 0f) m_particles.RemoveAt(i);
                 else m_particles[i] = p;
             }
-            if (!m_emitting)
-            {
-                if (m_particles.Count == 0) m_playing = false;
-                return;
-            }
+            if (!m_emitting) return;
             float from = m_time, to = m_time + dt;
             EmitBursts(from, to);
             m_toEmit += m_rateOverTime.constant * dt;
@@ -114,11 +107,8 @@ namespace UnityEngine
             readonly ParticleSystem m_system;
             internal MainModule(ParticleSystem system) { m_system = system; }
 
-            public float duration { get => m_system.m_duration; set => m_system.m_duration = value; }
-            public bool loop { get => m_system.m_loop; set => m_system.m_loop = value; }
-            public int maxParticles { get => m_system.m_maxParticles; set => m_system.m_maxParticles = value; }
-            public MinMaxCurve startLifetime { get => m_system.m_startLifetime; set => m_system.m_startLifetime = value; }
-            public MinMaxCurve startSize { get => m_system.m_startSize; set => m_system.m_startSize = value; }
+            public int maxParticles => m_system.m_maxParticles;
+            public MinMaxCurve startLifetime { set => m_system.m_startLifetime = value; }
         }
 
         public struct EmissionModule
@@ -126,8 +116,7 @@ namespace UnityEngine
             readonly ParticleSystem m_system;
             internal EmissionModule(ParticleSystem system) { m_system = system; }
 
-            public MinMaxCurve rateOverTime { get => m_system.m_rateOverTime; set => m_system.m_rateOverTime = value; }
-            public int burstCount => m_system.m_bursts.Count;
+            public MinMaxCurve rateOverTime => m_system.m_rateOverTime;
 
             public void SetBurst(int index, Burst burst)
             {
@@ -153,7 +142,7 @@ namespace UnityEngine
         public struct Particle
         {
             public Vector3 position, velocity;
-            public float remainingLifetime, startLifetime, startSize;
+            public float remainingLifetime, startSize;
         }
     }
 }

@@ -4,7 +4,6 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         public enum Edge { Left, Right, Top, Bottom }
-        public enum Axis { Horizontal, Vertical }
 
         public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
@@ -88,12 +87,6 @@ namespace UnityEngine
                 sizeDelta = new Vector2(size, sizeDelta.y);
                 anchoredPosition = new Vector2(position, anchoredPosition.y);
             }
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            var stretch = Mul(ParentRect.size, anchorMax - anchorMin);
-            sizeDelta = axis == Axis.Horizontal ? new Vector2(size - stretch.x, sizeDelta.y) : new Vector2(sizeDelta.x, size - stretch.y);
         }
 
         internal override void CopyFrom(Transform source)

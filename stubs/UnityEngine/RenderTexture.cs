@@ -9,35 +9,27 @@ namespace UnityEngine
     public class RenderTexture : Texture
     {
         internal static readonly HashSet<RenderTexture> s_temporaries = new HashSet<RenderTexture>();
-        bool m_created;
 
-        static RenderTexture() => StandInEngine.Resetting += () => { s_temporaries.Clear(); active = null; };
+        static RenderTexture() => StandInEngine.Resetting += s_temporaries.Clear;
 
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format = RenderTextureFormat.ARGB32)
         {
-            this.width = width; this.height = height; this.depth = depth; this.format = format;
+            this.width = width; this.height = height;
         }
 
         public static RenderTexture active { get; set; }
-        public int depth { get; set; }
-        public RenderTextureFormat format { get; set; }
         public GraphicsFormat stencilFormat { get; set; }
-
-        public bool Create() => m_created = true;
-        public bool IsCreated() => m_created;
-        public void Release() => m_created = false;
 
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format)
         {
             var rt = new RenderTexture(width, height, depthBuffer, format);
-            rt.Create();
             s_temporaries.Add(rt);
             return rt;
         }
 
         public static void ReleaseTemporary(RenderTexture temp)
         {
-            if (temp != null && s_temporaries.Remove(temp)) temp.Release();
+            if (temp != null) s_temporaries.Remove(temp);
         }
     }
 

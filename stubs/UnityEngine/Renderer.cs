@@ -5,14 +5,6 @@ namespace UnityEngine
     {
         Material[] m_materials = new Material[0];
 
-        public bool enabled { get; set; } = true;
-
-        public Material[] sharedMaterials
-        {
-            get => (Material[])m_materials.Clone();
-            set => m_materials = (Material[])value.Clone();
-        }
-
         public Material sharedMaterial
         {
             get => m_materials.Length > 0 ? m_materials[0] : null;
@@ -32,8 +24,7 @@ namespace UnityEngine
 
         public Material[] materials
         {
-            get { for (int i = 0; i < m_materials.Length; i++) Own(i); return sharedMaterials; }
-            set => sharedMaterials = value;
+            get { for (int i = 0; i < m_materials.Length; i++) Own(i); return (Material[])m_materials.Clone(); }
         }
 
         Material Own(int i)
@@ -52,8 +43,6 @@ namespace UnityEngine
 
     public static class RenderSettings
     {
-        static RenderSettings() => StandInEngine.Resetting += () => skybox = null;
-
         public static Material skybox { get; set; }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Screen: a portrait phone screen whose size, safe area and dpi the host may set.
+// Stand-in for Unity's Screen: a portrait phone screen whose size and safe area the host may set.
 namespace UnityEngine
 {
     public static class Screen
@@ -9,12 +9,11 @@ namespace UnityEngine
 
         public static int width { get; set; }
         public static int height { get; set; }
-        public static float dpi { get; set; }
         public static Rect safeArea { get => s_safeArea ?? new Rect(0f, 0f, width, height); set => s_safeArea = value; }
 
         internal static void Reset()
         {
-            (width, height, dpi, s_safeArea) = (1080, 1920, 420f, null);
+            (width, height, s_safeArea) = (1080, 1920, null);
         }
     }
 }

@@ -34,13 +34,7 @@ namespace UnityEngine
         public static void SetGlobalTexture(string name, Texture value) => SetGlobalTexture(PropertyToID(name), value);
         public static void SetGlobalTexture(int id, Texture value) => s_globals[id] = value;
 
-        public static float GetGlobalFloat(string name) => GetGlobalFloat(PropertyToID(name));
-        public static float GetGlobalFloat(int id) => Read<float>(s_globals, id);
-        public static int GetGlobalInt(string name) => (int)GetGlobalFloat(name);
-        public static int GetGlobalInt(int id) => (int)GetGlobalFloat(id);
         public static Color GetGlobalColor(string name) => GetGlobalColor(PropertyToID(name));
         public static Color GetGlobalColor(int id) => Read<Color>(s_globals, id);
-        public static Texture GetGlobalTexture(string name) => GetGlobalTexture(PropertyToID(name));
-        public static Texture GetGlobalTexture(int id) => Read<Texture>(s_globals, id);
     }
 }

@@ -18,7 +18,7 @@ namespace UnityEngine
 
         public static event Action Frame;
         public static event Action Resetting;
-        public static float FrameDeltaTime { get; set; } = 1f / 60f;
+        const float FrameDeltaTime = 1f / 60f;
 
         public static void Boot(string dataPath, Action buildScene = null)
         {
@@ -110,7 +110,6 @@ namespace UnityEngine
             s_pendingDestroy.Clear();
             Coroutine.s_running.Clear();
             Resources.s_assets.Clear();
-            FrameDeltaTime = 1f / 60f;
             Time.Reset();
             Input.Reset();
             Screen.Reset();
@@ -135,7 +134,7 @@ namespace UnityEngine
             bool live = mb.m_enabled && mb.gameObject.activeInHierarchy && !mb.m_dying && !mb.m_destroyed;
             if (live && !mb.m_live && mb.m_awoken) { mb.m_live = true; Send(mb, "OnEnable"); }
             else if (!live && mb.m_live) { mb.m_live = false; Send(mb, "OnDisable"); }
-            if (!mb.gameObject.activeInHierarchy || mb.m_dying) Coroutine.StopWhere(c => c.m_owner == mb && (c.m_invoke == null || mb.m_dying));
+            if (!mb.gameObject.activeInHierarchy || mb.m_dying) Coroutine.StopWhere(c => c.m_owner == mb);
         }
 
         internal static void Refresh(ScriptableObject so)

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Transform and Space: a parent/child hierarchy with local and world position, rotation and scale.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -60,17 +59,9 @@ namespace UnityEngine
             rotation = q * rotation;
         }
 
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
-        {
-            var q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) localRotation = localRotation * q;
-            else rotation = q * rotation;
-        }
-
-        public Transform parent { get => m_parent; set => SetParent(value); }
+        public Transform parent => m_parent;
         public Transform root => m_parent is null ? this : m_parent.root;
         public int childCount => m_children.Count;
-        public Transform GetChild(int index) => m_children[index];
         public IEnumerator GetEnumerator() => m_children.ToArray().GetEnumerator();
 
         public void SetParent(Transform parent) => SetParent(parent, true);
@@ -100,23 +91,6 @@ namespace UnityEngine
             foreach (var part in n.Split('/'))
                 if ((t = t.m_children.FirstOrDefault(c => c.name == part)) is null) return null;
             return t;
-        }
-
-        public int GetSiblingIndex() => m_parent?.m_children.IndexOf(this) ?? 0;
-
-        public void SetSiblingIndex(int index)
-        {
-            if (m_parent is null) return;
-            var siblings = m_parent.m_children;
-            siblings.Remove(this);
-            siblings.Insert(Math.Clamp(index, 0, siblings.Count), this);
-        }
-
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
-        public void DetachChildren()
-        {
-            foreach (var child in m_children.ToArray()) child.SetParent(null);
         }
 
         internal virtual void CopyFrom(Transform source)
