@@ -1,5 +1,8 @@
+using System;
+using System.Linq;
 using System.Runtime.Serialization;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 namespace MelreRen
 {
@@ -120,6 +123,36 @@ namespace MelreRen
                 v.x = info.GetInt32(nameof(v.x));
                 v.y = info.GetInt32(nameof(v.y));
                 return v;
+            }
+        }
+
+        /// <summary>
+        /// Unity objects inside saved data (items, currencies, skins) are written as their name and
+        /// come back as the loaded object of that type and name, so dictionary keys still hit.
+        /// </summary>
+        internal class UnityObjectSurrogate : ISerializationSurrogate, ISurrogateSelector
+        {
+            private ISurrogateSelector m_next;
+
+            public void ChainSelector(ISurrogateSelector selector) => m_next = selector;
+
+            public ISurrogateSelector GetNextSelector() => m_next;
+
+            public ISerializationSurrogate GetSurrogate(Type type, StreamingContext context, out ISurrogateSelector selector)
+            {
+                selector = this;
+                return typeof(Object).IsAssignableFrom(type) ? this : m_next.GetSurrogate(type, context, out selector);
+            }
+
+            public void GetObjectData(object obj, SerializationInfo info, StreamingContext context)
+            {
+                info.AddValue("name", ((Object)obj).name);
+            }
+
+            public object SetObjectData(object obj, SerializationInfo info, StreamingContext context, ISurrogateSelector selector)
+            {
+                string name = info.GetString("name");
+                return Resources.FindObjectsOfTypeAll(obj.GetType()).FirstOrDefault(o => o.name == name);
             }
         }
     }

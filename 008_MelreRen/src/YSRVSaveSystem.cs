@@ -109,8 +109,7 @@ namespace MelreRen
             selector.AddSurrogate(typeof(Vector2), context, new SerializationSurrogates.Vector2Surrogate());
             selector.AddSurrogate(typeof(Vector3Int), context, new SerializationSurrogates.Vector3IntSurrogate());
             selector.AddSurrogate(typeof(Vector2Int), context, new SerializationSurrogates.Vector2IntSurrogate());
-            // Unity objects inside the data are saved as references to the loaded assets.
-            var objectReferences = StandInEngine.ObjectReferenceSelector();
+            var objectReferences = new SerializationSurrogates.UnityObjectSurrogate();
             objectReferences.ChainSelector(selector);
             return new BinaryFormatter { SurrogateSelector = objectReferences, Context = context };
         }

@@ -9,7 +9,7 @@ public static class ES3
 {
     static string FilePath => Path.Combine(Application.persistentDataPath, "SaveFile.es3");
 
-    static BinaryFormatter Formatter => new BinaryFormatter { SurrogateSelector = StandInEngine.ObjectReferenceSelector() };
+    static BinaryFormatter Formatter => new BinaryFormatter { SurrogateSelector = new UnityEngine.Object.ReferenceSelector() };
 
     static Dictionary<string, object> Read()
     {

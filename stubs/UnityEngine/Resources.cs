@@ -31,6 +31,9 @@ namespace UnityEngine
             s_assets.Where(a => (path == "" || a.path == path || a.path.StartsWith(path + "/")) && a.asset is T && a.asset)
                 .Select(a => (T)a.asset).Distinct().ToArray();
 
+        public static Object[] FindObjectsOfTypeAll(Type type) =>
+            s_assets.Select(a => a.asset).Concat(Object.s_all).Where(o => o && type.IsInstanceOfType(o)).Distinct().ToArray();
+
         // Unity loads "folder/name" from Resources/folder/name.<any extension>; the folder is found walking up from here.
         static string FindFile(string path)
         {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Serialization;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -55,8 +54,6 @@ namespace UnityEngine
 
         // A surrogate selector (chain the formatter's own after it) that saves every Object as a reference, even when
         // its class is not marked [Serializable], which a BinaryFormatter would otherwise refuse.
-        public static ISurrogateSelector ObjectReferenceSelector() => new Object.ReferenceSelector();
-
         public static void Touch(Vector2 screenPosition) => Input.s_queued = screenPosition;
 
         public static void StepSeconds(float seconds) => Step(Math.Max(1, (int)Math.Ceiling(seconds / FrameDeltaTime - 1e-4)));
