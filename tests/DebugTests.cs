@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using MelreRen;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -157,7 +156,7 @@ public class DebugTests
         TestHost.Boot();
         var reference = new GameParameterReference<float>();
         // The inspector sets the field name.
-        reference.GetType().GetField("m_variableName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(reference, "ShootRange");
+        reference.Set("m_variableName", "ShootRange");
         Assert.Equal(15f, (float)reference);
 
         GameParametersManager.AddOverride("ShootRange", 30f);

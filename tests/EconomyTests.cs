@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using DarkTonic.MasterAudio;
 using MelreRen;
 using TMPro;
@@ -26,13 +25,6 @@ public class EconomyTests
     private static CurrencyFXUI s_fx;
     private static readonly List<string> s_errors = new List<string>();
     private static GInventory Inventory => MelreRenShortcuts.Inventory;
-
-    // Sets a serialized field, as the editor would.
-    private static void Set(object target, string field, object value)
-    {
-        for (var type = target.GetType(); ; type = type.BaseType)
-            if (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is FieldInfo info) { info.SetValue(target, value); return; }
-    }
 
     private static T Asset<T>(string name) where T : ScriptableObject
     {
@@ -89,7 +81,7 @@ public class EconomyTests
         var prefab = new GameObject(name + "Prefab");
         prefab.SetActive(false);
         var view = prefab.AddComponent<ScreenView>();
-        Set(view, "m_name", name);
+        view.Set("m_name", name);
         prefab.GetComponent<Canvas>().enabled = false;
         return view;
     }
@@ -100,13 +92,12 @@ public class EconomyTests
         s_errors.Clear();
         Application.logMessageReceived += (message, trace, type) => { if (type == LogType.Exception) s_errors.Add(message); };
         var target = new GameObject("Icon", typeof(RectTransform));
-        if (icon) Set(target.AddComponent<UICurrencyIcon>(), "m_iconName", "coin");
+        if (icon) target.AddComponent<UICurrencyIcon>().Set("m_iconName", "coin");
         s_fx = new GameObject("FX").AddComponent<CurrencyFXUI>();
         var main = s_fx.GetComponent<ParticleSystem>().main;
         main.startLifetime = 1f;
-        foreach (var (field, value) in new (string, object)[] { ("m_currency", s_coins), ("m_startLifetime", 1f), ("m_posToReach", target.transform),
-                     ("m_textCoin", s_fx.gameObject.AddComponent<TextMeshProUGUI>()), ("m_textGroup", s_fx.gameObject.AddComponent<CanvasGroup>()) })
-            Set(s_fx, field, value);
+        s_fx.Set("m_currency", s_coins).Set("m_startLifetime", 1f).Set("m_posToReach", target.transform)
+            .Set("m_textCoin", s_fx.gameObject.AddComponent<TextMeshProUGUI>()).Set("m_textGroup", s_fx.gameObject.AddComponent<CanvasGroup>());
     }, assets: () =>
     {
         Economy();
@@ -115,9 +106,9 @@ public class EconomyTests
         counter.transform.SetParent(coinView.transform, false);
         counter.AddComponent<TextMeshProUGUI>();
         counter.AddComponent<AutoTextAnimation>();
-        Set(counter.AddComponent<CoinText>(), "m_coinCurrency", s_coins);
+        counter.AddComponent<CoinText>().Set("m_coinCurrency", s_coins);
         var settings = ScriptableObject.CreateInstance<UIFrameworkSettings>();
-        Set(settings, "m_uiViewPrefabs", new List<UIView> { View("GameView"), coinView });
+        settings.Set("m_uiViewPrefabs", new List<UIView> { View("GameView"), coinView });
         RegisterResource("UIFrameworkSettings", settings);
     });
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using MelreRen;
 using TMPro;
 using UnityEngine;
@@ -21,15 +20,6 @@ public class LevelTests
 
     private static YLevelManager Manager => MelreRenShortcuts.LevelManager;
 
-    // Serialized fields, as the editor sets them.
-    private static void Set(object target, string field, object value)
-    {
-        var type = target.GetType();
-        while (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic) == null)
-            type = type.BaseType;
-        type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-    }
-
     private static void State(params EGameState[] states)
     {
         foreach (var state in states)
@@ -48,7 +38,7 @@ public class LevelTests
             var theme = ScriptableObject.CreateInstance<TintTheme>();
             theme.Tint = new Color(i / 10f, 0f, 0f);
             var level = i == 9 ? ScriptableObject.CreateInstance<HalfDoneLevel>() : ScriptableObject.CreateInstance<GameLevel>();
-            Set(level, "m_theme", theme);
+            level.Set("m_theme", theme);
             return level;
         }).ToArray();
         settings.LoopLevelIndex = 5;
@@ -81,7 +71,7 @@ public class LevelTests
     {
         var component = on.gameObject.AddComponent<T>();
         foreach (var (field, value) in fields)
-            Set(component, field, value);
+            component.Set(field, value);
         return component;
     }
 
@@ -249,8 +239,8 @@ public class LevelTests
     {
         var (slots, bar, current, _, _) = ShowMap(9, map =>
         {
-            Set(Levels[9], "m_levelTag", "boss");
-            Set(map, "m_hasLevelPassed", true);
+            Levels[9].Set("m_levelTag", "boss");
+            map.Set("m_hasLevelPassed", true);
             LevelMapSettings.Instance.TagDictionnary["boss"] = new LevelMapTagSettings { DoneSlotPrefab = Slot("BossDone") };
         });
         Assert.Equal("Done:6 Done:7 Done:8 Done:9 BossDone:10", slots);

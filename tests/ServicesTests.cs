@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Google.Play.Review;
 using MelreRen;
 using Unity.Notifications.Android;
@@ -23,12 +22,7 @@ public class ServicesTests
         }
     }
 
-    // Serialized fields, as a scene or prefab saved in the editor would set them.
-    private static FieldInfo Field(object target, string field) => target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
-
-    private static void Set(object target, string field, object value) => Field(target, field).SetValue(target, value);
-
-    private static UnityEvent Event(object target, string field) => (UnityEvent)Field(target, field).GetValue(target);
+    private static UnityEvent Event(object target, string field) => (UnityEvent)TestHost.Field(target, field).GetValue(target);
 
     // A component on a new object, its fields set before it wakes (a prefab stays asleep).
     private static T Make<T>(Action<T> setup = null, bool wake = true) where T : Component
@@ -41,7 +35,7 @@ public class ServicesTests
         return component;
     }
 
-    private static UIView Prefab(string name) => Make<UIView>(view => Set(view, "m_name", name), false);
+    private static UIView Prefab(string name) => Make<UIView>(view => view.Set("m_name", name), false);
 
     // Settings with one LOBBY to INGAME transition that hides "Menu" and shows "Game"; views are prefabs.
     private static void Scene(Action<GameStateTransitionDefinition> configure = null)
@@ -212,9 +206,9 @@ public class ServicesTests
         var loading = new GameObject("Loading");
         var button = Make<IAPPurchaseButton>(b =>
         {
-            Set(b, "m_productID", "no_ads");
-            Set(b, "m_priceDisplay", price);
-            Set(b, "m_loadingIndicator", loading);
+            b.Set("m_productID", "no_ads");
+            b.Set("m_priceDisplay", price);
+            b.Set("m_loadingIndicator", loading);
         });
         var events = new List<string>();
         foreach (var name in new[] { "m_onBuySuccess", "m_onBuyError", "m_onOwned" })
@@ -240,7 +234,7 @@ public class ServicesTests
     {
         TestHost.Boot();
         IAP.Initialize(true, new Product("no_ads", "$1.99"), new Product("no_ads_promo", "$0.99"));
-        var button = Make<IAPPurchaseButton>(b => Set(b, "m_identicalProductIds", new[] { "no_ads_promo" }));
+        var button = Make<IAPPurchaseButton>(b => b.Set("m_identicalProductIds", new[] { "no_ads_promo" }));
         int owned = 0;
         Event(button, "m_onOwned").AddListener(() => owned++);
         IAP.ApproveNextPurchase();
@@ -255,7 +249,7 @@ public class ServicesTests
         IAP.Initialize(true, new Product("no_ads", "$1.99"));
         var logs = new List<string>();
         Application.logMessageReceived += (message, stack, type) => logs.Add(message);
-        var tap = Make<Button>(b => { b.interactable = false; Set(b.gameObject.AddComponent<IAPRestoreButton>(), "m_button", b); });
+        var tap = Make<Button>(b => { b.interactable = false; b.gameObject.AddComponent<IAPRestoreButton>().Set("m_button", b); });
         Assert.True(tap.interactable);
         StandInEngine.Tap(tap);
         Assert.Contains(logs, line => line.Contains("Restore purchases succeeded"));

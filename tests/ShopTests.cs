@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using MelreRen;
 using TMPro;
 using UnityEngine;
@@ -13,17 +12,7 @@ public class ShopTests
     private static ShopSettings s_settings;
     private static GCurrency s_coins;
 
-    // Serialized fields, as the editor would set them.
-    private static FieldInfo Field(object target, string name)
-    {
-        for (var type = target.GetType(); ; type = type.BaseType)
-            if (type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is FieldInfo field)
-                return field;
-    }
-
-    private static void Set(object target, string field, object value) => Field(target, field).SetValue(target, value);
-
-    private static T Get<T>(object target, string field) => (T)Field(target, field).GetValue(target);
+    private static T Get<T>(object target, string field) => (T)TestHost.Field(target, field).GetValue(target);
 
     private static GameObject Ui(string name, Transform parent)
     {
@@ -49,25 +38,25 @@ public class ShopTests
         var slotGo = Ui("Slot", prefabs.transform);
         var slot = slotGo.AddComponent<ShopUIItemSlotSprite>();
         var icon = Ui("Icon", slotGo.transform);
-        Set(slot, "m_iconImage", icon.AddComponent<Image>());
-        Set(slot, "m_itemIconObject", icon);
-        Set(slot, "m_lockedIcon", Ui("Lock", slotGo.transform).AddComponent<Image>());
-        Set(slot, "m_highlightImage", Ui("Light", slotGo.transform).AddComponent<Image>());
-        Set(slot, "m_animate", true);
+        slot.Set("m_iconImage", icon.AddComponent<Image>());
+        slot.Set("m_itemIconObject", icon);
+        slot.Set("m_lockedIcon", Ui("Lock", slotGo.transform).AddComponent<Image>());
+        slot.Set("m_highlightImage", Ui("Light", slotGo.transform).AddComponent<Image>());
+        slot.Set("m_animate", true);
         var pageGo = Ui("Page", prefabs.transform);
         var page = pageGo.AddComponent<ShopPageGridPanel>();
-        Set(page, "m_gridLayout", pageGo.AddComponent<GridLayoutGroup>());
+        page.Set("m_gridLayout", pageGo.AddComponent<GridLayoutGroup>());
         Label(pageGo, "");
-        Set(page, "m_categoryTitle", pageGo.AddComponent<TranslateTMP>());
-        Set(page, "m_maxCellSize", 100);
+        page.Set("m_categoryTitle", pageGo.AddComponent<TranslateTMP>());
+        page.Set("m_maxCellSize", 100);
         var bottom = Ui("Bottom", prefabs.transform);
         var random = Ui("Random", bottom.transform);
-        Set(random.AddComponent<ShopRandomUnlockButton>(), "m_costText", Label(random, "{0}"));
+        random.AddComponent<ShopRandomUnlockButton>().Set("m_costText", Label(random, "{0}"));
         var dot = Ui("Dot", prefabs.transform);
         dot.AddComponent<Image>();
         var pageDot = dot.AddComponent<ShopUIPageDot>();
-        Set(pageDot, "m_activeColor", Color.white);
-        Set(pageDot, "m_activeScale", 1.5f);
+        pageDot.Set("m_activeColor", Color.white);
+        pageDot.Set("m_activeScale", 1.5f);
 
         s_coins = ScriptableObject.CreateInstance<GSoftCurrency>();
         ShopPage Page(string name) => new ShopPage
@@ -84,24 +73,24 @@ public class ShopTests
         var root = new GameObject("ShopPrefab");
         root.SetActive(false);
         var view = root.AddComponent<UIView>();
-        Set(view, "m_name", "Shop");
+        view.Set("m_name", "Shop");
         var shop = Ui("Shop", root.transform).AddComponent<ShopUIManager>();
         var panel = Ui("Panel", shop.transform);
-        Set(shop, "m_shopSettings", s_settings);
-        Set(shop, "m_shopPanelTransform", panel.transform);
-        Set(shop, "m_layoutContainer", Ui("Pages", panel.transform).AddComponent<VerticalLayoutGroup>());
-        Set(shop, "m_bottomPanelContainer", Ui("Bottom", shop.transform).transform);
-        Set(Ui("Previous", shop.transform).AddComponent<ShopUIArrow>(), "m_isPreviousArrow", true);
+        shop.Set("m_shopSettings", s_settings);
+        shop.Set("m_shopPanelTransform", panel.transform);
+        shop.Set("m_layoutContainer", Ui("Pages", panel.transform).AddComponent<VerticalLayoutGroup>());
+        shop.Set("m_bottomPanelContainer", Ui("Bottom", shop.transform).transform);
+        Ui("Previous", shop.transform).AddComponent<ShopUIArrow>().Set("m_isPreviousArrow", true);
         Ui("Next", shop.transform).AddComponent<ShopUIArrow>();
         var dots = Ui("Dots", shop.transform).AddComponent<ShopUIDotList>();
-        Set(dots, "m_shopUIManager", shop);
-        Set(dots, "m_pageDotPrefab", pageDot);
-        Set(dots, "m_transitionTimeSeconds", 0.1f);
+        dots.Set("m_shopUIManager", shop);
+        dots.Set("m_pageDotPrefab", pageDot);
+        dots.Set("m_transitionTimeSeconds", 0.1f);
         var ad = Ui("Ad", shop.transform);
-        Set(ad.AddComponent<ShopUIAdButton>(), "m_costText", Label(ad, "+{0}"));
+        ad.AddComponent<ShopUIAdButton>().Set("m_costText", Label(ad, "+{0}"));
 
         var ui = ScriptableObject.CreateInstance<UIFrameworkSettings>();
-        Set(ui, "m_uiViewPrefabs", new List<UIView> { view });
+        ui.Set("m_uiViewPrefabs", new List<UIView> { view });
         StandInEngine.RegisterResource("UIFrameworkSettings", ui);
         var skins = ScriptableObject.CreateInstance<SkinSettings>();
         skins.DefaultSkins = new SkinItem[1];

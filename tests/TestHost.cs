@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -25,5 +26,20 @@ public static class TestHost
     {
         StandInEngine.Quit();
         Boot(buildScene, DataPath, assets);
+    }
+
+    // Sets a serialized field, as a scene or asset saved in Unity's editor would.
+    public static T Set<T>(this T target, string field, object value)
+    {
+        Field(target, field).SetValue(target, value);
+        return target;
+    }
+
+    public static FieldInfo Field(object target, string field)
+    {
+        for (var type = target.GetType(); type != null; type = type.BaseType)
+            if (type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is FieldInfo info)
+                return info;
+        throw new MissingFieldException(field);
     }
 }

@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using DarkTonic.MasterAudio;
 using MelreRen;
 using MoreMountains.NiceVibrations;
@@ -29,22 +27,11 @@ public class UITests
         public void TrackDesignEvent(string eventName, float data) => Events.Add(eventName + "=" + data);
     }
 
-    // Sets a serialized field, as a scene or prefab saved in the editor would.
-    private static void Set(object target, string field, object value)
-    {
-        for (var type = target.GetType(); type != null; type = type.BaseType)
-        {
-            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null) { info.SetValue(target, value); return; }
-        }
-        throw new MissingFieldException(field);
-    }
-
     private static UIAnimationSequence Scale(UnityEngine.Object target, float from, float to, float duration = 1f)
     {
         var handler = new UIAnimationScaleHandler();
-        Set(handler, "m_from", new Vector3Relative { Vector3 = Vector3.one * from });
-        Set(handler, "m_to", new Vector3Relative { Vector3 = Vector3.one * to });
+        handler.Set("m_from", new Vector3Relative { Vector3 = Vector3.one * from });
+        handler.Set("m_to", new Vector3Relative { Vector3 = Vector3.one * to });
         return new UIAnimationSequence { Animations = { new UIAnimation { Target = target, Duration = duration, AnimationHandler = handler } } };
     }
 
@@ -54,14 +41,14 @@ public class UITests
         var root = new GameObject("MenuPrefab");
         root.SetActive(false);
         var view = root.AddComponent<UIView>();
-        Set(view, "m_name", "Menu");
-        Set(view, "m_hideAnimationSequence", Scale(root.transform, 1f, 0f, 0.2f));
+        view.Set("m_name", "Menu");
+        view.Set("m_hideAnimationSequence", Scale(root.transform, 1f, 0f, 0.2f));
         var panel = new GameObject("Panel", typeof(RectTransform));
         panel.transform.SetParent(root.transform, false);
         panel.AddComponent<UINestedCanvas>();
         panel.AddComponent<Probe>();
         var ui = ScriptableObject.CreateInstance<UIFrameworkSettings>();
-        Set(ui, "m_uiViewPrefabs", new List<UIView> { view });
+        ui.Set("m_uiViewPrefabs", new List<UIView> { view });
         StandInEngine.RegisterResource("UIFrameworkSettings", ui);
     }
 
@@ -151,8 +138,8 @@ public class UITests
         TestHost.Boot();
         var pulse = new GameObject("Pulse", typeof(RectTransform));
         var player = pulse.AddComponent<UIAnimationPlayer>();
-        Set(player, "m_animationSequence", Scale(pulse.transform, 1f, 2f));
-        Set(player, "m_loopAnimation", true);
+        player.Set("m_animationSequence", Scale(pulse.transform, 1f, 2f));
+        player.Set("m_loopAnimation", true);
         player.Play();
         StandInEngine.StepSeconds(2.25f);
         Assert.InRange(pulse.transform.localScale.x, 1.2f, 1.3f);
@@ -174,7 +161,7 @@ public class UITests
         int customEvents = 0;
         var customEvent = new UnityEvent();
         customEvent.AddListener(() => customEvents++);
-        Set(uiButton, "m_defaultFeedback", new UIButton.FeedbackDefinition
+        uiButton.Set("m_defaultFeedback", new UIButton.FeedbackDefinition
             { ClickSound = "Click", HapticType = HapticTypes.LightImpact, AnalyticsEventName = "buy_pressed", CustomEvent = customEvent });
         uiButton.ClickCooldownDuration = 0.5f;
         var button = uiButton.GetComponent<Button>();
@@ -200,12 +187,12 @@ public class UITests
         var root = new GameObject("Popup");
         root.SetActive(false);
         var view = root.AddComponent<UIView>();
-        Set(view, "m_isNameless", true);
+        view.Set("m_isNameless", true);
         var go = new GameObject("Ok", typeof(RectTransform));
         go.transform.SetParent(root.transform, false);
         go.AddComponent<GraphicAssistant>();
         var feedback = new UIButton.FeedbackDefinition { ClickAnimationSequence = Scale(go.transform, 1f, 2f) };
-        Set(go.AddComponent<UIButton>(), "m_defaultFeedback", feedback);
+        go.AddComponent<UIButton>().Set("m_defaultFeedback", feedback);
         root.SetActive(true);
 
         StandInEngine.Tap(go.GetComponent<Button>());
@@ -234,15 +221,15 @@ public class UITests
         TestHost.Boot();
         var root = new GameObject("Shop");
         root.SetActive(false);
-        Set(root.AddComponent<UIView>(), "m_isNameless", true);
+        root.AddComponent<UIView>().Set("m_isNameless", true);
         var image = new GameObject("Icon", typeof(RectTransform)).AddComponent<Image>();
         image.transform.SetParent(root.transform, false);
         var shine = new ShineEffectHandler();
-        Set(shine, "m_elementsToShine", new Graphic[] { image });
-        Set(shine, "m_glowSpeed", 2f);
-        Set(shine, "m_barSpeed", 4f);
-        Set(shine, "m_delayBetweenShineAndBar", 0.1f);
-        Set(image.gameObject.AddComponent<UIShineEffect>(), "m_shineHandler", shine);
+        shine.Set("m_elementsToShine", new Graphic[] { image });
+        shine.Set("m_glowSpeed", 2f);
+        shine.Set("m_barSpeed", 4f);
+        shine.Set("m_delayBetweenShineAndBar", 0.1f);
+        image.gameObject.AddComponent<UIShineEffect>().Set("m_shineHandler", shine);
         root.SetActive(true);
 
         StandInEngine.StepSeconds(0.25f);

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using MelreRen;
 using MelreRen.CameraSystem;
 using UnityEngine;
@@ -11,13 +10,6 @@ using Xunit;
 public class VisualTests
 {
     public class TestTheme : Theme { public Color Tint; public float Gloss; }
-
-    // Sets a serialized field, as a scene or prefab saved in the editor would.
-    private static void Set(object target, string field, object value)
-    {
-        for (var type = target.GetType(); ; type = type.BaseType)
-            if (type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) is FieldInfo info) { info.SetValue(target, value); return; }
-    }
 
     // An object that wakes once its fields are set.
     private static GameObject Off(string name)
@@ -50,12 +42,12 @@ public class VisualTests
     private static GameObject Character(bool player, Action<GameObject> more = null)
     {
         var go = Off("Character");
-        Set(go.AddComponent<SkinProvider>(), "m_isPlayerSkin", player);
+        go.AddComponent<SkinProvider>().Set("m_isPlayerSkin", player);
         more?.Invoke(go);
-        Set(go.AddComponent<SkinMaterialApplier>(), "m_renderer", go.AddComponent<MeshRenderer>());
+        go.AddComponent<SkinMaterialApplier>().Set("m_renderer", go.AddComponent<MeshRenderer>());
         var head = new GameObject("Head").transform;
         head.SetParent(go.transform);
-        Set(go.AddComponent<SkinPrefabApplier>(), "m_prefabSpawnParent", head);
+        go.AddComponent<SkinPrefabApplier>().Set("m_prefabSpawnParent", head);
         go.SetActive(true);
         StandInEngine.Step();
         return go;
@@ -126,8 +118,8 @@ public class VisualTests
     {
         go.SetActive(false);
         var handler = go.AddComponent<T>();
-        Set(handler, "m_useCurrentTheme", auto);
-        foreach (var (field, value) in fields) Set(handler, field, value);
+        handler.Set("m_useCurrentTheme", auto);
+        foreach (var (field, value) in fields) handler.Set(field, value);
         go.SetActive(true);
         return handler;
     }
@@ -175,7 +167,7 @@ public class VisualTests
         var go = new GameObject("Follow");
         go.transform.position = new Vector3(x, 0f, 0f);
         var follower = go.AddComponent<CameraFollower>();
-        Set(follower, "m_smoothTime", 0.3f);
+        follower.Set("m_smoothTime", 0.3f);
         return follower;
     }
 
@@ -183,8 +175,8 @@ public class VisualTests
     {
         var go = Off("Rig");
         var manager = go.AddComponent<YCameraManager>();
-        Set(manager, "m_camera", go.AddComponent<Camera>());
-        Set(manager, "m_startCameraHandler", start);
+        manager.Set("m_camera", go.AddComponent<Camera>());
+        manager.Set("m_startCameraHandler", start);
         go.SetActive(true);
         StandInEngine.Step();
         return (manager, go.transform);
@@ -240,7 +232,7 @@ public class VisualTests
     private static UI3DImagePreviewObject Model(PreviewInfo info)
     {
         var model = new GameObject("Model").AddComponent<UI3DImagePreviewObject>();
-        Set(model, "m_previewInfos", new StringPreviewInfoDictionary { ["shop"] = info });
+        model.Set("m_previewInfos", new StringPreviewInfoDictionary { ["shop"] = info });
         return model;
     }
 
@@ -250,18 +242,18 @@ public class VisualTests
         var rig = Off("Rig");
         var lens = new GameObject("Lens", typeof(Camera), typeof(Light));
         lens.transform.SetParent(rig.transform);
-        Set(rig.AddComponent<UI3DCamera>(), "m_light", lens.GetComponent<Light>());
+        rig.AddComponent<UI3DCamera>().Set("m_light", lens.GetComponent<Light>());
         var pool = Off("UI3D");
-        Set(pool.AddComponent<UI3DManager>(), "m_cameraPrefab", rig.GetComponent<UI3DCamera>());
+        pool.AddComponent<UI3DManager>().Set("m_cameraPrefab", rig.GetComponent<UI3DCamera>());
         pool.SetActive(true);
         var view = Off("View");
-        Set(view.AddComponent<UIView>(), "m_isNameless", true);
+        view.AddComponent<UIView>().Set("m_isNameless", true);
         var icon = new GameObject("Icon", typeof(RawImage));
         icon.transform.SetParent(view.transform);
         var image = icon.AddComponent<UI3DImage>();
-        Set(image, "m_imagePreviewObject", model);
-        Set(image, "m_previewInfoKey", "shop");
-        Set(image, "m_overrideDynamicTextureSize", size);
+        image.Set("m_imagePreviewObject", model);
+        image.Set("m_previewInfoKey", "shop");
+        image.Set("m_overrideDynamicTextureSize", size);
         view.SetActive(true);
         StandInEngine.Step(3);
         return image;
