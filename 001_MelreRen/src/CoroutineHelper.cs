@@ -12,15 +12,23 @@ namespace MelreRen
 	{
 		private static CoroutineRunner s_runner;
 
+		public static MonoBehaviour Runner
+		{
+			get
+			{
+				if (s_runner == null)
+				{
+					GameObject go = new GameObject("CoroutineHelper");
+					UnityEngine.Object.DontDestroyOnLoad(go);
+					s_runner = go.AddComponent<CoroutineRunner>();
+				}
+				return s_runner;
+			}
+		}
+
 		public static Coroutine Start(IEnumerator routine)
 		{
-			if (s_runner == null)
-			{
-				GameObject go = new GameObject("CoroutineHelper");
-				UnityEngine.Object.DontDestroyOnLoad(go);
-				s_runner = go.AddComponent<CoroutineRunner>();
-			}
-			return s_runner.StartCoroutine(routine);
+			return Runner.StartCoroutine(routine);
 		}
 
 		/// <summary>

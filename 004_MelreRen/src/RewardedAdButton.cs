@@ -180,7 +180,7 @@ namespace MelreRen {
 #endif
 		}
 
-		private UIButton.FeedbackDefinition CreateFeedback( bool isSuccessFeedback ) {
+		internal static UIButton.FeedbackDefinition CreateFeedback( bool isSuccessFeedback ) {
 			UIButton.FeedbackDefinition feedback = new UIButton.FeedbackDefinition {
 				HighlightGraphicColor = new MelreRen.PropertyFeedbackColor( MelreRen.PropertyFeedback.Mode.Instant, new Color( 0.3960785f, 0.6274511f, 0.5529412f ) ),
 				PressedGraphicColor = new MelreRen.PropertyFeedbackColor( MelreRen.PropertyFeedback.Mode.Instant, new Color( 0.3308823f, 0.5246792f, 0.4621786f ) ),

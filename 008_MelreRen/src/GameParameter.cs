@@ -36,7 +36,7 @@ namespace MelreRen
 
         public bool Overriden => GameParametersManager.HasOverride(Name);
 
-        public T Value => Overriden ? (T)GameParametersManager.m_overrideCache["GameParameter." + Name] : m_defaultValue;
+        public T Value => GameParametersManager.m_overrideCache.TryGetValue("GameParameter." + Name, out var value) ? (T)value : m_defaultValue;
 
         public void Reset()
         {

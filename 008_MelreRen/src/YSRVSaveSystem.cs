@@ -14,8 +14,6 @@ namespace MelreRen
     /// </summary>
     public static class YSRVSaveSystem
     {
-        private const string OVERRIDES_FILE = "YSRV_GameParameters.sav";
-
         private const string DEFAULT_SLOT = "Default";
 
         private static readonly Dictionary<string, object> s_loadedData = new Dictionary<string, object>();
@@ -25,7 +23,10 @@ namespace MelreRen
         /// </summary>
         public static string CurrentSlot { get; private set; }
 
-        public static string ActiveSlot => File.Exists(ActiveSlotFile) ? File.ReadAllText(ActiveSlotFile) : DEFAULT_SLOT;
+        /// <summary>
+        /// The slot the next start uses.
+        /// </summary>
+        public static string ActiveSlot { get; private set; }
 
         public static string CurrentSlotDirectory => Path.Combine(SlotsDirectory, CurrentSlot);
 
@@ -37,6 +38,7 @@ namespace MelreRen
         private static void Init()
         {
             s_loadedData.Clear();
+            ActiveSlot = File.Exists(ActiveSlotFile) ? File.ReadAllText(ActiveSlotFile) : DEFAULT_SLOT;
             CurrentSlot = ActiveSlot;
             var saver = new GameObject(nameof(YSRVSaveSystem)).AddComponent<Saver>();
             Object.DontDestroyOnLoad(saver.gameObject);
@@ -72,8 +74,7 @@ namespace MelreRen
 
         public static void SaveOverrides()
         {
-            s_loadedData[OVERRIDES_FILE] = GameParametersManager.m_overrideCache;
-            Write(OVERRIDES_FILE, GameParametersManager.m_overrideCache);
+            Save(GameParametersManager.m_overrideCache);
         }
 
         public static string[] GetSaveSlots()
@@ -91,6 +92,7 @@ namespace MelreRen
         {
             Directory.CreateDirectory(SlotsDirectory);
             File.WriteAllText(ActiveSlotFile, slot);
+            ActiveSlot = slot;
         }
 
         private static void Write(string file, object data)

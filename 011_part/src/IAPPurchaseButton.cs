@@ -175,17 +175,9 @@ public class IAPPurchaseButton : UIBehaviour
 
     private UIButton.FeedbackDefinition CreateFeedback(bool isSuccessFeedback)
     {
-        // Built as RewardedAdButton does; the haptic tells a success from an error.
-        return new UIButton.FeedbackDefinition
-        {
-            ClickAnimationSequence = new UIAnimationSequence(),
-            HapticType = isSuccessFeedback ? MoreMountains.NiceVibrations.HapticTypes.Success : MoreMountains.NiceVibrations.HapticTypes.Failure,
-            HighlightGraphicColor = new PropertyFeedbackColor(PropertyFeedback.Mode.Instant, new Color(0.3960785f, 0.6274511f, 0.5529412f)),
-            PressedGraphicColor = new PropertyFeedbackColor(PropertyFeedback.Mode.Instant, new Color(0.3308823f, 0.5246792f, 0.4621786f)),
-            PressedTextColor = new PropertyFeedbackColor(PropertyFeedback.Mode.Instant, new Color(0.6980392f, 0.7058824f, 0.7215686f)),
-            DisabledGraphicColor = new PropertyFeedbackColor(PropertyFeedback.Mode.Instant, new Color(0.2195402f, 0.2096387f, 0.2310344f)),
-            DisabledTextColor = new PropertyFeedbackColor(PropertyFeedback.Mode.Instant, new Color(0.3764706f, 0.3764706f, 0.3764706f)),
-            SelectedGraphicColor = new PropertyFeedbackColor(PropertyFeedback.Mode.Instant, new Color(0.3960785f, 0.6274511f, 0.5529412f))
-        };
+        // RewardedAdButton's colours; the haptic tells a success from an error.
+        var feedback = RewardedAdButton.CreateFeedback(isSuccessFeedback);
+        feedback.HapticType = isSuccessFeedback ? MoreMountains.NiceVibrations.HapticTypes.Success : MoreMountains.NiceVibrations.HapticTypes.Failure;
+        return feedback;
     }
 }

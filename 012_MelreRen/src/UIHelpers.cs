@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using UnityEngine;
 
 namespace MelreRen
@@ -28,13 +27,7 @@ namespace MelreRen
 		// Runs the action after the given seconds, on CoroutineHelper's runner.
 		public static void ScheduleCall(this object owner, float seconds, Action action)
 		{
-			CoroutineHelper.Start(DelayedCall(seconds, action));
-		}
-
-		private static IEnumerator DelayedCall(float seconds, Action action)
-		{
-			yield return new WaitForSeconds(seconds);
-			action();
+			UpdateManager.AddInvoke(CoroutineHelper.Runner, action, seconds);
 		}
 	}
 }

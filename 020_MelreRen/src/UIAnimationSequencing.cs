@@ -39,13 +39,10 @@ namespace MelreRen
 			{
 				return;
 			}
-			if (!this.m_isStateSaved)
-			{
-				this.OnAboutToPlay();
-			}
+			this.OnAboutToPlay();
 			this.LastNormalizedTime = 1f;
+			// Progress 1 finishes the handler (DISABLED) and fires its end event.
 			this.AnimationHandler.Update(1f, this.OnStartEvent, this.OnEndEvent, true);
-			this.AnimationHandler.State = UIAnimationHandler.AnimationState.DISABLED;
 		}
 
 		private void OnValidate()

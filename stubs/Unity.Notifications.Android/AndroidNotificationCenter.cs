@@ -1,4 +1,4 @@
-// Stand-in for Unity's Android mobile notifications: keeps registered channels and scheduled notifications by id; posts nothing.
+// Stand-in for Unity's Android mobile notifications: keeps registered channels and scheduled notifications by id; posts nothing; a permission request is allowed on the next frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

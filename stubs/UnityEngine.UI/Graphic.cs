@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI Graphic, Image and RawImage: colour, material, sprite, fill and texture are held, nothing is drawn.
+// Stand-in for Unity's UI Graphic, Image, RawImage and GraphicRaycaster: colour, material, sprite, fill and texture are held, nothing is drawn.
 namespace UnityEngine.UI
 {
     [RequireComponent(typeof(RectTransform))]

@@ -44,9 +44,8 @@ namespace UnityEngine.UI
             var children = Children();
             float y = padding.top;
             foreach (var child in children)
-                child.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, padding.left, Width - padding.horizontal);
-            foreach (var child in children)
             {
+                child.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, padding.left, Width - padding.horizontal);
                 float height = PreferredHeight(child);
                 child.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, y, height);
                 y += height;

@@ -90,7 +90,8 @@ namespace UnityEngine
         void Finish()
         {
             m_done = true;
-            foreach (var waiter in m_waiters ?? new List<Coroutine>())
+            if (m_waiters == null) return;
+            foreach (var waiter in m_waiters)
             {
                 if (waiter.m_done || waiter.m_awaiting != this) continue;
                 waiter.m_awaiting = null;

@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         public float m00, m11, m22, m33;
 
-        public static Matrix4x4 identity => Scale(new Vector3(1f, 1f, 1f));
+        public static Matrix4x4 identity => Scale(Vector3.one);
         public static Matrix4x4 Scale(Vector3 v) => new Matrix4x4 { m00 = v.x, m11 = v.y, m22 = v.z, m33 = 1f };
     }
 }

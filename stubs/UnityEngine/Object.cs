@@ -40,13 +40,8 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t = 0f)
         {
-            if (Destroyable(obj)) StandInEngine.s_pendingDestroy.Add((obj, Time.timeAsDouble + t));
-        }
-
-        static bool Destroyable(Object obj)
-        {
             if (obj is Transform) Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
-            return obj && !(obj is Transform);
+            else if (obj) StandInEngine.s_pendingDestroy.Add((obj, Time.timeAsDouble + t));
         }
 
         // Only one scene is ever loaded here, so no object is unloaded with it: keeping one needs nothing more.
@@ -112,12 +107,10 @@ namespace UnityEngine
             return go;
         }
 
-        static object New(Type t) =>
-            t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) is null
-                ? NewUninitialized(t) : Activator.CreateInstance(t, true);
-
-        static object NewUninitialized(Type t)
+        static object New(Type t)
         {
+            if (!t.IsValueType && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) is not null)
+                return Activator.CreateInstance(t, true);
             var o = RuntimeHelpers.GetUninitializedObject(t);
             if (o is Object u) { u.m_id = ++s_nextId; s_all.Add(u); }
             return o;

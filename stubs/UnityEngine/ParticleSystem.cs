@@ -15,11 +15,7 @@ namespace UnityEngine
         int m_maxParticles = 1000;
         MinMaxCurve m_startLifetime = 5f, m_startSize = 1f, m_rateOverTime = 10f;
 
-        public ParticleSystem()
-        {
-            StandInEngine.Frame -= AdvanceAll;
-            StandInEngine.Frame += AdvanceAll;
-        }
+        static ParticleSystem() => StandInEngine.Frame += AdvanceAll;
 
         public MainModule main => new MainModule(this);
         public EmissionModule emission => new EmissionModule(this);

@@ -73,20 +73,8 @@ namespace UnityEngine
             bool vertical = edge == Edge.Top || edge == Edge.Bottom, end = edge == Edge.Top || edge == Edge.Right;
             float anchor = end ? 1f : 0f, pivotOnAxis = vertical ? pivot.y : pivot.x;
             float position = end ? -inset - size * (1f - pivotOnAxis) : inset + size * pivotOnAxis;
-            if (vertical)
-            {
-                anchorMin = new Vector2(anchorMin.x, anchor);
-                anchorMax = new Vector2(anchorMax.x, anchor);
-                sizeDelta = new Vector2(sizeDelta.x, size);
-                anchoredPosition = new Vector2(anchoredPosition.x, position);
-            }
-            else
-            {
-                anchorMin = new Vector2(anchor, anchorMin.y);
-                anchorMax = new Vector2(anchor, anchorMax.y);
-                sizeDelta = new Vector2(size, sizeDelta.y);
-                anchoredPosition = new Vector2(position, anchoredPosition.y);
-            }
+            Vector2 On(Vector2 v, float value) => vertical ? new Vector2(v.x, value) : new Vector2(value, v.y);
+            (anchorMin, anchorMax, sizeDelta, anchoredPosition) = (On(anchorMin, anchor), On(anchorMax, anchor), On(sizeDelta, size), On(anchoredPosition, position));
         }
 
         internal override void CopyFrom(Transform source)

@@ -52,8 +52,6 @@ namespace UnityEngine
 
         public static void RegisterResource(string path, Object asset) => Resources.s_assets.Add((path, asset));
 
-        // A surrogate selector (chain the formatter's own after it) that saves every Object as a reference, even when
-        // its class is not marked [Serializable], which a BinaryFormatter would otherwise refuse.
         public static void Touch(Vector2 screenPosition) => Input.s_queued = screenPosition;
 
         public static void StepSeconds(float seconds) => Step(Math.Max(1, (int)Math.Ceiling(seconds / FrameDeltaTime - 1e-4)));
@@ -64,13 +62,13 @@ namespace UnityEngine
             {
                 Time.Advance(FrameDeltaTime);
                 Input.NextFrame();
-                foreach (var mb in Live()) if (!mb.m_started && mb.m_live) { mb.m_started = true; Send(mb, "Start"); }
-                foreach (var mb in Live()) if (mb.m_started && mb.m_live) Send(mb, "Update");
+                foreach (var mb in s_behaviours.ToArray()) if (!mb.m_started && mb.m_live) { mb.m_started = true; Send(mb, "Start"); }
+                SendAll("Update", Running);
                 foreach (Action handler in Frame?.GetInvocationList() ?? Array.Empty<Delegate>()) Guard(handler);
                 Coroutine.Run(false);
-                foreach (var mb in Live()) if (mb.m_started && mb.m_live) Send(mb, "LateUpdate");
+                SendAll("LateUpdate", Running);
                 GUI.BeginStandInPass();
-                foreach (var mb in Live()) if (mb.m_started && mb.m_live) Send(mb, "OnGUI");
+                SendAll("OnGUI", Running);
                 GUI.EndStandInPass();
                 Coroutine.Run(true);
                 foreach (var due in s_pendingDestroy.Where(d => d.at <= Time.timeAsDouble).ToArray())
@@ -81,15 +79,9 @@ namespace UnityEngine
             }
         }
 
-        public static void Pause(bool paused)
-        {
-            foreach (var mb in Live()) if (mb.m_awoken && mb.gameObject.activeInHierarchy) Send(mb, "OnApplicationPause", paused);
-        }
+        public static void Pause(bool paused) => SendAll("OnApplicationPause", AwokenAndActive, paused);
 
-        public static void Quit()
-        {
-            foreach (var mb in Live()) if (mb.m_awoken && mb.gameObject.activeInHierarchy) Send(mb, "OnApplicationQuit");
-        }
+        public static void Quit() => SendAll("OnApplicationQuit", AwokenAndActive);
 
         public static void Reset()
         {
@@ -114,7 +106,14 @@ namespace UnityEngine
             SceneManager.Reset();
         }
 
-        static MonoBehaviour[] Live() => s_behaviours.ToArray();
+        // Sends a message, in execution order, to each behaviour (of those tracked when it begins) that matches when its turn comes.
+        static void SendAll(string name, Func<MonoBehaviour, bool> when, params object[] args)
+        {
+            foreach (var mb in s_behaviours.ToArray()) if (when(mb)) Send(mb, name, args);
+        }
+
+        static bool Running(MonoBehaviour mb) => mb.m_started && mb.m_live;
+        static bool AwokenAndActive(MonoBehaviour mb) => mb.m_awoken && mb.gameObject.activeInHierarchy;
 
         internal static void Track(MonoBehaviour mb)
         {

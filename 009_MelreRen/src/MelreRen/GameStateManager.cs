@@ -125,7 +125,7 @@ namespace MelreRen
             if (transition != null && transition.SaveGameData)
             {
                 YSRVSaveSystem.SaveAll();
-                ES3.Save("Inventory", ItemSystem.Instance.ItemSaveData);
+                ItemSystem.Save();
             }
         }
         [Il2CppDummyDll.TokenAttribute(Token = "0x600000F")]

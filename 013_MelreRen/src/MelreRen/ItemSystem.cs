@@ -18,6 +18,13 @@ namespace MelreRen
             Object.DontDestroyOnLoad(new GameObject(nameof(ItemSystem), typeof(Saver)));
         }
 
+        // Written with ES3 under the key ItemSystemSaveData.Load reads.
+        internal static void Save()
+        {
+            if (Initialized)
+                ES3.Save("Inventory", Instance.ItemSaveData);
+        }
+
         private class Saver : MonoBehaviour
         {
             private void OnApplicationPause(bool pauseStatus)
@@ -28,8 +35,7 @@ namespace MelreRen
 
             private void OnApplicationQuit()
             {
-                if (Initialized)
-                    ES3.Save("Inventory", Instance.ItemSaveData);
+                Save();
             }
         }
     }
