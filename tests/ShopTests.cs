@@ -231,6 +231,27 @@ public class ShopTests
     }
 
     [Fact]
+    public void ShopViewMadeBeforeItsFirstShowHasItsDotsArrowsAndStartBottomPanel()
+    {
+        Boot();
+        var manager = UIViewManager.GetInstance();
+        var shop = manager.GetView("Shop").GetComponentInChildren<ShopUIManager>();
+        StandInEngine.Step(3);
+        manager.ShowView("Shop");
+        StandInEngine.StepSeconds(0.5f);
+        Assert.Equal(2, shop.GetComponentsInChildren<ShopUIPageDot>().Length);
+        Assert.Equal(Color.white, DotColor(shop, 0));
+        Assert.True(RandomButton(shop).gameObject.activeInHierarchy);
+        Assert.Equal("100", Cost(shop));
+
+        Arrow(shop, false).ChangePage();
+        StandInEngine.StepSeconds(0.5f);
+        Assert.Equal((1, Color.white), (shop.CurrentPageIndex, DotColor(shop, 1)));
+        shop.GetComponentsInChildren<ShopUIPageDot>()[0].OnClick();
+        Assert.Equal(0, shop.CurrentPageIndex);
+    }
+
+    [Fact]
     public void RandomUnlockCostIsPerPageNeedsTheMoneyIgnoresTapsWhilePickingAndHidesWhenDone()
     {
         var shop = Show(120);

@@ -181,6 +181,25 @@ public class UITests
     }
 
     [Fact]
+    public void ButtonSwitchedOffDuringItsCooldownTakesTapsOnceTheCooldownHasPassed()
+    {
+        TestHost.Boot();
+        var uiButton = new GameObject("Close").AddComponent<UIButton>();
+        uiButton.Set("m_defaultFeedback", new UIButton.FeedbackDefinition { ClickSound = "Click" });
+        uiButton.ClickCooldownDuration = 0.3f;
+        int clicks = 0;
+        uiButton.onClick.AddListener(() => clicks++);
+
+        StandInEngine.Tap(uiButton.GetComponent<Button>());
+        uiButton.gameObject.SetActive(false);
+        StandInEngine.StepSeconds(0.5f);
+        uiButton.gameObject.SetActive(true);
+        StandInEngine.Tap(uiButton.GetComponent<Button>());
+        Assert.Equal(2, clicks);
+        Assert.Equal(2, MasterAudio.PlayedSounds.Count);
+    }
+
+    [Fact]
     public void GraphicAssistantPlaysTheClickAnimationAndHidingResetsIt()
     {
         TestHost.Boot();

@@ -39,7 +39,7 @@ public class VisualTests
     }
 
     // A character spawned after the scene loaded, with a material and a prefab applier.
-    private static GameObject Character(bool player, Action<GameObject> more = null)
+    private static GameObject Character(bool player, Action<GameObject> more = null, bool step = true)
     {
         var go = Off("Character");
         go.AddComponent<SkinProvider>().Set("m_isPlayerSkin", player);
@@ -49,7 +49,7 @@ public class VisualTests
         head.SetParent(go.transform);
         go.AddComponent<SkinPrefabApplier>().Set("m_prefabSpawnParent", head);
         go.SetActive(true);
-        StandInEngine.Step();
+        if (step) StandInEngine.Step();
         return go;
     }
 
@@ -59,7 +59,7 @@ public class VisualTests
     [Fact]
     public void PlayerOutfitEquippedThroughItsProviderReachesBothAppliers()
     {
-        TestHost.Boot(Skins);
+        TestHost.Boot(assets: Skins);
         var player = Character(true);
         Assert.Equal("Basic/BasicHat(Clone)", Shown(player));
         Wear(player, "Knight");
@@ -68,11 +68,23 @@ public class VisualTests
     }
 
     [Fact]
+    public void PlayerPlacedInTheFirstSceneWearsTheOutfitAtItsFirstFrame()
+    {
+        GameObject player = null;
+        TestHost.Boot(() => player = Character(true, step: false), assets: Skins);
+        Assert.Equal(0, IngameLog.ErrorCount);
+        Assert.Equal("Basic/BasicHat(Clone)", Shown(player));
+        Wear(player, "Knight");
+        TestHost.Reboot(() => player = Character(true, step: false), Skins);
+        Assert.Equal("Knight/KnightHat(Clone)", Shown(player));
+    }
+
+    [Fact]
     public void EquippedOutfitIsSavedAtOnceAndBackOnTheNextStart()
     {
-        TestHost.Boot(Skins);
+        TestHost.Boot(assets: Skins);
         Wear(Character(true), "Pirate");
-        TestHost.Boot(Skins, TestHost.DataPath);
+        TestHost.Boot(null, TestHost.DataPath, Skins);
         Assert.Same(Skin("Pirate"), PlayerSkins.GetCurrentSkin(SkinCategory.Outfit));
         Assert.Equal("Pirate/PirateHat(Clone)", Shown(Character(true)));
     }
@@ -80,7 +92,7 @@ public class VisualTests
     [Fact]
     public void BotWearsOneOfItsListedSkins()
     {
-        TestHost.Boot(Skins);
+        TestHost.Boot(assets: Skins);
         var listed = new[] { Skin("Knight"), Skin("Pirate") };
         var bot = Character(false, go => go.AddComponent<BotRandomSkin>().m_skinToUnlock = new[] { new BotRandomSkin.SkinList { Skins = listed } });
         var worn = bot.GetComponent<SkinProvider>().GetCurrentSkin(SkinCategory.Outfit);
@@ -92,7 +104,7 @@ public class VisualTests
     [Fact]
     public void SkinRulesDefaultsOwnInventoriesRemovedAppliersAndPrefabOnlySkins()
     {
-        TestHost.Boot(Skins);
+        TestHost.Boot(assets: Skins);
         var player = Character(true);
         Assert.True(PlayerSkins.HasSkinEquipped(Skin("Basic")));
         Wear(Character(false), "Knight");

@@ -3,9 +3,10 @@ using UnityEngine;
 namespace MelreRen
 {
 	/// <summary>
-	/// Row of dots, one per page, for jumping between shop pages.
+	/// Row of dots, one per page, for jumping between shop pages. Runs after ShopUIManager, which
+	/// knows the page amount by then.
 	/// </summary>
-	[AddComponentMenu("MelreRen/UI/Item Shop/Shop UI Dot List")]
+	[AddComponentMenu("MelreRen/UI/Item Shop/Shop UI Dot List"), ExecuteAfter(new System.Type[] { typeof(ShopUIManager) })]
 	public class ShopUIDotList : MonoBehaviour
 	{
 		[SerializeField]

@@ -32,6 +32,8 @@ namespace MelreRen
 		void Start()
 		{
 			m_shopSettings = MelreRenController.Instance.ShopSettings;
+			// known before the first show, for the dots and arrows that start after this
+			PageAmount = m_shopSettings.ShopPage.Length;
 
 			ShowBottomPanel(CurrentPageIndex);
 		}
@@ -48,6 +50,7 @@ namespace MelreRen
 
 				ComputeMaxPageHeight();
 
+				ShowBottomPanel(CurrentPageIndex);
 				GoToPage(m_shopSettings.StartPage);
 			}
 

@@ -7,18 +7,18 @@ namespace MelreRen
 	public static class UpdateManager
 	{
 		/// <summary>
-		/// Runs the action once after delay seconds of game time, as a coroutine of the owner, so
-		/// it is dropped if the owner is disabled or destroyed first.
+		/// Runs the action once after delay seconds of game time, on CoroutineHelper's runner, so it
+		/// still runs if the owner is switched off meanwhile; it is dropped if the owner is destroyed first.
 		/// </summary>
 		public static void AddInvoke(MonoBehaviour owner, Action action, float delay)
 		{
-			owner.StartCoroutine(InvokeAfter(action, delay));
+			CoroutineHelper.Start(InvokeAfter(owner, action, delay));
 		}
 
-		private static IEnumerator InvokeAfter(Action action, float delay)
+		private static IEnumerator InvokeAfter(MonoBehaviour owner, Action action, float delay)
 		{
 			yield return new WaitForSeconds(delay);
-			action();
+			if (owner != null) action();
 		}
 	}
 }

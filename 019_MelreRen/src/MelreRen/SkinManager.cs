@@ -9,10 +9,11 @@ namespace MelreRen
         public SkinSystemSaveData SkinSystemSaveData { get; private set; }
 
         /// <summary>
-        /// Unity calls this on its own at startup, with no instance or scene object needed, after the
-        /// first scene loads (player providers wake later). Equipping saves the player's skins.
+        /// Unity calls this on its own at startup, with no instance or scene object needed, before the
+        /// first scene loads, so player providers placed in it find the skins when they wake.
+        /// Equipping saves the player's skins.
         /// </summary>
-        [RuntimeInitializeOnLoadMethod]
+        [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
         private static void RunOnStart()
         {
             SkinSystemSaveData data = SkinSystemSaveData.Load();
