@@ -34,8 +34,6 @@ namespace MelreRen
 			m_shopSettings = MelreRenController.Instance.ShopSettings;
 			// known before the first show, for the dots and arrows that start after this
 			PageAmount = m_shopSettings.ShopPage.Length;
-
-			ShowBottomPanel(CurrentPageIndex);
 		}
 
 		public override void OnShow()
