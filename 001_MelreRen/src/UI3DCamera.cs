@@ -103,7 +103,7 @@ namespace MelreRen
             }
             target.position += position;
             target.eulerAngles = startRotation;
-            target.RotateAround(target.position + rotateOrbit, rotationAxis.normalized, rotationSpeed * time);
+            target.RotateAround(target.position + rotateOrbit, rotationSpace == Space.Self ? target.rotation * rotationAxis.normalized : rotationAxis.normalized, rotationSpeed * time);
         }
 
         internal static void ApplyLightForRendering(Light targetLight, PreviewInfo previewInfo)

@@ -150,7 +150,7 @@ namespace MelreRen
                 RenderTexture.ReleaseTemporary(InstancedRenderTexture);
             }
 
-            InstancedRenderTexture = RenderTexture.GetTemporary(m_previewInfo.m_textureSize.x, m_previewInfo.m_textureSize.y, 24, m_previewInfo.m_hasAlpha ? RenderTextureFormat.ARGB32 : RenderTextureFormat.ARGB32);
+            InstancedRenderTexture = RenderTexture.GetTemporary(m_previewInfo.m_textureSize.x, m_previewInfo.m_textureSize.y, 24, m_previewInfo.m_hasAlpha ? RenderTextureFormat.ARGB32 : RenderTextureFormat.RGB565);
 			InstancedRenderTexture.name = m_previewInfo.ToString() + InstancedObject.name;
             if (m_previewInfo.m_hasStencil)
             {

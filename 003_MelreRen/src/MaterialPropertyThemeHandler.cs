@@ -171,7 +171,7 @@ namespace MelreRen
 				bool flag2 = !Application.isPlaying;
 				if (flag2)
 				{
-					material = this.m_renderer.sharedMaterial;
+					material = this.m_renderer.sharedMaterials[this.m_materialIndex];
 				}
 				else
 				{

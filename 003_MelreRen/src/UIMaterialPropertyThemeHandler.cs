@@ -169,10 +169,15 @@ namespace MelreRen
 			else
 			{
 				// A new copy is made when none exists yet or when the Graphic's material was
-				// replaced since. This keeps the edited copy always assigned to this Graphic.
+				// replaced since, and the previous copy is destroyed. This keeps the edited copy
+				// always assigned to this Graphic.
 				bool flag2 = this.m_materialCopy == null || this.m_graphic.material != this.m_materialCopy;
 				if (flag2)
 				{
+					if (this.m_materialCopy != null)
+					{
+						Destroy(this.m_materialCopy);
+					}
 					Material material2 = new Material(this.m_graphic.material);
 					material2.name = "Themed UIMaterialPropertyThemeHandler [" + material2.name + "]";
 					this.m_materialCopy = material2;
@@ -181,6 +186,14 @@ namespace MelreRen
 				material = this.m_materialCopy;
 			}
 			return material;
+		}
+
+		private void OnDestroy()
+		{
+			if (this.m_materialCopy != null)
+			{
+				Destroy(this.m_materialCopy);
+			}
 		}
 
 		[SerializeField]

@@ -4,7 +4,7 @@ using UnityEngine.Experimental.Rendering;
 
 namespace UnityEngine
 {
-    public enum RenderTextureFormat { ARGB32 = 0 }
+    public enum RenderTextureFormat { ARGB32 = 0, RGB565 = 4 }
 
     public class RenderTexture : Texture
     {

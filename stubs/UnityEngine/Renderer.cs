@@ -11,6 +11,8 @@ namespace UnityEngine
             set => material = value;
         }
 
+        public Material[] sharedMaterials => (Material[])m_materials.Clone();
+
         public Material material
         {
             get => m_materials.Length > 0 ? Own(0) : null;
