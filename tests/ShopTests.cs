@@ -134,6 +134,7 @@ public class ShopTests
         Assert.Equal(Color.white, DotColor(shop, 0));
 
         Arrow(shop, false).ChangePage();
+        Arrow(shop, false).ChangePage(); // tapped again on the last page while it shrinks
         StandInEngine.StepSeconds(0.5f);
         Assert.Equal(new[] { (1, 0) }, changes);
         Assert.Equal(1, shop.CurrentPageIndex);
@@ -144,6 +145,7 @@ public class ShopTests
 
         var dots = shop.GetComponentsInChildren<ShopUIPageDot>();
         dots[0].OnClick();
+        Arrow(shop, true).ChangePage(); // on the first page, while it shrinks
         Assert.Equal(0, shop.CurrentPageIndex);
         shop.GoToNextPage(); // while the dots still change
         StandInEngine.StepSeconds(0.5f);

@@ -132,12 +132,12 @@ namespace MelreRen
 
 		public void GoToNextPage()
 		{
-			GoToPage(CurrentPageIndex + 1);
+			GoToPage(Mathf.Min(CurrentPageIndex + 1, PageAmount - 1));
 		}
 
 		public void GoToPreviousPage()
 		{
-			GoToPage(CurrentPageIndex - 1);
+			GoToPage(Mathf.Max(CurrentPageIndex - 1, 0));
 		}
 
 		void HideBottomPanel(int page)
