@@ -16,7 +16,8 @@ public class EconomyTests
     public class Hat : GItem
     {
         public int Uses;
-        public override bool Use(int quantity) { Uses += quantity; return true; }
+        public bool Broken;
+        public override bool Use(int quantity) { Uses += quantity; return !Broken; }
     }
 
     private const string Csv = "Key,EN,FR\r\nHELLO,Hello {0},Bonjour {0}\r\n\r\nQUOTE,\"Say \"\"hi\"\", {0}\",Salut\r\nHELLO,Dup,Dup\r\nSHORT,Short";
@@ -195,9 +196,11 @@ public class EconomyTests
         Assert.Equal(new[] { 5, 12, 100, 0 }, new GItem[] { capped, asked, free, auto }.Select(Inventory.GetItemQuantity));
         Assert.Equal((false, 2), (Inventory.HasRoomForItem(capped), auto.Uses));
         Assert.True(Inventory.UseItem(free, 40));
+        free.Broken = true;
+        Assert.Equal((false, 60), (Inventory.UseItem(free, 5), Inventory.GetItemQuantity(free)));
         Assert.False(Inventory.UseItem(capped));
         Inventory.RemoveItem(free, 60);
-        Assert.Equal((40, false), (free.Uses, Inventory.HasItem(free)));
+        Assert.Equal((45, false), (free.Uses, Inventory.HasItem(free)));
     }
 
     [Fact]

@@ -28,7 +28,7 @@ namespace MelreRen
         #region Items
 
         /// <summary>
-        /// Returns true even when Use reports failure; the stack is reduced only when Use succeeds.
+        /// Returns false when Use reports failure; the stack is reduced only when Use succeeds.
         /// </summary>
         public bool UseItem(GItem item, int quantity = 1)
         {
@@ -36,9 +36,9 @@ namespace MelreRen
                 return false;
 
             if (item.Use(quantity))
-                RemoveItem(item, quantity);
+                return RemoveItem(item, quantity);
 
-            return true;
+            return false;
         }
 
         /// <summary>
