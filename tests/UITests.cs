@@ -81,13 +81,14 @@ public class UITests
     }
 
     [Fact]
-    public void DestroyingAnUntrackedDuplicateKeepsTheTrackedView()
+    public void DuplicatesOfANamedViewAreDestroyedAndTheTrackedViewKept()
     {
         TestHost.Boot(assets: Menu);
         var manager = UIViewManager.GetInstance();
         var view = manager.ShowView("Menu", true);
-        UnityEngine.Object.Destroy(UnityEngine.Object.Instantiate(view).gameObject);
+        var copies = new[] { UnityEngine.Object.Instantiate(view), UnityEngine.Object.Instantiate(view) };
         StandInEngine.Step();
+        Assert.All(copies, copy => Assert.True(copy == null));
         Assert.Same(view, manager.ShowView("Menu"));
     }
 
@@ -115,6 +116,31 @@ public class UITests
         Assert.Equal(1.5f, target.localScale.x, 2);
         StandInEngine.StepSeconds(0.6f);
         Assert.Equal(Vector3.one * 2f, target.localScale);
+    }
+
+    [Fact]
+    public void AnimationSetToJumpTakesItsEndValueOnFirstPlay()
+    {
+        TestHost.Boot();
+        var target = new GameObject("Target", typeof(RectTransform)).transform;
+        var sequence = Scale(target, 1f, 2f);
+        sequence.Animations[0].SetValuesImmediately = true;
+        sequence.Animations[0].OnPlay(sequence, 0, true);
+        Assert.Equal(Vector3.one * 2f, target.localScale);
+    }
+
+    [Fact]
+    public void PunchesGiveEasedOffsetsAndStayInsideTheirSteps()
+    {
+        var add = new ColorPunch { Punch = new Color(0.2f, 0.4f, 0.6f, 0f), PunchMode = PunchMode.ADD };
+        Assert.Equal(new Color(0.1f, 0.2f, 0.3f, 0f), add.GetValue(0.5f, EasingType.Linear));
+        // Whole, fractional and below-one vibrato, evaluated where the loop reaches its last step.
+        foreach (float vibrato in new[] { 3f, 2.5f, 0.5f })
+        {
+            var punch = new Vector3Punch { Punch = Vector3.one, Vibrato = vibrato };
+            punch.InitPunch(Vector3.zero);
+            Assert.Null(Record.Exception(() => punch.GetValue(0.95f, EasingType.Linear)));
+        }
     }
 
     [Fact]
@@ -232,6 +258,16 @@ public class UITests
         var rect = (RectTransform)panel.transform;
         Assert.Equal(new Vector2(0f, 100f), rect.offsetMin);
         Assert.Equal(new Vector2(0f, -120f), rect.offsetMax);
+
+        // Under a canvas scaled by 2 the same insets are half as many canvas units.
+        var canvas = new GameObject("Canvas", typeof(RectTransform)).AddComponent<Canvas>();
+        canvas.scaleFactor = 2f;
+        var scaled = new GameObject("ScaledSafe", typeof(RectTransform));
+        scaled.transform.SetParent(canvas.transform, false);
+        scaled.AddComponent<SafeArea>();
+        StandInEngine.Step();
+        Assert.Equal(new Vector2(0f, 50f), ((RectTransform)scaled.transform).offsetMin);
+        Assert.Equal(new Vector2(0f, -60f), ((RectTransform)scaled.transform).offsetMax);
     }
 
     [Fact]

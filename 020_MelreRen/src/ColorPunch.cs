@@ -25,28 +25,18 @@ namespace MelreRen
 			switch (this.PunchMode)
 			{
 			case PunchMode.ADD:
-			{
-				// ADD mode builds a grey from 1 plus eased blue, then uses that one channel for
-				// all four; e.g. blue 0.5 at ease 1 gives 1.5 everywhere.
-				Vector4 vector = new Vector4(1f, 1f, 1f, 1f);
-				Vector4 vector2 = default(Vector4);
-				vector2.w = this.Punch.a * Easing.Get(type)(normalizedTime);
-				Vector4 a = vector2;
-				vector2.z = this.Punch.b * Easing.Get(type)(normalizedTime);
-				Vector4 a2 = vector2;
-				vector2.y = this.Punch.g * Easing.Get(type)(normalizedTime);
-				Vector4 a3 = vector + (a + a2 + vector2);
-				return new Vector4(a3.z, a3.z, a3.z, a3.z);
-			}
+				// ADD scales every channel of the punch by the eased time; e.g. blue 0.5 at ease 1
+				// gives 0.5 in blue.
+				return this.Punch * Easing.Get(type)(normalizedTime);
 			case PunchMode.TO:
 				return Color.Lerp(Color.clear, this.Punch, Easing.Get(type)(normalizedTime));
 			}
-			// The vibrato path reads arrays set up by InitPunch; Vibrato must be at least 1 or the
-			// final index is -1.
+			// The vibrato path reads arrays set up by InitPunch and runs at most the truncated
+			// Vibrato steps; below 1 there is no step and no offset.
 			float num = Easing.Get(type)(normalizedTime);
 			float num2 = (float)Math.PI * (this.Vibrato * normalizedTime * (float)Math.PI);
 			int num3 = 0;
-			while ((float)num3 < this.Vibrato * normalizedTime)
+			while ((float)num3 < this.Vibrato * normalizedTime && num3 < (int)this.Vibrato)
 			{
 				bool flag = num2 >= this.m_durations[num3];
 				bool flag2 = !flag;
@@ -59,7 +49,7 @@ namespace MelreRen
 				num3++;
 			}
 			// With Vibrato 3 this reads the third of the per-step values.
-			return this.m_endValues[(int)this.Vibrato - 1];
+			return ((int)this.Vibrato < 1) ? default(Vector4) : this.m_endValues[(int)this.Vibrato - 1];
 		}
 
 		/// <summary>
@@ -75,10 +65,10 @@ namespace MelreRen
 			{
 				return;
 			}
-			this.m_durations = new float[(int)this.Vibrato];
+			this.m_durations = new float[(int)this.Vibrato + 1];
 			this.m_endValues = new Vector4[(int)this.Vibrato];
 			this.m_startValues = new Vector4[(int)this.Vibrato];
-			// One extra change value because each step blends between step i and i+1.
+			// One extra duration and change value because each step blends between step i and i+1.
 			this.m_changeValues = new Vector4[(int)this.Vibrato + 1];
 		}
 

@@ -40,18 +40,20 @@ namespace MelreRen
 				this.ApplySafeArea(retryCount + 1);
 				return;
 			}
+			Canvas canvas = base.GetComponentInParent<Canvas>();
+			float scaleFactor = (canvas != null) ? canvas.rootCanvas.scaleFactor : 1f;
 			if (this.m_conformX)
 			{
-				// Offsets are in screen pixels, e.g. on a 1080 wide screen a safe area of 40..1040
-				// gives left 40 and right -40.
-				this.m_panelTransform.offsetMin = new Vector2(safeArea.xMin, this.m_panelTransform.offsetMin.y);
-				this.m_panelTransform.offsetMax = new Vector2(safeArea.xMax - (float)Screen.width, this.m_panelTransform.offsetMax.y);
+				// Offsets are screen pixels over the canvas's scale factor, e.g. on a 1080 wide screen
+				// a safe area of 40..1040 gives left 40 and right -40, or 20 and -20 at scale 2.
+				this.m_panelTransform.offsetMin = new Vector2(safeArea.xMin / scaleFactor, this.m_panelTransform.offsetMin.y);
+				this.m_panelTransform.offsetMax = new Vector2((safeArea.xMax - (float)Screen.width) / scaleFactor, this.m_panelTransform.offsetMax.y);
 			}
 			if (this.m_conformY)
 			{
 				// Only the axis being fitted is changed; the other keeps its existing offset.
-				this.m_panelTransform.offsetMin = new Vector2(this.m_panelTransform.offsetMin.x, safeArea.yMin);
-				this.m_panelTransform.offsetMax = new Vector2(this.m_panelTransform.offsetMax.x, safeArea.yMax - (float)Screen.height);
+				this.m_panelTransform.offsetMin = new Vector2(this.m_panelTransform.offsetMin.x, safeArea.yMin / scaleFactor);
+				this.m_panelTransform.offsetMax = new Vector2(this.m_panelTransform.offsetMax.x, (safeArea.yMax - (float)Screen.height) / scaleFactor);
 			}
 			Debug.LogWarning(string.Concat(new string[]
 			{

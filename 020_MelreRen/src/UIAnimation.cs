@@ -57,6 +57,9 @@ namespace MelreRen
 			}
 			if (isFirstPlay && this.CanSetValueImmediately(sequence, index))
 			{
+				// Prepared as for a normal play, so Finish has a handler to bring to its end value.
+				this.OnAboutToPlay();
+				this.AnimationHandler.Play(this.Duration, 0f, this.Easing, isFirstPlay, this.OnStartEvent, this.OnEndEvent);
 				this.Finish();
 				return;
 			}

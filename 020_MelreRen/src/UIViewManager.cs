@@ -131,15 +131,14 @@ namespace MelreRen
 			string viewName = view.name;
 			if (!m_aliveViewDictionary.ContainsKey(viewName))
 			{
-				// The first instance under a name wins; later ones are only logged here and are
-				// not added to the dictionary.
+				// The first instance under a name wins; later ones are not added to the dictionary
+				// and go on to the duplicate handling below.
 				m_aliveViewDictionary.Add(viewName, view);
 				Debug.LogFormat("[{0}] RegisterAliveView passed. Register named view: ({1})", GetType().Name, viewName);
 			}
 			else
 			{
 				Debug.LogWarningFormat("[{0}] RegisterAliveView passed. Instance exists for: ({1})", GetType().Name, viewName);
-				return;
 			}
 
 			// get support component of UI framework (prefabView c# object itself doesn't have one)
@@ -217,8 +216,8 @@ namespace MelreRen
 				}
 				
 				// at anyway this registered view instance should be destroyed
-				// so let's make its record available for the next registration, who knows
-				viewRecord.SetTypical();
+				// so its registration is undone, and the count holds the existing instance alone
+				viewRecord.RegistrationCount--;
 				if (view.gameObject != null)
 				{
 					// The duplicate instance is destroyed, which keeps at most one live instance

@@ -23,7 +23,7 @@ namespace MelreRen
 			float num = Easing.Get(type)(normalizedTime);
 			float num2 = 3.1415927f * (this.Vibrato * normalizedTime * 3.1415927f);
 			int num3 = 0;
-			while ((float)num3 < this.Vibrato * normalizedTime)
+			while ((float)num3 < this.Vibrato * normalizedTime && num3 < (int)this.Vibrato)
 			{
 				bool flag = num2 >= this.m_durations[num3];
 				bool flag2 = !flag;
@@ -35,9 +35,9 @@ namespace MelreRen
 				num2 -= this.m_durations[num3];
 				num3++;
 			}
-			// Vibrato below 1 makes this index negative; InitPunch sizes the arrays from the same
-			// value.
-			return this.m_endValues[(int)this.Vibrato - 1];
+			// The last of the truncated Vibrato steps, as InitPunch sizes the arrays; below 1 there
+			// is no step and no offset.
+			return ((int)this.Vibrato < 1) ? Vector3.zero : this.m_endValues[(int)this.Vibrato - 1];
 		}
 
 		public void InitPunch(Vector3 originalValue)
@@ -46,8 +46,9 @@ namespace MelreRen
 			{
 				return;
 			}
-			// Buffers are sized by the truncated Vibrato, e.g. 2.7 gives 2 steps.
-			this.m_durations = new float[(int)this.Vibrato];
+			// Buffers are sized by the truncated Vibrato, e.g. 2.7 gives 2 steps; durations and
+			// change values have one more, as each step also reads the next.
+			this.m_durations = new float[(int)this.Vibrato + 1];
 			this.m_endValues = new Vector3[(int)this.Vibrato];
 			this.m_startValues = new Vector3[(int)this.Vibrato];
 			this.m_changeValues = new Vector3[(int)this.Vibrato + 1];

@@ -6,6 +6,8 @@ namespace UnityEngine
         public Camera worldCamera { get; set; }
         public float planeDistance { get; set; } = 100f;
         public int sortingOrder { get; set; }
+        public float scaleFactor { get; set; } = 1f;
+        public Canvas rootCanvas => transform.parent?.GetComponentInParent<Canvas>(true)?.rootCanvas ?? this;
     }
 
     public class CanvasGroup : Behaviour
