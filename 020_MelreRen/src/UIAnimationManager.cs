@@ -44,8 +44,8 @@ namespace MelreRen
 				case AnimationConflictMode.KILL_IF_CURRENTLY_PLAYING:
 					foreach (UIAnimation animation in sequence.Animations)
 					{
-						// Walks backwards so RemoveAt does not skip entries; break moves on to the
-						// next animation after one removal.
+						// Walks backwards so RemoveAt does not skip entries, and stops every
+						// sequence playing the same property.
 						for (int i = m_playingAnimationSequences.Count - 1; i >= 0; i--)
 						{
 							UIAnimationSequenceEntry entry = m_playingAnimationSequences[i];
@@ -54,7 +54,6 @@ namespace MelreRen
 							{
 								entry.Sequence.Stop();
 								m_playingAnimationSequences.RemoveAt(i);
-								break;
 							}
 						}
 					}
@@ -74,7 +73,6 @@ namespace MelreRen
 							{
 								entry.Sequence.Stop();
 								m_playingAnimationSequences.RemoveAt(i);
-								break;
 							}
 						}
 					}
@@ -94,7 +92,6 @@ namespace MelreRen
 							{
 								entry.Sequence.Stop();
 								m_playingAnimationSequences.RemoveAt(i);
-								break;
 							}
 						}
 					}
@@ -223,9 +220,13 @@ namespace MelreRen
 					{
 						UIAnimationSequenceEntry entry = m_finishedAnimationsSequences[i];
 						// A sequence restarted since it finished stays playing; its stale entry is
-						// kept until it finishes again.
+						// dropped from both lists without a callback, as the restart added its own.
 						if (entry.Sequence.IsPlaying)
+						{
+							m_finishedAnimationsSequences.RemoveAt(i);
+							m_playingAnimationSequences.Remove(entry);
 							continue;
+						}
 						m_finishedAnimationsSequences.RemoveAt(i);
 						m_playingAnimationSequences.Remove(entry);
 						// Invoked after removal, so a callback that plays the same sequence again
