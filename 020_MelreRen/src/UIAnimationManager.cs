@@ -219,16 +219,12 @@ namespace MelreRen
 					for (int i = m_finishedAnimationsSequences.Count - 1; i >= 0; i--)
 					{
 						UIAnimationSequenceEntry entry = m_finishedAnimationsSequences[i];
-						// A sequence restarted since it finished stays playing; its stale entry is
-						// dropped from both lists without a callback, as the restart added its own.
-						if (entry.Sequence.IsPlaying)
-						{
-							m_finishedAnimationsSequences.RemoveAt(i);
-							m_playingAnimationSequences.Remove(entry);
-							continue;
-						}
 						m_finishedAnimationsSequences.RemoveAt(i);
 						m_playingAnimationSequences.Remove(entry);
+						// A sequence restarted since it finished stays playing; its stale entry is
+						// dropped without a callback, as the restart added its own.
+						if (entry.Sequence.IsPlaying)
+							continue;
 						// Invoked after removal, so a callback that plays the same sequence again
 						// adds a fresh entry.
 						entry.OnFinished?.Invoke();
