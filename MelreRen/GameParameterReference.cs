@@ -27,7 +27,7 @@ namespace MelreRen
         {
             if (Parameter.Overriden)
             {
-                return (T)m_parameter.Value;
+                return m_parameter.Value;
             }
             else
             {
@@ -48,7 +48,7 @@ namespace MelreRen
         {
             if (value.Parameter.Overriden)
             {
-                return (T)value.m_parameter.Value;
+                return value.m_parameter.Value;
             }
             else
             {
