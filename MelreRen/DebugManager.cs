@@ -133,16 +133,16 @@ namespace MelreRen
 			}
 			else
 			{
-				var currentCategory = m_currentCategory ?? s_debugMenus.Keys.FirstOrDefault();
+				var currentCategory = m_currentCategory ?? m_debugMenus.Keys.FirstOrDefault();
 				GUILayout.BeginHorizontal();
-				foreach (var category in s_debugMenus.Keys)
+				foreach (var category in m_debugMenus.Keys)
 					if (GUILayout.Toggle(category == currentCategory, category, MelreRenGlobals.DebugButtonStyle))
 						currentCategory = m_currentCategory = category;
 				GUILayout.EndHorizontal();
 
 				var previousColor = GUI.backgroundColor;
 				if (currentCategory != null)
-					foreach (var debugMenu in s_debugMenus[currentCategory].Where(menu => menu.IsMenuUsable()))
+					foreach (var debugMenu in m_debugMenus[currentCategory].Where(menu => menu.IsMenuUsable()))
 					{
 						GUI.backgroundColor = debugMenu is IDebugMenuColored colored ? colored.GetPrimaryColor() : DebugColors.DODGER_BLUE;
 						if (GUILayout.Button(debugMenu.GetUIName(), MelreRenGlobals.DebugButtonStyle))
@@ -183,7 +183,7 @@ namespace MelreRen
 		/// </summary>
 		private void InitDebugMenus()
 		{
-			s_debugMenus = new SortedDictionary<string, List<global::IDebugMenu>>();
+			m_debugMenus = new SortedDictionary<string, List<global::IDebugMenu>>();
 			foreach (var type in typeof(global::IDebugMenu).Assembly.GetTypes())
 			{
 				if (!typeof(global::IDebugMenu).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface)
@@ -192,8 +192,8 @@ namespace MelreRen
 				var categories = debugMenu.GetUICategories();
 				foreach (var category in categories == null || categories.Length == 0 ? new[] { "Misc" } : categories)
 				{
-					if (!s_debugMenus.TryGetValue(category, out var debugMenus))
-						s_debugMenus[category] = debugMenus = new List<global::IDebugMenu>();
+					if (!m_debugMenus.TryGetValue(category, out var debugMenus))
+						m_debugMenus[category] = debugMenus = new List<global::IDebugMenu>();
 					debugMenus.Add(debugMenu);
 				}
 			}
@@ -290,7 +290,7 @@ namespace MelreRen
 		/// Menus grouped under each category name; SortedDictionary keeps categories in
 		/// alphabetical order.
 		/// </summary>
-		private SortedDictionary<string, List<global::IDebugMenu>> s_debugMenus;
+		private SortedDictionary<string, List<global::IDebugMenu>> m_debugMenus;
 
 		private DebugManagerSaveData m_debugManagerSaveData;
 
