@@ -75,21 +75,21 @@ namespace MelreRen
         [SerializeField]
         private Transform m_prefabSpawnParent;
 
-        private GameObject m_lastHat;
+        private GameObject m_lastPrefabInstance;
 
         public override void OnSkinUpdate(SkinItem item)
         {
             // The previous instance is removed first, so at most one prefab stays attached. An
             // item with no prefab leaves nothing attached.
-            if(m_lastHat != null)
+            if(m_lastPrefabInstance != null)
             {
-                Destroy(m_lastHat);
+                Destroy(m_lastPrefabInstance);
             }
             if(item.Prefab != null)
             {
                 // Passing false keeps the prefab's local position and rotation relative to the
                 // spawn parent.
-                m_lastHat = Instantiate(item.Prefab, m_prefabSpawnParent, false);
+                m_lastPrefabInstance = Instantiate(item.Prefab, m_prefabSpawnParent, false);
             }
             return;
         }
