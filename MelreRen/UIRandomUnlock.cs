@@ -70,7 +70,7 @@ namespace MelreRen
 		void HighlightNext()
 		{
 			// Ten flashes at 0.05 seconds apart, about half a second before the pick.
-			if (m_highlightCount < 10)
+			if (m_highlightCount < HIGHTLIGHT_AMOUNT)
 			{
 				m_highlightCount += 1;
 
