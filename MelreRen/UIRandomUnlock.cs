@@ -54,10 +54,10 @@ namespace MelreRen
 					throw new System.Exception("MelreRen random item unlocking is only possible for items of the same classification type!");
 				}
 				
-				var item = GSaveManager.Instance.GetItemCollectedAmount(shopItem.ShopUIItem.Item);
+				var collectedAmount = GSaveManager.Instance.GetItemCollectedAmount(shopItem.ShopUIItem.Item);
 
 				// A missing or zero collected amount counts as locked.
-				if (!(item.HasValue && item.Value > 0))
+				if (!(collectedAmount.HasValue && collectedAmount.Value > 0))
 					m_lockedIndices.Add(shopItem.ShopUIItem.SiblingIndex);
 			}
 
