@@ -177,7 +177,7 @@ public partial class CurrencyFXUI : MonoBehaviour
                 particlePerCycle =
                     (coinToGive / (m_currency.ParticlePerCoin * cycleCount)) + 1;
 
-                StartCoroutine(CoinIncrement2(m_startLifetime + 0.1f/*wait for coin to reach destination*/, coinToGive));
+                StartCoroutine(CoinIncrementAfterDelay(m_startLifetime + 0.1f/*wait for coin to reach destination*/, coinToGive));
             }
             else
             {
@@ -218,7 +218,7 @@ public partial class CurrencyFXUI : MonoBehaviour
         FinallyIncrement(coinToGive);
     }
 
-    IEnumerator CoinIncrement2(float lifeTime, int coinToGive)
+    IEnumerator CoinIncrementAfterDelay(float lifeTime, int coinToGive)
     {
         yield return new WaitForSeconds(lifeTime);
         FinallyIncrement(coinToGive);
