@@ -145,9 +145,7 @@ public partial class CurrencyFXUI : MonoBehaviour
 
     public void Play(int coinToGive, bool displayText = false, int cycleCount = 10, int particlePerCycle = 1)
     {
-        var coins = m_currency;
-
-        var displayableTextString = coins.CurrencyTextString;
+        var displayableTextString = m_currency.CurrencyTextString;
 
         m_textCoin.richText = true;
         m_textCoin.text     = $"+{displayableTextString}{coinToGive}";
