@@ -162,11 +162,11 @@ public partial class CurrencyFXUI : MonoBehaviour
         {
             if (coinToGive > cycleCount * m_currency.ParticlePerCoin)
             {
-                var numOfCoinToAdd = m_system.emission.rateOverTime.constant;
+                var emissionRate = m_system.emission.rateOverTime.constant;
 
                 var numParticleEmitted =
                     (int) (m_startLifetime *
-                           numOfCoinToAdd); //number of particles emitted in startLifeTime seconds.
+                           emissionRate); //number of particles emitted in startLifeTime seconds.
 
                 cycleCount =
                     (Mathf.CeilToInt(
