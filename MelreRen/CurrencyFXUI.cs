@@ -189,7 +189,7 @@ public partial class CurrencyFXUI : MonoBehaviour
 
     IEnumerator CoinIncrement(int coinToGive)
     {
-        var t = m_currency.ParticlePerCoin < 0
+        var spawnPosition = m_currency.ParticlePerCoin < 0
                     ? GlobalCurrencies.Instance.Text.GetComponent<RectTransform>().position
                     : m_posToReach.GetComponent<RectTransform>().position;
 
@@ -203,7 +203,7 @@ public partial class CurrencyFXUI : MonoBehaviour
         for (var j = 0; j < coinToGive + 1; j++)
         {
             var burst = new ParticleSystem.Burst(0.0f, 1);
-            m_system.transform.position = t;
+            m_system.transform.position = spawnPosition;
 
             emission.SetBurst(0, burst);
 
