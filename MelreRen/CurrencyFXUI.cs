@@ -84,8 +84,7 @@ public partial class CurrencyFXUI : MonoBehaviour
 
         for (var i = 0; i < numParticlesAlive; i++)
         {
-            var followingPos = m_posToReach;
-            followingPos                              =  followingPos.GetComponent<UICurrencyIcon>().transform;
+            var followingPos = m_posToReach.GetComponent<UICurrencyIcon>().transform;
             m_particles[i].remainingLifetime          -= Time.deltaTime * m_currency.ParticleLifeTimeMultiplier;
             if (m_particles[i].remainingLifetime <= 0) continue;
 
