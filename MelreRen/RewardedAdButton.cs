@@ -181,7 +181,7 @@ namespace MelreRen {
 		}
 
 		internal static UIButton.FeedbackDefinition CreateFeedback( bool isSuccessFeedback ) {
-			UIButton.FeedbackDefinition feedback = new UIButton.FeedbackDefinition {
+			return new UIButton.FeedbackDefinition {
 				HighlightGraphicColor = new MelreRen.PropertyFeedbackColor( MelreRen.PropertyFeedback.Mode.Instant, new Color( 0.3960785f, 0.6274511f, 0.5529412f ) ),
 				PressedGraphicColor = new MelreRen.PropertyFeedbackColor( MelreRen.PropertyFeedback.Mode.Instant, new Color( 0.3308823f, 0.5246792f, 0.4621786f ) ),
 				PressedTextColor = new MelreRen.PropertyFeedbackColor( MelreRen.PropertyFeedback.Mode.Instant, new Color( 0.6980392f, 0.7058824f, 0.7215686f ) ),
@@ -189,8 +189,6 @@ namespace MelreRen {
 				DisabledTextColor = new MelreRen.PropertyFeedbackColor( MelreRen.PropertyFeedback.Mode.Instant, new Color( 0.3764706f, 0.3764706f, 0.3764706f ) ),
 				SelectedGraphicColor = new MelreRen.PropertyFeedbackColor( MelreRen.PropertyFeedback.Mode.Instant, new Color( 0.3960785f, 0.6274511f, 0.5529412f ) )
 			};
-
-			return feedback;
 		}
 	}
 }
