@@ -178,7 +178,7 @@ public partial class CurrencyFXUI : MonoBehaviour
             }
             else
             {
-                if (particlePerCycle <= 0) particlePerCycle  = Mathf.CeilToInt((float) (coinToGive / cycleCount));
+                if (particlePerCycle <= 0) particlePerCycle  = Mathf.CeilToInt(coinToGive / cycleCount);
                 if (cycleCount       <  coinToGive) cycleCount = coinToGive;
 
                 StartCoroutine(CoinIncrement(coinToGive));
