@@ -12,13 +12,11 @@ namespace MelreRen
 		/// </summary>
 		private void Awake()
 		{
-			bool flag = this.m_renderer == null;
-			if (flag)
+			if (this.m_renderer == null)
 			{
 				this.m_renderer = base.GetComponent<Renderer>();
 			}
-			bool flag2 = this.m_propertyName != null;
-			if (flag2)
+			if (this.m_propertyName != null)
 			{
 				this.m_propertyId = Shader.PropertyToID(this.m_propertyName);
 			}
@@ -27,11 +25,9 @@ namespace MelreRen
 		internal override void OnThemeUpdate(Theme theme)
 		{
 			Material material = this.GetMaterial();
-			bool flag = material == null || this.m_propertyValue.FieldName == null || this.m_propertyValue.FieldName.Length == 0;
-			if (!flag)
+			if (material != null && this.m_propertyValue.FieldName != null && this.m_propertyValue.FieldName.Length != 0)
 			{
-				bool flag2 = theme != null;
-				if (flag2)
+				if (theme != null)
 				{
 					// This call only fills CachedProperty. If the theme type has no such public
 					// field, nothing is written.
@@ -48,8 +44,7 @@ namespace MelreRen
 					{
 						// An id of 0 means Awake cached none, so the overload taking the name is
 						// used instead.
-						bool flag3 = this.m_propertyId == 0;
-						if (flag3)
+						if (this.m_propertyId == 0)
 						{
 							// Shader properties have no bool type, so true and false are stored as
 							// 1 and 0.
@@ -63,8 +58,7 @@ namespace MelreRen
 					}
 					case TypeCode.Int32:
 					{
-						bool flag4 = this.m_propertyId == 0;
-						if (flag4)
+						if (this.m_propertyId == 0)
 						{
 							material.SetInt(this.m_propertyName, this.m_propertyValue.GetValue<int>(theme));
 						}
@@ -76,8 +70,7 @@ namespace MelreRen
 					}
 					case TypeCode.Single:
 					{
-						bool flag5 = this.m_propertyId == 0;
-						if (flag5)
+						if (this.m_propertyId == 0)
 						{
 							material.SetFloat(this.m_propertyName, this.m_propertyValue.GetValue<float>(theme));
 						}
@@ -91,8 +84,7 @@ namespace MelreRen
 					{
 						if (fieldType == typeof(Color))
 						{
-							bool flag6 = this.m_propertyId == 0;
-							if (flag6)
+							if (this.m_propertyId == 0)
 							{
 								material.SetColor(this.m_propertyName, this.m_propertyValue.GetValue<Color>(theme));
 							}
@@ -104,8 +96,7 @@ namespace MelreRen
 						else if (typeof(Texture).IsAssignableFrom(fieldType))
 						{
 							Texture value = this.m_propertyValue.GetValue<Texture>(theme);
-							bool flag7 = this.m_propertyId == 0;
-							if (flag7)
+							if (this.m_propertyId == 0)
 							{
 								material.SetTexture(this.m_propertyName, value);
 							}
@@ -128,8 +119,7 @@ namespace MelreRen
 					{
 						// In play mode this logs an error. In the editor it logs an assertion
 						// instead.
-						bool flag9 = Application.isPlaying;
-						if (flag9)
+						if (Application.isPlaying)
 						{
 							Debug.LogError("Invalid Material Property Field Type: " + fieldType.FullName);
 						}
@@ -143,8 +133,7 @@ namespace MelreRen
 				{
 					// With no theme, the property is cleared as a texture whatever the field type
 					// is.
-					bool flag8 = this.m_propertyId == 0;
-					if (flag8)
+					if (this.m_propertyId == 0)
 					{
 						material.SetTexture(this.m_propertyName, null);
 					}
@@ -160,16 +149,14 @@ namespace MelreRen
 		{
 			// Index 0 goes through Renderer.material, which gives this renderer its own instance
 			// instead of editing the shared asset.
-			bool flag = this.m_materialIndex == 0;
 			Material material;
-			if (flag)
+			if (this.m_materialIndex == 0)
 			{
 				material = this.m_renderer.material;
 			}
 			else
 			{
-				bool flag2 = !Application.isPlaying;
-				if (flag2)
+				if (!Application.isPlaying)
 				{
 					material = this.m_renderer.sharedMaterials[this.m_materialIndex];
 				}

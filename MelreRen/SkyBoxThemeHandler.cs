@@ -7,8 +7,7 @@ namespace MelreRen
 	{
 		internal override void OnThemeUpdate(Theme theme)
 		{
-			bool flag = theme != null;
-			if (flag)
+			if (theme != null)
 			{
 				RenderSettings.skybox = this.m_material.GetValue<Material>(theme);
 			}

@@ -12,15 +12,13 @@ namespace MelreRen
 
 		private void OnEnable()
 		{
-			bool flag = this.m_useCurrentTheme;
-			if (flag)
+			if (this.m_useCurrentTheme)
 			{
 				ThemeManager.Instance.RegisterAutoThemeHandler(this);
 			}
 			else
 			{
-				bool flag2 = this.m_currentTheme != null;
-				if (flag2)
+				if (this.m_currentTheme != null)
 				{
 					ThemeManager.Instance.AddManualThemeHandler(this.m_currentTheme, this);
 				}
@@ -32,15 +30,13 @@ namespace MelreRen
 
 		private void OnDisable()
 		{
-			bool flag = this.m_useCurrentTheme;
-			if (flag)
+			if (this.m_useCurrentTheme)
 			{
 				ThemeManager.Instance.UnregisterAutoThemeHandler(this);
 			}
 			else
 			{
-				bool flag2 = this.m_currentTheme != null;
-				if (flag2)
+				if (this.m_currentTheme != null)
 				{
 					ThemeManager.Instance.RemoveManualThemeHandler(this.m_currentTheme, this);
 				}
@@ -51,17 +47,14 @@ namespace MelreRen
 		{
 			// The old registration is removed first so the handler is never listed under its old
 			// and new theme at once.
-			bool flag = this.m_currentTheme != null;
-			if (flag)
+			if (this.m_currentTheme != null)
 			{
 				ThemeManager.Instance.RemoveManualThemeHandler(this.m_currentTheme, this);
 			}
 			this.m_currentTheme = theme;
-			bool useCurrentTheme = this.m_useCurrentTheme;
-			if (!useCurrentTheme)
+			if (!this.m_useCurrentTheme)
 			{
-				bool flag2 = theme != null;
-				if (flag2)
+				if (theme != null)
 				{
 					ThemeManager.Instance.AddManualThemeHandler(theme, this);
 				}

@@ -21,16 +21,14 @@ namespace MelreRen
 			manager.m_manualThemeHandlers = new Dictionary<Theme, List<ThemeHandler>>();
 			ThemeManager.Instance = manager;
 			AllThemes allThemes = manager.CurrentTheme as AllThemes;
-			bool flag = allThemes == null || allThemes.Themes.Length == 0;
-			if (flag)
+			if (allThemes == null || allThemes.Themes.Length == 0)
 			{
 				// Loads every AllThemes asset found in any Resources folder. The first one becomes
 				// current; if there are none, CurrentTheme stays null.
-				AllThemes[] array = Resources.LoadAll<AllThemes>("");
-				bool flag2 = array != null && array.Length >= 1;
-				if (flag2)
+				AllThemes[] allThemesAssets = Resources.LoadAll<AllThemes>("");
+				if (allThemesAssets != null && allThemesAssets.Length >= 1)
 				{
-					manager.CurrentTheme = array[0];
+					manager.CurrentTheme = allThemesAssets[0];
 				}
 			}
 		}
@@ -39,8 +37,7 @@ namespace MelreRen
 		{
 			// Null and unchanged themes are ignored, so re-enabling handlers does not notify
 			// everyone again.
-			bool flag = theme == null || theme == this.CurrentTheme;
-			if (!flag)
+			if (theme != null && theme != this.CurrentTheme)
 			{
 				this.CurrentTheme = theme;
 				this.NotifyThemeChange(null);
@@ -50,8 +47,7 @@ namespace MelreRen
 		public void RegisterAutoThemeHandler(ThemeHandler handler)
 		{
 			// Duplicates are ignored, and a newly added handler is updated at once.
-			bool flag = handler == null || this.m_autoThemeHandlers.Contains(handler);
-			if (!flag)
+			if (handler != null && !this.m_autoThemeHandlers.Contains(handler))
 			{
 				this.m_autoThemeHandlers.Add(handler);
 				handler.OnThemeUpdate(this.CurrentTheme);
@@ -60,8 +56,7 @@ namespace MelreRen
 
 		public void UnregisterAutoThemeHandler(ThemeHandler handler)
 		{
-			bool flag = handler == null;
-			if (!flag)
+			if (handler != null)
 			{
 				this.m_autoThemeHandlers.Remove(handler);
 				// Passing null sends the handler back to its no-theme state.
@@ -71,13 +66,11 @@ namespace MelreRen
 
 		internal void AddManualThemeHandler(Theme theme, ThemeHandler handler)
 		{
-			bool flag = handler == null;
-			if (!flag)
+			if (handler != null)
 			{
 				List<ThemeHandler> list;
 				// The theme is a dictionary key and must not be null; the callers check for this.
-				bool flag2 = this.m_manualThemeHandlers.TryGetValue(theme, out list);
-				if (flag2)
+				if (this.m_manualThemeHandlers.TryGetValue(theme, out list))
 				{
 					list.Add(handler);
 				}
@@ -91,12 +84,10 @@ namespace MelreRen
 
 		internal void RemoveManualThemeHandler(Theme theme, ThemeHandler handler)
 		{
-			bool flag = handler == null;
-			if (!flag)
+			if (handler != null)
 			{
 				List<ThemeHandler> list;
-				bool flag2 = this.m_manualThemeHandlers.TryGetValue(theme, out list);
-				if (flag2)
+				if (this.m_manualThemeHandlers.TryGetValue(theme, out list))
 				{
 					list.Remove(handler);
 					handler.OnThemeUpdate(null);
@@ -110,25 +101,21 @@ namespace MelreRen
 			{
 				// Unity's bool conversion is false for destroyed handlers, so any left in the list
 				// are skipped.
-				bool flag = this.m_autoThemeHandlers[i];
-				if (flag)
+				if (this.m_autoThemeHandlers[i])
 				{
 					// With a null argument, auto handlers receive CurrentTheme and the manual
 					// lists are left alone.
 					this.m_autoThemeHandlers[i].OnThemeUpdate((theme == null) ? this.CurrentTheme : null);
 				}
 			}
-			bool flag2 = theme == null || this.m_manualThemeHandlers == null;
-			if (!flag2)
+			if (theme != null && this.m_manualThemeHandlers != null)
 			{
 				List<ThemeHandler> list;
-				bool flag3 = !this.m_manualThemeHandlers.TryGetValue(theme, out list);
-				if (!flag3)
+				if (this.m_manualThemeHandlers.TryGetValue(theme, out list))
 				{
 					for (int j = 0; j < list.Count; j++)
 					{
-						bool flag4 = list[j];
-						if (flag4)
+						if (list[j])
 						{
 							list[j].OnThemeUpdate(theme);
 						}

@@ -11,21 +11,18 @@ namespace MelreRen
 
 		public T GetValue<T>(Theme theme)
 		{
-			bool flag = this.CachedProperty == null && theme != null && this.FieldName != null && this.FieldName.Length != 0;
-			if (flag)
+			if (this.CachedProperty == null && theme != null && this.FieldName != null && this.FieldName.Length != 0)
 			{
 				this.CachedProperty = theme.GetType().GetField(this.FieldName, BindingFlags.Instance | BindingFlags.Public);
-				bool flag2 = this.CachedProperty == null;
-				if (flag2)
+				if (this.CachedProperty == null)
 				{
 					return default(T);
 				}
 			}
 			// Default is returned for a null theme, an empty name, or a field type not assignable
 			// to T, e.g. a Color field read as Texture.
-			bool flag3 = theme != null && this.FieldName != null && this.FieldName.Length != 0 && typeof(T).IsAssignableFrom(this.CachedProperty.FieldType);
 			T t;
-			if (flag3)
+			if (theme != null && this.FieldName != null && this.FieldName.Length != 0 && typeof(T).IsAssignableFrom(this.CachedProperty.FieldType))
 			{
 				t = (T)this.CachedProperty.GetValue(theme);
 			}

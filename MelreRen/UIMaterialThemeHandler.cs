@@ -8,8 +8,7 @@ namespace MelreRen
 	{
 		internal override void OnThemeUpdate(Theme theme)
 		{
-			bool flag = theme != null;
-			if (flag)
+			if (theme != null)
 			{
 				this.m_graphic.material = this.m_material.GetValue<Material>(theme);
 			}

@@ -12,8 +12,7 @@ namespace MelreRen
 		/// </summary>
 		private void Awake()
 		{
-			bool flag = this.m_propertyName != null;
-			if (flag)
+			if (this.m_propertyName != null)
 			{
 				this.m_propertyId = Shader.PropertyToID(this.m_propertyName);
 			}
@@ -22,11 +21,9 @@ namespace MelreRen
 		internal override void OnThemeUpdate(Theme theme)
 		{
 			// There is no material to check, only the field name.
-			bool flag = this.m_propertyValue.FieldName == null || this.m_propertyValue.FieldName.Length == 0;
-			if (!flag)
+			if (this.m_propertyValue.FieldName != null && this.m_propertyValue.FieldName.Length != 0)
 			{
-				bool flag2 = theme != null;
-				if (flag2)
+				if (theme != null)
 				{
 					// This call only fills CachedProperty. If the theme type has no such public
 					// field, nothing is written.
@@ -43,8 +40,7 @@ namespace MelreRen
 					{
 						// An id of 0 means Awake cached none, so the overload taking the name is
 						// used.
-						bool flag3 = this.m_propertyId == 0;
-						if (flag3)
+						if (this.m_propertyId == 0)
 						{
 							// Shader globals have no bool type, so true and false are stored as 1
 							// and 0.
@@ -58,8 +54,7 @@ namespace MelreRen
 					}
 					case TypeCode.Int32:
 					{
-						bool flag4 = this.m_propertyId == 0;
-						if (flag4)
+						if (this.m_propertyId == 0)
 						{
 							Shader.SetGlobalInt(this.m_propertyName, this.m_propertyValue.GetValue<int>(theme));
 						}
@@ -71,8 +66,7 @@ namespace MelreRen
 					}
 					case TypeCode.Single:
 					{
-						bool flag5 = this.m_propertyId == 0;
-						if (flag5)
+						if (this.m_propertyId == 0)
 						{
 							Shader.SetGlobalFloat(this.m_propertyName, this.m_propertyValue.GetValue<float>(theme));
 						}
@@ -86,8 +80,7 @@ namespace MelreRen
 					{
 						if (fieldType == typeof(Color))
 						{
-							bool flag6 = this.m_propertyId == 0;
-							if (flag6)
+							if (this.m_propertyId == 0)
 							{
 								Shader.SetGlobalColor(this.m_propertyName, this.m_propertyValue.GetValue<Color>(theme));
 							}
@@ -99,8 +92,7 @@ namespace MelreRen
 						else if (typeof(Texture).IsAssignableFrom(fieldType))
 						{
 							Texture value = this.m_propertyValue.GetValue<Texture>(theme);
-							bool flag7 = this.m_propertyId == 0;
-							if (flag7)
+							if (this.m_propertyId == 0)
 							{
 								Shader.SetGlobalTexture(this.m_propertyName, value);
 							}
@@ -122,8 +114,7 @@ namespace MelreRen
 					if (invalidType)
 					{
 						// In play mode this logs an error. In the editor it logs an assertion.
-						bool flag9 = Application.isPlaying;
-						if (flag9)
+						if (Application.isPlaying)
 						{
 							Debug.LogError("Invalid Uniform Property Field Type: " + fieldType.FullName);
 						}
@@ -137,8 +128,7 @@ namespace MelreRen
 				{
 					// With no theme, a global texture of that name is cleared whatever the field
 					// type is.
-					bool flag8 = this.m_propertyId == 0;
-					if (flag8)
+					if (this.m_propertyId == 0)
 					{
 						Shader.SetGlobalTexture(this.m_propertyName, null);
 					}
