@@ -67,10 +67,10 @@ namespace MelreRen
             {
                 // The toggles are compared with the current flags so the update methods run only
                 // when the user actually changes one.
-                var updateShowLog = GUILayout.Toggle(IngameLog.KeepLogs, "Keep logs", MelreRenGlobals.DebugButtonStyle);
-                if (updateShowLog != IngameLog.KeepLogs)
+                var updateKeepLog = GUILayout.Toggle(IngameLog.KeepLogs, "Keep logs", MelreRenGlobals.DebugButtonStyle);
+                if (updateKeepLog != IngameLog.KeepLogs)
                 {
-                    IngameLog.UpdateKeepLog(updateShowLog);
+                    IngameLog.UpdateKeepLog(updateKeepLog);
                 }
 
                 var updateShowLogOverlay = GUILayout.Toggle(IngameLog.ShowOverlay, "Show log overlay",
