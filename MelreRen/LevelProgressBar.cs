@@ -11,7 +11,7 @@ namespace MelreRen
 			MelreRenShortcuts.LevelManager.OnLevelLoad.Add(OnLevelLoad);
 		}
 
-		private void OnLevelLoad(GameLevel args1)
+		private void OnLevelLoad(GameLevel level)
 		{
 			m_progressMask.fillAmount = m_minBarProgress;
 			m_currentVelocity = 0f;
