@@ -18,7 +18,7 @@ namespace MelreRen
 			{
 				return Color.clear;
 			}
-			if ((double)normalizedTime <= 0.0 || (double)normalizedTime >= 1.0)
+			if (normalizedTime <= 0f || normalizedTime >= 1f)
 			{
 				return Color.clear;
 			}
@@ -33,20 +33,20 @@ namespace MelreRen
 			}
 			// The vibrato path reads arrays set up by InitPunch and runs at most the truncated
 			// Vibrato steps; below 1 there is no step and no offset.
-			float num = Easing.Get(type)(normalizedTime);
-			float num2 = (float)Math.PI * (this.Vibrato * normalizedTime * (float)Math.PI);
-			int num3 = 0;
-			while ((float)num3 < this.Vibrato * normalizedTime && num3 < (int)this.Vibrato)
+			float easedTime = Easing.Get(type)(normalizedTime);
+			float timeLeft = (float)Math.PI * (this.Vibrato * normalizedTime * (float)Math.PI);
+			int step = 0;
+			while (step < this.Vibrato * normalizedTime && step < (int)this.Vibrato)
 			{
-				bool flag = num2 >= this.m_durations[num3];
-				bool flag2 = !flag;
-				float value = this.Elasticity * (flag2 ? 1f : 0f);
-				float num4 = flag ? num2 : this.m_durations[num3];
-				float num5 = flag ? this.m_durations[num3 + 1] : num2;
-				this.m_changeValues[num3 + 1] = ColorPunch.ClampMagnitude(this.m_changeValues[num3 + 1], value);
-				this.m_endValues[num3] = this.m_startValues[num3] + (this.m_changeValues[num3] + (this.m_changeValues[num3 + 1] - this.m_changeValues[num3]) * (num5 - num4) / (float)Math.PI) * num;
-				num2 -= this.m_durations[num3];
-				num3++;
+				bool stepDone = timeLeft >= this.m_durations[step];
+				bool stepRunning = !stepDone;
+				float maxLength = this.Elasticity * (stepRunning ? 1f : 0f);
+				float spanStart = stepDone ? timeLeft : this.m_durations[step];
+				float spanEnd = stepDone ? this.m_durations[step + 1] : timeLeft;
+				this.m_changeValues[step + 1] = ColorPunch.ClampMagnitude(this.m_changeValues[step + 1], maxLength);
+				this.m_endValues[step] = this.m_startValues[step] + (this.m_changeValues[step] + (this.m_changeValues[step + 1] - this.m_changeValues[step]) * (spanEnd - spanStart) / (float)Math.PI) * easedTime;
+				timeLeft -= this.m_durations[step];
+				step++;
 			}
 			// With Vibrato 3 this reads the third of the per-step values.
 			return ((int)this.Vibrato < 1) ? default(Vector4) : this.m_endValues[(int)this.Vibrato - 1];
@@ -77,14 +77,14 @@ namespace MelreRen
 		/// </summary>
 		private static Vector4 ClampMagnitude(Vector4 vector, float maxLength)
 		{
-			float num = vector.x * vector.x + vector.y * vector.y + vector.z * vector.z;
-			if ((double)num > (double)maxLength * (double)maxLength)
+			float sqrMagnitude = vector.x * vector.x + vector.y * vector.y + vector.z * vector.z;
+			if ((double)sqrMagnitude > (double)maxLength * (double)maxLength)
 			{
-				float num2 = (float)Math.Sqrt(num);
-				float num3 = vector.x / num2;
-				float y = vector.y / num2;
-				float z = vector.z / num2;
-				vector.x = num3 * maxLength;
+				float magnitude = (float)Math.Sqrt(sqrMagnitude);
+				float x = vector.x / magnitude;
+				float y = vector.y / magnitude;
+				float z = vector.z / magnitude;
+				vector.x = x * maxLength;
 				vector.y = y * maxLength;
 				vector.z = z * maxLength;
 				return vector;

@@ -16,24 +16,24 @@ namespace MelreRen
 			{
 				return Vector3.zero;
 			}
-			if ((double)normalizedTime <= 0.0 || (double)normalizedTime >= 1.0)
+			if (normalizedTime <= 0f || normalizedTime >= 1f)
 			{
 				return Vector3.zero;
 			}
-			float num = Easing.Get(type)(normalizedTime);
-			float num2 = 3.1415927f * (this.Vibrato * normalizedTime * 3.1415927f);
-			int num3 = 0;
-			while ((float)num3 < this.Vibrato * normalizedTime && num3 < (int)this.Vibrato)
+			float easedTime = Easing.Get(type)(normalizedTime);
+			float timeLeft = Mathf.PI * (this.Vibrato * normalizedTime * Mathf.PI);
+			int step = 0;
+			while (step < this.Vibrato * normalizedTime && step < (int)this.Vibrato)
 			{
-				bool flag = num2 >= this.m_durations[num3];
-				bool flag2 = !flag;
-				float maxLength = this.Elasticity * (flag2 ? 1f : 0f);
-				float num4 = flag ? num2 : this.m_durations[num3];
-				float num5 = flag ? this.m_durations[num3 + 1] : num2;
-				this.m_changeValues[num3 + 1] = Vector3.ClampMagnitude(this.m_changeValues[num3 + 1], maxLength);
-				this.m_endValues[num3] = this.m_startValues[num3] + (this.m_changeValues[num3] + (this.m_changeValues[num3 + 1] - this.m_changeValues[num3]) * (num5 - num4) / 3.1415927f) * num;
-				num2 -= this.m_durations[num3];
-				num3++;
+				bool stepDone = timeLeft >= this.m_durations[step];
+				bool stepRunning = !stepDone;
+				float maxLength = this.Elasticity * (stepRunning ? 1f : 0f);
+				float spanStart = stepDone ? timeLeft : this.m_durations[step];
+				float spanEnd = stepDone ? this.m_durations[step + 1] : timeLeft;
+				this.m_changeValues[step + 1] = Vector3.ClampMagnitude(this.m_changeValues[step + 1], maxLength);
+				this.m_endValues[step] = this.m_startValues[step] + (this.m_changeValues[step] + (this.m_changeValues[step + 1] - this.m_changeValues[step]) * (spanEnd - spanStart) / Mathf.PI) * easedTime;
+				timeLeft -= this.m_durations[step];
+				step++;
 			}
 			// The last of the truncated Vibrato steps, as InitPunch sizes the arrays; below 1 there
 			// is no step and no offset.
