@@ -101,8 +101,8 @@ namespace MelreRen
 			}
 			// Progress runs over Duration up to the end time set by Prepare, clamped to 0..1; a
 			// Duration of 0 stays at 0 until Finish.
-			float num = Mathf.InverseLerp(this.m_endTime - this.Duration, this.m_endTime, playTime);
-			this.LastNormalizedTime = num;
+			float normalizedTime = Mathf.InverseLerp(this.m_endTime - this.Duration, this.m_endTime, playTime);
+			this.LastNormalizedTime = normalizedTime;
 			switch (this.AnimationHandler.State)
 			{
 			case UIAnimationHandler.AnimationState.DISABLED:
@@ -110,7 +110,7 @@ namespace MelreRen
 			case UIAnimationHandler.AnimationState.INACTIVE:
 				// Nothing happens until progress is past 0, so delayed animations leave the target
 				// untouched.
-				if (num <= 0f)
+				if (normalizedTime <= 0f)
 				{
 					break;
 				}
@@ -125,7 +125,7 @@ namespace MelreRen
 				this.AnimationHandler.State = UIAnimationHandler.AnimationState.ACTIVE;
 				break;
 			case UIAnimationHandler.AnimationState.ACTIVE:
-				this.AnimationHandler.Update(num, this.OnStartEvent, this.OnEndEvent, true);
+				this.AnimationHandler.Update(normalizedTime, this.OnStartEvent, this.OnEndEvent, true);
 				break;
 			default:
 				return false;
