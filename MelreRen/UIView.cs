@@ -531,7 +531,6 @@ namespace MelreRen
         }
         private Camera FindFirstActiveCamera()
         {
-            Camera result = default(Camera);
             s_allCameras = Camera.allCameras;
             foreach (Camera camera in s_allCameras)
             {
@@ -540,7 +539,7 @@ namespace MelreRen
                     return camera;
                 }
             }
-            return result;
+            return null;
         }
         private void OnDestroy()
         {
