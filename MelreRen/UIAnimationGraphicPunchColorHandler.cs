@@ -19,7 +19,7 @@ namespace MelreRen {
         public override void SetColor(UnityEngine.Object target, Color color) { ((Graphic) target).color = color; }
 
         /// <summary>
-        /// Shares the UIGraphicColor id with the plain color handler; the cast in GetColor and
+        /// Shares the GRAPHIC_COLOR id with the plain color handler; the cast in GetColor and
         /// SetColor throws if the target is not a Graphic.
         /// </summary>
         internal override AnimationTargetProperty GetTargetPropertyId() { return AnimationTargetProperty.GRAPHIC_COLOR; }
