@@ -39,8 +39,7 @@ namespace MelreRen
 			while (step < this.Vibrato * normalizedTime && step < (int)this.Vibrato)
 			{
 				bool stepDone = timeLeft >= this.m_durations[step];
-				bool stepRunning = !stepDone;
-				float maxLength = this.Elasticity * (stepRunning ? 1f : 0f);
+				float maxLength = this.Elasticity * (stepDone ? 0f : 1f);
 				float spanStart = stepDone ? timeLeft : this.m_durations[step];
 				float spanEnd = stepDone ? this.m_durations[step + 1] : timeLeft;
 				this.m_changeValues[step + 1] = ColorPunch.ClampMagnitude(this.m_changeValues[step + 1], maxLength);
